@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// A barrier under FightBlocks. ID must parse to a positive integer to be registered, and Open sets
+/// its state on scene entry.
+/// </summary>
+public class FightShield : MonoBehaviour
+{
+	
+	//запись ID
+    public string ID;
+	
+	//打开载или закрыть
+	public bool Open;
+	
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class NumberSpriteManage : MonoBehaviour
+{
+	public float MoveTime = 0.5f ;
+	public float MoveSpace = 100f ;
+	
+	/// <summary>
+	/// Spawns one floating number at obj's local position. Negative values keep their own minus
+	/// sign, positive ones get "+", and zero gives an empty string.
+	/// </summary>
+	public void MakeClonNum(GameObject obj , int NumStr , bool isMiss)
+	{
+		GameObject newGameObj = (GameObject)GameObject.Instantiate(Resources.Load("UIResource/Prefabs/FightUIPrefab/NumGridCon")) ;
+		
+		newGameObj.transform.parent = this.gameObject.transform ;
+		
+		newGameObj.transform.localPosition = obj.transform.localPosition ;
+		newGameObj.transform.localScale = new Vector3(1f,1f,1f) ;
+		
+		CreateNumberScript mySprite = newGameObj.GetComponent<CreateNumberScript>() ;
+		mySprite.TweenDuration = this.MoveTime ;
+		
+		if(isMiss){
+			mySprite.SetCurrentPosition(obj, this.MoveSpace ,string.Empty ,isMiss );
+		}else{
+			string str = string.Empty ;
+			if(NumStr < 0){
+				str = string.Empty + NumStr ;
+			}else if(NumStr > 0){
+				str = "+" + NumStr ;
+			}
+			mySprite.SetCurrentPosition(obj, this.MoveSpace ,str ,isMiss );
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty holder type.
+/// </summary>
+public class TaskStructDefine
+{
+}
