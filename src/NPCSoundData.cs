@@ -1,0 +1,27 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+//NPC音效表
+[System.Serializable]
+public class NPCSoundData : ScriptableObject
+{
+	[SerializeField]
+	public List<NPCSoundInfo> allNPCSoundInfo = new List<NPCSoundInfo>();
+	Hashtable htSound = new Hashtable();
+
+	public void Init()
+	{
+		htSound.Clear();
+		foreach (NPCSoundInfo info in allNPCSoundInfo)
+		{
+			htSound.Add(info.nID, info);
+		}
+	}
+
+	// null for an NPC without sounds
+	public NPCSoundInfo GetNPCSoundInfo(int npcID)
+	{
+		return (NPCSoundInfo)htSound[npcID];
+	}
+}

@@ -1,0 +1,58 @@
+// Stand-in for the engine's Component and Behaviour: the parts of an object, their shortcuts and the enabled flag.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		GameObject m_gameObject;
+
+		public GameObject gameObject { get { return m_gameObject; } internal set { m_gameObject = value; } }
+		public Transform transform { get { return m_gameObject == null ? null : m_gameObject.transform; } }
+		public override string name { get { return m_gameObject == null ? "" : m_gameObject.name; } set { m_gameObject.name = value; } }
+		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+
+		public Animation animation { get { return m_gameObject.animation; } }
+		public AudioSource audio { get { return m_gameObject.audio; } }
+		public Camera camera { get { return m_gameObject.camera; } }
+		public Collider collider { get { return m_gameObject.collider; } }
+		public Renderer renderer { get { return m_gameObject.renderer; } }
+
+		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
+		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
+
+		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			m_gameObject.BroadcastMessage(methodName, value, options);
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_enabled = true;
+
+		public bool enabled
+		{
+			get { return m_enabled; }
+			set
+			{
+				if (m_enabled == value)
+					return;
+				m_enabled = value;
+				UnityHost.EnabledChanged(this);
+			}
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+}

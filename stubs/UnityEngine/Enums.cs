@@ -1,0 +1,8 @@
+// Stand-in for the engine's small enums (UnityEngine): Space, WrapMode, TransparencySortMode, CursorMode.
+namespace UnityEngine
+{
+	public enum Space { World = 0, Self = 1 }
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2 }
+	public enum CursorMode { Auto = 0, ForceSoftware = 1 }
+}

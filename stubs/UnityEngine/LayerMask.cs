@@ -1,0 +1,15 @@
+// Stand-in for the engine's LayerMask (UnityEngine): a bit mask of layers, interchangeable with int.
+using System;
+namespace UnityEngine
+{
+	[Serializable]
+	public struct LayerMask
+	{
+		int m_Mask;
+
+		public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+		public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+	}
+}
