@@ -110,10 +110,9 @@ public class DengLuZhuCeWindow : MonoBehaviour
         string pwd = passwordInput.text == string.Empty ? string.Empty :passwordInput.text ;
         
         string jihuo = string.Empty ;
-        // Hashtable enumeration order is not key order, so the boxes may be concatenated out of
-        // sequence.
-        foreach(DictionaryEntry ti in jihuoList){
-        	UIInput compInput = (UIInput)ti.Value ;
+        // The activation code is the boxes joined in index order, 0 to Count-1.
+        for(int i=0; i<jihuoList.Count; i++){
+        	UIInput compInput = (UIInput)jihuoList[i] ;
         	jihuo += compInput.text ;
         }
         StartCoroutine(Main.netMgr.SendActivationAndReg(user,pwd,jihuo));
