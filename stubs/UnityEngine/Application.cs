@@ -13,16 +13,11 @@ namespace UnityEngine
 		public static string persistentDataPath { get { return s_persistentDataPath; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static int loadedLevel { get { return s_loadedLevel; } }
-		public static bool isQuitting { get; private set; }
 
 		// As in the engine, the level changes at the end of the frame.
 		public static void LoadLevel(string name) { UnityHost.LoadLevel(name); }
 		public static void LoadLevel(int index) { UnityHost.LoadLevel(UnityHost.LevelName(index)); }
 
-		public static void Quit()
-		{
-			isQuitting = true;
-			Debug.Log("Application.Quit");
-		}
+		public static void Quit() { UnityHost.Quit(); }
 	}
 }

@@ -7,10 +7,14 @@ namespace UnityEngine
 	{
 		static void Write(string line, bool error)
 		{
-			UnityHost.Log.Add(line);
-			if (error)
-				UnityHost.Errors.Add(line);
-			Console.WriteLine(line);
+			// the game's socket logs from its receive thread
+			lock (UnityHost.Log)
+			{
+				UnityHost.Log.Add(line);
+				if (error)
+					UnityHost.Errors.Add(line);
+				Console.WriteLine(line);
+			}
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString(), false); }

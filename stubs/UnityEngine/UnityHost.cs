@@ -92,6 +92,7 @@ namespace UnityEngine
 			Application.s_loadedLevelName = "";
 			Application.s_loadedLevel = 0;
 			frameCount = 0;
+			QuitRequested = false;
 		}
 
 		public static void RunFrame(float step = DefaultStep)
@@ -498,6 +499,17 @@ namespace UnityEngine
 		}
 
 		internal static void LoadLevel(string name) { s_levelToLoad = name; }
+
+		// Set once the game asks to quit; the host then stops running frames.
+		public static bool QuitRequested { get; private set; }
+
+		internal static void Quit()
+		{
+			QuitRequested = true;
+			foreach (MonoBehaviour b in Behaviours())
+				if (b.m_awoken)
+					Messages.Invoke(b, "OnApplicationQuit", null, false);
+		}
 
 		internal static void DestroyNow(Object obj)
 		{
