@@ -125,33 +125,65 @@ namespace UnityEngine
 			return go;
 		}
 
+		// As the engine does, only the serialized fields are copied (public or [SerializeField], of serializable types);
+		// references into the copied tree point at the copies.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			for (Type type = from.GetType(); type != null && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour); type = type.BaseType)
-			{
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					object v = f.GetValue(from);
-					Object uo = v as Object;
-					Object mapped;
-					if (!ReferenceEquals(uo, null) && map.TryGetValue(uo, out mapped))
-						v = mapped;
-					else if (v is Array && typeof(Object).IsAssignableFrom(v.GetType().GetElementType()))
-					{
-						Array arr = (Array)((Array)v).Clone();
-						for (int i = 0; i < arr.Length; i++)
-						{
-							Object e = arr.GetValue(i) as Object;
-							if (!ReferenceEquals(e, null) && map.TryGetValue(e, out mapped))
-								arr.SetValue(mapped, i);
-						}
-						v = arr;
-					}
-					f.SetValue(to, v);
-				}
-			}
+					if (Serialized(f))
+						f.SetValue(to, Copy(f.GetValue(from), map));
 			if (from is Behaviour)
 				((Behaviour)to).m_enabled = ((Behaviour)from).m_enabled;
+		}
+
+		static bool Serialized(FieldInfo f)
+		{
+			if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+				return false;
+			return Serializable(f.FieldType);
+		}
+
+		static bool Serializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
+				return true;
+			if (t.IsArray)
+				return Serializable(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+				return Serializable(t.GetGenericArguments()[0]);
+			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+		}
+
+		static object Copy(object v, Dictionary<Object, Object> map)
+		{
+			if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum)
+				return v;
+			Object uo = v as Object;
+			if (!ReferenceEquals(uo, null))
+			{
+				Object mapped;
+				return map.TryGetValue(uo, out mapped) ? mapped : uo;
+			}
+			if (v is Array)
+			{
+				Array arr = (Array)((Array)v).Clone();
+				for (int i = 0; i < arr.Length; i++)
+					arr.SetValue(Copy(arr.GetValue(i), map), i);
+				return arr;
+			}
+			if (v is IList)
+			{
+				IList list = (IList)Activator.CreateInstance(v.GetType());
+				foreach (object e in (IList)v)
+					list.Add(Copy(e, map));
+				return list;
+			}
+			object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+			foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (Serialized(f))
+					f.SetValue(copy, Copy(f.GetValue(v), map));
+			return copy;
 		}
 	}
 }
