@@ -251,7 +251,7 @@ public class DataManager : MonoBehaviour {
 		}
 		// Runs only after the animation stops, removing at most one TrailRenderer and one
 		// NcTrailTexture per frame, since modifying a list during foreach means the loop must exit
-		// right away.
+		// right away. aniState is reset once both lists are empty.
 		if(aniState &&!curNpc.animation.isPlaying){
 			trailtime -= Time.deltaTime;
 			if(trailtime <= 0){
@@ -267,7 +267,7 @@ public class DataManager : MonoBehaviour {
 					return;
 				}
 			}
-			if(nctailLst.Count<0 || trailRenderLst.Count <0){
+			if(nctailLst.Count==0 && trailRenderLst.Count==0){
 				aniState = false;
 			}		
 		}
