@@ -23,10 +23,11 @@ public abstract class HostTest : IDisposable
 
 	protected static string RepoRoot()
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "Game.csproj")))
-			dir = Path.GetDirectoryName(dir);
-		return dir;
+		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+			for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir))
+				if (File.Exists(Path.Combine(dir, "Game.csproj")))
+					return dir;
+		throw new DirectoryNotFoundException("Game.csproj");
 	}
 
 	// Runs frames for the given game time.
