@@ -155,4 +155,60 @@ public class UiJobsTests : HostTest
 		button.SendMessage("OnClick");
 		Assert.False(map.GetModeStatic());
 	}
+
+	[Fact]
+	public void GasTrapTurnsOnAndOffOnItsTimer()
+	{
+		GameObject trap = new GameObject("Trap");
+		GameObject gas = new GameObject("E_DiGongpendu");
+		gas.transform.parent = trap.transform;
+		HandleGas handle = trap.AddComponent<HandleGas>();
+		handle.OpenTime = 3;
+
+		UnityHost.RunFrame();
+		Assert.False(gas.activeSelf);
+		UnityHost.RunFrame();
+		Assert.True(gas.activeSelf);
+		Run(1.5f);
+		Assert.True(gas.activeSelf);
+		Run(0.6f);
+		Assert.False(gas.activeSelf);
+	}
+
+	[Fact]
+	public void DraggingTurnsTheModelAboutItsUpAxis()
+	{
+		GameObject model = new GameObject("Model");
+		GameObject shadow = new GameObject("Shadow");
+		MouseDragModelRotation drag = new GameObject("DragArea").AddComponent<MouseDragModelRotation>();
+		drag.target = model.transform;
+		drag.target2 = shadow.transform;
+		UnityHost.RunFrame();
+
+		drag.SendMessage("OnDrag", new Vector2(10f, 0f));
+		Assert.Equal(355f, model.transform.localEulerAngles.y, 3);
+		Assert.Equal(355f, shadow.transform.localEulerAngles.y, 3);
+		Assert.Equal(UICamera.ClickNotification.None, UICamera.currentTouch.clickNotification);
+	}
+
+	[Fact]
+	public void BackdropCoversTheScreenAndCloseRestoresItsVisibility()
+	{
+		GameObject window = new GameObject("BG");
+		GameObject sprite = new GameObject("Sprite");
+		sprite.transform.parent = window.transform;
+		BoxCollider box = sprite.AddComponent<BoxCollider>();
+		UISprite bg = sprite.AddComponent<UISprite>();
+		UIBGWindow backdrop = window.AddComponent<UIBGWindow>();
+		backdrop.InitAwake();
+
+		backdrop.Open(false);
+		Assert.False(bg.enabled);
+		Assert.Equal(new Vector3(Screen.width, Screen.height, 0), box.size);
+		Assert.Equal(new Vector3(Screen.width + 10, Screen.height + 10, 1), sprite.transform.localScale);
+
+		backdrop.Close();
+		Assert.False(window.activeSelf);
+		Assert.True(bg.enabled);
+	}
 }
