@@ -576,7 +576,6 @@ public class JXNetManager : MonoBehaviour
 			
 			repeat = repeat.Replace("\"", @"'");
 			var test = JsonMapper.ToObject<JsonData[]>(repeat);
-			shopDada = test;
 			
 			ArrayList bounsItems = new ArrayList();
 			
@@ -626,7 +625,6 @@ public class JXNetManager : MonoBehaviour
             
             repeat = repeat.Replace("\"", @"'");
 		    var test = JsonMapper.ToObject<JsonData[]>(repeat);
-		    shopDada = test;
             
             ArrayList mailItems = new ArrayList();
 
@@ -961,7 +959,7 @@ public class JXNetManager : MonoBehaviour
     public System.Collections.IEnumerator SendLoginMessage(string usrName, string usrPass)
     {
         ServerIpPort sip = JXNetConfig.getServerInfo(JXNetConfig.LoginServers);
-        JXSocket.GetInstance().ConnectServer(sip.serverIP, sip.serverPort);
+        GameSocket.ConnectServer(sip.serverIP, sip.serverPort);
         yield return GameSocket.Connected();
         JsonData jd = new JsonData();
         jd["type"] = "login";
