@@ -428,6 +428,10 @@ public class ReadWindows : MonoBehaviour {
 					tempOneSave.screneNameLa.text = Localization.Localize("SaveWindow-AutoSave");				
                 }
             }
+            else {
+                // Off page 1 the top slot holds a manual save, so it must be clickable again.
+                tempOneSave.saveBox.enabled = true;
+            }
 
             if (saveIndex >= tempSaveDatas.Count) {
                 tempOneSave.mTransObj.SetActive(false);
