@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Each test starts from a new, empty world under the engine stand-in, with the repository's Assets/ as the data folder.
@@ -23,11 +24,10 @@ public abstract class HostTest : IDisposable
 
 	protected static string RepoRoot()
 	{
-		foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-			for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir))
-				if (File.Exists(Path.Combine(dir, "Game.csproj")))
-					return dir;
-		throw new DirectoryNotFoundException("Game.csproj");
+		foreach (AssemblyMetadataAttribute a in typeof(HostTest).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+			if (a.Key == "RepoRoot")
+				return Path.GetFullPath(a.Value);
+		throw new DirectoryNotFoundException("RepoRoot");
 	}
 
 	// Runs frames for the given game time.
