@@ -22,7 +22,7 @@ public abstract class HostTest : IDisposable
 			Directory.Delete(saveFolder, true);
 	}
 
-	protected static string RepoRoot()
+	public static string RepoRoot()
 	{
 		foreach (AssemblyMetadataAttribute a in typeof(HostTest).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
 			if (a.Key == "RepoRoot")

@@ -13,10 +13,7 @@ public class NetServerFixture : IDisposable
 
 	public NetServerFixture()
 	{
-		string dir = AppContext.BaseDirectory;
-		while (!File.Exists(Path.Combine(dir, "Game.csproj")))
-			dir = Path.GetDirectoryName(dir);
-		server.Start(GameServer.ReadPort(Path.Combine(dir, "Assets", "setting.ini")));
+		server.Start(GameServer.ReadPort(Path.Combine(HostTest.RepoRoot(), "Assets", "setting.ini")));
 	}
 
 	public void Dispose() { server.Stop(); }
