@@ -354,9 +354,9 @@ public class AssetManager : MonoBehaviour {
             }
         }
        	
-        // Same keep rule as PreUnloadCharacter, except these entries stay in normalPool with their
-        // unloaded bundles. Later queries return mainAsset from the unloaded bundle instead of
-        // reloading it.
+        // Same keep rule as PreUnloadCharacter. An unloaded character leaves normalPool, so a later
+        // query loads it again; the names are collected first, as the loop walks normalPool.
+        List<string> unloaded = new List<string>();
         foreach(DictionaryEntry item in normalPool) {
 		    ABdata abdata = (ABdata)item.Value;
 		    if(abdata != null && abdata.type == ABdataType.Character) {
@@ -373,11 +373,15 @@ public class AssetManager : MonoBehaviour {
                 if (!(abdata.name == "A001" || abdata.name == "A002" || abdata.name == "A003" ||
                     abdata.name == "A004" || abdata.name == "A005")) {
                     AssetBundle bundle = abdata.bundle;
-                    bundle.Unload(false);
+                    if (bundle != null)
+                        bundle.Unload(false);
+                    unloaded.Add(abdata.name);
                 }
             }
 		    }
 	    }
+        foreach (string name in unloaded)
+            normalPool.Remove(name);
         //主背景
         AssetBundle scenebundle = (AssetBundle)scenePool[Main.sceneMgr.currSceneName];
         // Unload(false) keeps objects already created from the scene bundle but leaves the
@@ -394,7 +398,7 @@ public class AssetManager : MonoBehaviour {
             scenebundle.Unload(false);
     }
     
-	//ui管理里调用
+	//ui管理里调用. The entry leaves normalPool, so a later query loads the bundle again.
 	public void PreDelResource(string resname) {
         ABdata abdata = (ABdata)normalPool[resname];
         if (abdata != null)
@@ -402,6 +406,7 @@ public class AssetManager : MonoBehaviour {
             AssetBundle bundle = abdata.bundle;
             if (bundle != null)
                 bundle.Unload(false);
+            normalPool.Remove(resname);
         }
 	}
 	

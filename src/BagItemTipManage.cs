@@ -213,9 +213,8 @@ public class BagItemTipManage : MonoBehaviour {
 		tipData.itemNameLa.text = GetItemName(itemData.itemName);
 		tipData.itemMsgLa.text = itemData.itemMsg;
 		if (nameStr != string.Empty) {
-			// The cooldown value and "S" are appended even when fCDTime is zero or less, only the
-			// prefix text is dropped.
-			tipData.levelLa.text = nameStr + (itemData.fCDTime <= 0 ? string.Empty : Localization.Localize("BagItemTipManage-time")) + itemData.fCDTime + "S";
+			// The cooldown line shows only when there is a cooldown.
+			tipData.levelLa.text = nameStr + (itemData.fCDTime <= 0 ? string.Empty : Localization.Localize("BagItemTipManage-time") + itemData.fCDTime + "S");
 		}
 		else {
 			tipData.levelLa.text = string.Empty;

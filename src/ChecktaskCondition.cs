@@ -211,6 +211,7 @@ public class ChecktaskCondition
 
     private void DelGailv(string id)
     {
+        CurGailv.Remove(id);
     }
 
     /// <summary>

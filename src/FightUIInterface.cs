@@ -809,7 +809,7 @@ public class FightUIInterface : MonoBehaviour {
         {
             // Created once on the main camera and reused until ClearCameraFadeInOut.
             cameraFadeInOutObj = Main.cameraMgr.GetMainCamera().gameObject.AddComponent<CameraFadeInOrOut>();
-            cameraFadeInOutObj.fadeTexture = (Texture2D)Resources.Load("UIResource/Texture/brick 1");
+            cameraFadeInOutObj.fadeTexture = (Texture2D)Resources.Load("UIResource/Texture/brick 1", typeof(Texture2D));
         }
         return cameraFadeInOutObj;
     }
@@ -965,7 +965,7 @@ public class FightUIInterface : MonoBehaviour {
 	//关闭激活游戏面板
 	public void CloseJiHuoAndFanJiHuoWnd()
 	{     
-        systemTitleWnd.Close();
+        jihuoWnd.Close();
         SetGameState(3);
         mainWindow.Open();
 		MiniMapManage.SetMimiMapVisible(false);

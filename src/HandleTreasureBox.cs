@@ -54,9 +54,9 @@ public class HandleTreasureBox : MonoBehaviour {
             int tempProba=0;
             int tempCount = 0;
             int tempIndex=0;
-            // Next's upper bound is exclusive, so money ranges over lestMoney-1..mostMoney; values
+            // Next's upper bound is exclusive, so money ranges over lestMoney..mostMoney; values
             // of 0 or less add no money.
-            money = rand.Next(boxdata.lestMoney-1,boxdata.mostMoney+1);
+            money = rand.Next(boxdata.lestMoney,boxdata.mostMoney+1);
             boxitems = new ArrayList();
             // Each of the four groups has its own roll of 0..99, so proba 25 is a 25% chance; at
             // most one item per group.
@@ -144,6 +144,8 @@ public class HandleTreasureBox : MonoBehaviour {
             Main.actorMgr.GetCurControlActor().moveCtrl.Look(target);
             Main.actorMgr.GetCurControlActor().aniCtrl.Play("kaixiang");
             animation.Play();
+            // The loot shows when the open clip ends (an animation event in the scene).
+            Invoke("DisplayItemsOnUI", animation["open"].length);
         }
     }
     /// <summary>

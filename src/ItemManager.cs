@@ -181,9 +181,8 @@ public class ItemManager
         foreach (KeyValuePair<int, Item> kvp in slItem)
         {
             Item item = kvp.Value;
-            // Removal is tested against slMailItem, not slRealItem. A prize ID that is absent from
-            // the mail list is dropped, and the loop below then re-adds it if it is in slRealItem.
-            if (item.eType == ItemType.RealItem && slMailItem.ContainsKey(item.nID) == false)
+            // A prize the server no longer lists is dropped.
+            if (item.eType == ItemType.RealItem && slRealItem.ContainsKey(item.nID) == false)
             {
                 arrRemoveIDList.Add(item.nID);
             }

@@ -1,5 +1,7 @@
+using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 //任务文本: the packs in StreamingAssets/TaskInfo, one "key=value" a line as in UIWindowChinese
 public class LanguageManager
@@ -7,6 +9,24 @@ public class LanguageManager
 	private Hashtable texts = new Hashtable();
 	//包名 -> the keys it brought, so a pack loaded again replaces its own texts
 	private Hashtable packKeys = new Hashtable();
+
+	//every pack in StreamingAssets/TaskInfo but the UI texts (Localization's); they load one by one
+	public void TaskLoadToPack()
+	{
+		string folder = Application.dataPath + "/StreamingAssets/TaskInfo";
+		if (!Directory.Exists(folder))
+		{
+			return;
+		}
+		foreach (string file in Directory.GetFiles(folder, "*.ABdata"))
+		{
+			string name = Path.GetFileNameWithoutExtension(file);
+			if (name != "UIWindowChinese")
+			{
+				Main.assetMgr.LoadTaskInfo(name);
+			}
+		}
+	}
 
 	public void LoadAnTxTEx(string text, string packName)
 	{

@@ -153,7 +153,8 @@ public class MainWindow : MonoBehaviour
   		return;
   	}
 
-  	if(eType == UIUpdateDataType.HeroInfo)
+  	// All (the bUpdateUI refresh, the death window) redraws the hero panels too.
+  	if(eType == UIUpdateDataType.HeroInfo || eType == UIUpdateDataType.All)
   	{
   		uiMajorInfo.Display();
 			uiMinorInfo.Display();

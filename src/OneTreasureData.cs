@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// 宝箱表的一行: money in [lestMoney-1, mostMoney]; group n gives one of itemsN (count countsN) with probaN percent
+// 宝箱表的一行: money in [lestMoney, mostMoney]; group n gives one of itemsN (count countsN) with probaN percent
 [System.Serializable]
 public class OneTreasureData
 {

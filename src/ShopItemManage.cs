@@ -554,17 +554,16 @@ public class ShopItemManage : MonoBehaviour
     //清空背包道具
     public void ClearItemData(int index)
     {
-        int tempCount = 0;
-        foreach (DictionaryEntry dic in itemList)
+        for (int i = 0; i < itemList.Count; i++)
         {
-            OneShopItemData tempData = (OneShopItemData)dic.Value;
+            OneShopItemData tempData = (OneShopItemData)itemList[i];
             tempData.itemTypeLa.text = string.Empty;
             tempData.itemNameLa.text = string.Empty;
             tempData.itemNumObj.InitNumUI(0);
             tempData.itemIconSp.enabled = false;
-            // The first index slots are shown and the rest hidden; the order is the hashtable's,
-            // not by key.
-            if (tempCount < index)
+            // The slots keyed below index are shown and the rest hidden (by key, not by the
+            // hashtable's order, which .NET enumerates backwards).
+            if (i < index)
             {
                 tempData.itemObj.SetActive(true);
             }
@@ -572,7 +571,6 @@ public class ShopItemManage : MonoBehaviour
             {
                 tempData.itemObj.SetActive(false);
             }
-            tempCount++;
         }
     }
 }

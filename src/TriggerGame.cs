@@ -105,6 +105,7 @@ public class TriggerGame{
             }
             else if (condition.succeedLevel == true)//可以通关（车轮战为最后一关） 
             {
+                Main.taskMgr.curNodeId = condition.ntid;
                 gotoTask();
                 break;
             }

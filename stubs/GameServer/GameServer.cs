@@ -30,7 +30,7 @@ public class GameServer
 	}
 
 	// Net shop goods: item id and price in premium currency.
-	static readonly int[][] s_goods = { new[] { 4443, 10 } };
+	static readonly int[][] s_goods = { new[] { 9001, 10 } };
 
 	TcpListener m_listener;
 	readonly List<Client> m_clients = new List<Client>();

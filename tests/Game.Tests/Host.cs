@@ -11,6 +11,7 @@ public abstract class HostTest : IDisposable
 	protected HostTest()
 	{
 		UnityHost.Reset();
+		FreshStatics();
 		UnityHost.SetDataFolder(Path.Combine(RepoRoot(), "Assets"));
 		UnityHost.SetSaveFolder(saveFolder);
 	}
@@ -21,6 +22,45 @@ public abstract class HostTest : IDisposable
 		if (Directory.Exists(saveFolder))
 			Directory.Delete(saveFolder, true);
 	}
+
+	// The game's static state as a new process has it: every static field of the game's classes back to its
+	// default, then the static initialisers run again.
+	static void FreshStatics()
+	{
+		// first every class as a running game has it (touching a field below would run its initialiser too early)
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Main).TypeHandle);
+		foreach (Type t in typeof(Main).Assembly.GetTypes())
+			if (!t.ContainsGenericParameters)
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+		foreach (Type t in typeof(Main).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters)
+				continue;
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly)
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		}
+		// Main's first: the others' initialisers use its managers
+		RunInitialiser(typeof(Main));
+		foreach (Type t in typeof(Main).Assembly.GetTypes())
+			if (t != typeof(Main) && !t.ContainsGenericParameters && t.TypeInitializer != null)
+				RunInitialiser(t);
+	}
+
+	// Calls a type's initialiser code again (ConstructorInfo.Invoke runs it only once per process on .NET)
+	static void RunInitialiser(Type t)
+	{
+		System.Reflection.Emit.DynamicMethod m = new System.Reflection.Emit.DynamicMethod("cctor", typeof(void), Type.EmptyTypes, typeof(HostTest).Module, true);
+		System.Reflection.Emit.ILGenerator il = m.GetILGenerator();
+		il.Emit(System.Reflection.Emit.OpCodes.Ldc_I8, (long)t.TypeInitializer.MethodHandle.GetFunctionPointer());
+		il.Emit(System.Reflection.Emit.OpCodes.Conv_I);
+		il.EmitCalli(System.Reflection.Emit.OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
+		il.Emit(System.Reflection.Emit.OpCodes.Ret);
+		((Action)m.CreateDelegate(typeof(Action)))();
+	}
+
+	// The game started as the host starts it, up to its main menu.
+	protected static void BootToMenu() { Program.BootToMenu(); }
 
 	public static string RepoRoot()
 	{

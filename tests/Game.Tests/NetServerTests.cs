@@ -1,10 +1,9 @@
 using System;
 using System.IO;
-using System.Net.Sockets;
-using System.Text;
-using LitJson;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using LitJson;
 
 // The game server stand-in on 127.0.0.1 at the port of Assets/setting.ini, once for a test class.
 public class NetServerFixture : IDisposable
@@ -19,156 +18,96 @@ public class NetServerFixture : IDisposable
 	public void Dispose() { server.Stop(); }
 }
 
-// The client's request packages (JXPackage) and settings (JXNetConfig) against the game server stand-in.
+// The network jobs (issue 10): the game booted while the server stand-in runs, through JXNetManager's own code.
 public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 {
-	public NetServerTests() { JXNetConfig.Init(); }
+	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-	static TcpClient Connect()
+	public NetServerTests()
 	{
-		TcpClient c = new TcpClient(JXNetConfig.ipServer, JXNetConfig.portServer);
-		c.ReceiveTimeout = 5000;
-		return c;
+		BootToMenu();
 	}
 
-	static void Send(TcpClient c, int type, byte[] pos, byte[] data)
+	public override void Dispose()
 	{
-		byte[] f = new byte[8 + pos.Length + data.Length];
-		BitConverter.GetBytes(f.Length).CopyTo(f, 0);
-		BitConverter.GetBytes(type).CopyTo(f, 4);
-		pos.CopyTo(f, 8);
-		data.CopyTo(f, 8 + pos.Length);
-		c.GetStream().Write(f, 0, f.Length);
+		Main.netMgr.GameSocket.CloseConnection();
+		Main.netMgr.ChatSocket.CloseConnection();
+		base.Dispose();
 	}
 
-	static void SendJson(TcpClient c, JsonData jd) { Send(c, 0, Encoding.UTF8.GetBytes(jd.ToJson()), new byte[0]); }
-
-	static JsonData ReceiveJson(TcpClient c)
+	// Replies come on the sockets' own threads: frames until the condition holds (at most ~10 s).
+	static bool RunUntil(Func<bool> done)
 	{
-		int type;
-		byte[] f = Receive(c, out type);
-		Assert.Equal(0, type);
-		return JsonMapper.ToObject(Encoding.UTF8.GetString(f, 8, f.Length - 8));
+		for (int i = 0; i < 600 && !done(); i++)
+			UnityHost.RunFrame();
+		return done();
 	}
 
-	static byte[] Receive(TcpClient c, out int type)
-	{
-		byte[] head = new byte[8];
-		c.GetStream().ReadExactly(head, 0, 8);
-		type = BitConverter.ToInt32(head, 4);
-		byte[] f = new byte[BitConverter.ToInt32(head, 0)];
-		head.CopyTo(f, 0);
-		c.GetStream().ReadExactly(f, 8, f.Length - 8);
-		return f;
-	}
+	static object Field(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
+	static GameObject Panel(string name) { return GameObject.Find("UI Root").transform.Find(name).gameObject; }
+	static string Prompt() { return (string)Field(Field(FightUIInterface.uiInterface, "timeText"), "mTexts"); }
 
-	// As the client decodes: slot i holds the offset of the value.
-	static int Slot(byte[] f, int i) { return BitConverter.ToInt32(f, BitConverter.ToInt32(f, 8 + 4 * i)); }
-
-	static JsonData ListReply(byte[] f)
+	[Fact]
+	public void ServerListFetchedAtStartThenLoginWindow()
 	{
-		string text = Encoding.UTF8.GetString(f, BitConverter.ToInt32(f, 16), Slot(f, 1));
-		return JsonMapper.ToObject(text.Replace("\"", "'"));
-	}
-
-	static byte[] Ask(int type, byte[] pos, byte[] data)
-	{
-		using (TcpClient c = Connect())
+		foreach (ServerIpPort[] kind in new[] { JXNetConfig.LoginServers, JXNetConfig.GameServers, JXNetConfig.ChatServers })
 		{
-			Send(c, type, pos, data);
-			int got;
-			byte[] f = Receive(c, out got);
-			Assert.Equal(type, got);
-			return f;
+			Assert.Equal("127.0.0.1", kind[0].serverIP);
+			Assert.Equal(JXNetConfig.portServer, kind[0].serverPort);
 		}
-	}
-
-	static byte[] AskItem(int type, uint id, uint n)
-	{
-		JXPackage.UseItemPackage p = new JXPackage.UseItemPackage(id, n, 5);
-		p.GenerateBuffer(type, JXNetUtils.BuildRandomSeqence(1, 5));
-		return Ask(type, p.posBuffer, p.dataBuffer);
-	}
-
-	static int AskAccount(int type)
-	{
-		JXPackage.ActivationAndReg p = new JXPackage.ActivationAndReg("player", "secret", "ABCDE12345FGHIJ", 0, 5);
-		p.GenerateBuffer(type, JXNetUtils.BuildRandomSeqence(1, 12));
-		return Slot(Ask(type, p.posBuffer, p.dataBuffer), 0);
+		// no saved account: the login window, not the menu
+		Assert.True(Panel("NetDengLuWindow").activeSelf);
+		Assert.False(Panel("EnterGameButtonPanel").activeSelf);
 	}
 
 	[Fact]
-	public void ServerListPointsAtTheSettingsServer()
+	public void LoginIsRefused()
 	{
-		Assert.Equal("127.0.0.1", JXNetConfig.ipServer);
-		Assert.Equal("", JXNetConfig.userAccount + JXNetConfig.userPass + JXNetConfig.activateKey);
-		JsonData list = ListReply(AskItem(12, 0, 0));
-		foreach (string kind in new[] { "GameLogin", "Game", "Chat" })
-		{
-			Assert.Equal("127.0.0.1", list[kind][0]["ip"].ToString());
-			Assert.Equal(JXNetConfig.portServer, int.Parse(list[kind][0]["port"].ToString()));
-		}
+		DengLuZhuCeWindow wnd = Panel("NetDengLuWindow").GetComponent<DengLuZhuCeWindow>();
+		((UIInput)Field(wnd, "userInput")).text = "player";
+		((UIInput)Field(wnd, "passwordInput")).text = "secret";
+		foreach (UIInput box in Panel("NetDengLuWindow").transform.Find("DengLuUI/JiHuoMaUI/InputGrid").GetComponentsInChildren<UIInput>())
+			box.text = "ABCDE";
+		wnd.OnClickDengLu(null);
+		string refusal = Localization.Localize("GameTip-badactkey");
+		Assert.True(RunUntil(() => Prompt() == refusal));
+		Assert.Equal("player", JXNetConfig.userAccount);
+		Assert.True(Panel("NetDengLuWindow").activeSelf);
+		Assert.False(Main.netMgr.loginFlag);
 	}
 
 	[Fact]
-	public void ShopListsGoods()
+	public void ChatRoundTrip()
 	{
-		JsonData goods = ListReply(AskItem(3, 0, 0));
-		Assert.True(goods.IsArray && goods.Count > 0);
-		Assert.True(int.Parse(goods[0]["nub"].ToString()) > 0);
+		GameObject chat = GameObject.Find("ChatUI");
+		chat.transform.Find("ChatWindow/ChatInput").GetComponent<UIInput>().text = "大家好";
+		UIEventListener.Get(chat.transform.Find("ChatWindow/SendButton").gameObject).onClick(null);
+		UILabel shown = chat.transform.Find("ChatWindow/ChatLabel").GetComponent<UILabel>();
+		Assert.True(RunUntil(() => shown.text.Contains("大家好")));
 	}
 
 	[Fact]
-	public void PurchaseAndUseAnswerUnpaid()
+	public void NetShopListsServerGoodsAndPurchaseIsUnpaid()
 	{
-		foreach (int type in new[] { 2, 1, 4 })
-		{
-			byte[] f = AskItem(type, 4443, 1);
-			Assert.Equal(0, Slot(f, 0));
-			Assert.Equal(4443, Slot(f, 3));
-			Assert.Equal(0, Slot(f, 4));
-		}
-	}
-
-	[Fact]
-	public void LicenceChecksAreRefused()
-	{
-		Assert.Equal(3, AskAccount(5));   // activation: bad key
-		Assert.Equal(7, AskAccount(6));   // login check: not activated
-		Assert.Equal(2, AskAccount(8));   // user check: no such user
-		Assert.Equal(3, AskAccount(10));  // deactivation: bad key
-		JXPackage.SecondActivationPackage p = new JXPackage.SecondActivationPackage(5, "ABCDE12345FGHIJ");
-		p.GenerateBuffer(7, JXNetUtils.BuildRandomSeqence(1, 5));
-		Assert.Equal(3, Slot(Ask(7, p.posBuffer, p.dataBuffer), 0));
-	}
-
-	[Fact]
-	public void WorldChatIsRelayedToEveryone()
-	{
-		using (TcpClient a = Connect())
-		using (TcpClient b = Connect())
-		{
-			foreach (TcpClient c in new[] { a, b })
-			{
-				JsonData login = new JsonData();
-				login["type"] = "chatLogin";
-				login["uid"] = 5;
-				SendJson(c, login);
-				Assert.Equal("success", ReceiveJson(c)["state"].ToString());
-			}
-			JsonData line = new JsonData();
-			line["type"] = "worldChat";
-			line["userName"] = "";
-			line["message"] = "大家好";
-			line["userType"] = 1;
-			SendJson(a, line);
-			foreach (TcpClient c in new[] { a, b })
-			{
-				JsonData got = ReceiveJson(c);
-				Assert.Equal("worldChat", got["type"].ToString());
-				Assert.Equal("大家好", got["message"].ToString());
-				Assert.Equal("1", got["userType"].ToString());
-			}
-		}
+		Main.netMgr.GetShopItemsFromServer();
+		Assert.True(RunUntil(() => Main.netMgr.GetShopData() != null));
+		JsonData good = Main.netMgr.GetShopData()[0];
+		// behind the gate: the first scene, until its entry sends the user check (answered two frames later at the soonest)
+		Panel("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		Assert.True(RunUntil(() => GameObject.Find("SceneInitControl").GetComponent<SceneInitControl>().state == SceneInitState.Finish));
+		// the net shop NPC's window (the hub's way in waits for the opening talk, which the refusal cuts short)
+		NetShopWindows shop = (NetShopWindows)Field(FightUIInterface.uiInterface, "netShop");
+		shop.Open(FightUIInterface.netShopNpcID);
+		OneItemDragEvent slot = shop.transform.Find("TopAnchor/BuyItemUI/ItemListUI/ShopSlot000/ItemIconUI").GetComponent<OneItemDragEvent>();
+		Assert.Equal((int)good["nub"], slot.GetItemData().itemID);
+		Assert.Equal((int)good["price"], slot.GetItemData().itemPrice);
+		// a double-click on it, then the dialog's confirmation: the server answers unpaid
+		UIEventListener.Get(slot.gameObject).onDoubleClick(slot.gameObject);
+		GameObject buy = ShopAlertManage.myShopAlert.transform.Find("ShopBuyAlert/BuyButton").gameObject;
+		UIEventListener.Get(buy).onClick(buy);
+		Assert.True(RunUntil(() => UnityHost.Log.Exists(l => l.Contains("购买物品失败"))));
+		Assert.Null(Main.itemMgr.GetItem((int)good["nub"]));
+		Assert.Equal(0, Main.itemMgr.GetGold());
+		Assert.False(Main.netMgr.loginFlag);
 	}
 }

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// 当前任务列表: the title and step text of each task in progress.
+/// </summary>
+public class CurrentTaskManage : MonoBehaviour
+{
+	private UILabel titleLabel;
+	private UILabel msgLabel;
+
+	public void InitAwake()
+	{
+		titleLabel = transform.Find("TaskTitle").GetComponent<UILabel>();
+		msgLabel = transform.Find("TaskMsg").GetComponent<UILabel>();
+	}
+
+	public void Display()
+	{
+		string titles = string.Empty;
+		string msgs = string.Empty;
+		foreach (TaskSaveData sd in Main.taskMgr.GetCurTaskSave())
+		{
+			if (sd.isPastDue)
+			{
+				continue;
+			}
+			titles += Main.languageMgr.GetText(sd.taskTitle) + " " + Main.languageMgr.GetText(sd.partTitle) + "\n";
+			msgs += Main.languageMgr.GetText(sd.partMsg) + "\n";
+		}
+		titleLabel.text = titles.TrimEnd('\n');
+		msgLabel.text = msgs.TrimEnd('\n');
+	}
+}

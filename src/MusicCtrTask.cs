@@ -1,0 +1,6 @@
+// 音乐节点类型: BgControl plays a background track
+public enum MusicCtrTask
+{
+	None,
+	BgControl,
+}

@@ -1,0 +1,7 @@
+// 实物道具: a prize from the server, with its name and count
+public class RealItemInfo
+{
+	public int nID;
+	public int nNum;
+	public string strName = string.Empty;
+}

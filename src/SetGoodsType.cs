@@ -1,0 +1,9 @@
+// 物品节点的操作
+public enum SetGoodsType
+{
+	GetGoods,
+	DeductGoods,
+	SetBlood,
+	AddExp,
+	UseGood,
+}

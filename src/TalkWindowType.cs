@@ -1,0 +1,7 @@
+// 对话框状态
+public enum TalkWindowType
+{
+	none,
+	talk,
+	option,
+}

@@ -1,0 +1,444 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Tasks, dialogue and puzzles (issue 7): a new game runs the shipped quest; small parts built here run through TaskManager.
+public class TasksTests : HostTest
+{
+	// A new game behind the licence gate: entering the first scene starts the shipped quest's first part.
+	public TasksTests()
+	{
+		BootToMenu();
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		Run(1f);
+	}
+
+	// A story jump to the level; its objects are there before the level's entry binds them.
+	static void LoadLevel(string name, System.Action objects)
+	{
+		Main.sceneMgr.LoadScene(name, "1", true);
+		while (Application.loadedLevelName != name)
+		{
+			UnityHost.RunFrame();
+		}
+		objects();
+		Run(3f);
+		Assert.Equal(name, Application.loadedLevelName);
+	}
+
+	static void KillEnemies()
+	{
+		Actor hero = Main.actorMgr.GetMajor();
+		Assert.Contains(Main.actorMgr.arrFightActor.ToArray(), a => ((Actor)a).attrCtrl.IsEnemy(hero));
+		foreach (Actor enemy in Main.actorMgr.arrFightActor.ToArray())
+		{
+			if (enemy.attrCtrl.IsEnemy(hero))
+			{
+				enemy.attrCtrl.ChangeAttribute(AttributeType.HP, -99999, true);
+			}
+		}
+		Run(0.5f);
+	}
+
+	// The part waits for the level, then runs the scene model node that opens the way.
+	static void AddLevelTask(SceneName scene, SceneModel model)
+	{
+		MainTaskNode fight = Node("101", TaskNodeType.Fight, "");
+		fight.conditions.Add(new FightCondition { type = Endfight.level, ntid = "102" });
+		MainTaskNode open = new MainTaskNode { id = "102", nodeType = TaskNodeType.ModelControl, scenename = scene, scenemodel = model };
+		AddTask("102", new[] { "2001" }, fight, open);
+		Start("102-2001");
+	}
+
+	static T Table<T>(string name) where T : Object
+	{
+		return new WWW("file://" + Application.dataPath + "/StreamingAssets/DataFolder/" + name + ".assetbundle").assetBundle.mainAsset as T;
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static T Talk<T>(string path) where T : Component
+	{
+		return GameObject.Find("UI Root").transform.Find("TalkPanel/" + path).GetComponent<T>();
+	}
+
+	static TaskManager Mgr { get { return Main.taskMgr; } }
+
+	static void Start(string id) { Mgr.StartTask(new List<string> { id }); }
+
+	static bool CanStart(string id) { return Mgr.CheckWhetherTask(new List<string> { id }); }
+
+	// Both lines of node 101 are shown (3 s each), then the options of node 102.
+	static void TalkToOptions()
+	{
+		if (!Mgr.taskStatus)
+		{
+			Start("101-1001");
+		}
+		Assert.True(Mgr.taskStatus);
+		Assert.Equal(GameStateManager.GameState.Talking, Main.stateMgr.getCurrState());
+		Assert.True(Talk<Transform>("").gameObject.activeSelf);
+		Run(6.5f);
+		Assert.Equal("去找赵鹤仙。", Option(0).text);
+		Assert.Equal("再歇一会儿。", Option(1).text);
+		Assert.Equal("赵鹤仙说过会在前面等我。", Talk<UILabel>("PreTalkUI/Label").text);
+		Run(0.4f);
+	}
+
+	static UILabel Option(int i) { return Talk<UILabel>("TalkOption/TalkOpt" + i + "/MyTalkLabel"); }
+
+	static void Click(int i)
+	{
+		GameObject bg = Talk<Transform>("TalkOption/TalkOpt" + i + "/NormalBG").gameObject;
+		UIEventListener.Get(bg).onClick(bg);
+	}
+
+	// The player turns the shipped quest down, so nothing runs.
+	static void Idle()
+	{
+		TalkToOptions();
+		Click(1);
+		Assert.False(Mgr.taskStatus);
+	}
+
+	static MainTaskNode Node(string id, TaskNodeType type, string next) { return new MainTaskNode { id = id, nodeType = type, nextid = next }; }
+
+	static MainTaskNode Wait(string id, float time, string next)
+	{
+		MainTaskNode node = Node(id, TaskNodeType.screenOrtime, next);
+		node.times = time;
+		return node;
+	}
+
+	// A task of the given parts, the first part holding the nodes.
+	static void AddTask(string id, string[] parts, params MainTaskNode[] nodes)
+	{
+		BigTaskData big = new BigTaskData { id = id, posnum = 2 };
+		foreach (string p in parts)
+		{
+			big.allParts.Add(new MainTaskData { id = p });
+		}
+		big.allParts[0].nodeList.AddRange(nodes);
+		Mgr.AddTaskChain(new List<BigTaskData> { big });
+	}
+
+	[Fact]
+	public void NewGameRunsTheShippedQuestNodeByNode()
+	{
+		// refusing quits the part, which can then be taken again
+		Idle();
+		Assert.False(Mgr.CheckFinishTask("101", "1001"));
+		Assert.False(CanStart("101-1002"));
+		TalkToOptions();
+		Click(0);
+		// the option's favorability for ZhaoHeXian (4), then the goods node gives two 2001
+		Assert.Equal(5, Main.actorMgr.GetFavorability(FavorabilityType.ZhaoHeXian));
+		Assert.True(Main.itemMgr.HaveItem(2001, 2));
+		Assert.True(Mgr.taskStatus);
+		Run(1.1f);
+		Assert.False(Mgr.taskStatus);
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+		Assert.True(Mgr.CheckFinishTask("101", "1001"));
+		Assert.Equal("1002", Assert.Single(Mgr.GetZhuTaskSave()).partid);
+	}
+
+	[Fact]
+	public void CheatSetsThePartAndFightWaitResumesAtItsNode()
+	{
+		Idle();
+		GameObject panel = new GameObject("CheatTask");
+		UIInput input = Child<UIInput>(panel, "TaskInput");
+		CheatTask cheat = panel.AddComponent<CheatTask>();
+		cheat.InitAwake();
+		input.text = "101-1002";
+		cheat.StartAddTask(0);
+		Assert.True(CanStart("101-1002"));
+		Assert.False(CanStart("101-1001"));
+
+		// the fight node ends the run; its time condition (2 s) resumes the part at node 102
+		Start("101-1002");
+		Assert.False(Mgr.taskStatus);
+		Assert.True(Mgr.fightConditionCheck);
+		Assert.False(CanStart("101-1002"));
+		Run(1f);
+		Assert.False(Mgr.taskStatus);
+		Run(1.1f);
+		Assert.True(Mgr.taskStatus);
+		Run(0.6f);
+		Assert.False(Mgr.taskStatus);
+		Assert.True(Mgr.CheckFinishTask("101", "1002"));
+		Assert.Empty(Mgr.GetZhuTaskSave());
+		Assert.False(Mgr.fightConditionCheck);
+	}
+
+	[Fact]
+	public void JoinedSuccessorsRunTogetherAndJumpPicksThePart()
+	{
+		Idle();
+		AddTask("102", new[] { "2001", "2002", "2003" },
+			Node("101", TaskNodeType.ConCurrent, "102-103"), Wait("102", 0.5f, ""), Wait("103", 1.5f, "104"),
+			Node("104", TaskNodeType.Tiaozhuan, "2003"));
+		Start("102-2001");
+		Run(0.7f);
+		Mgr.GoNext("102", "");
+		Assert.True(Mgr.taskStatus);
+		Run(1f);
+		Assert.False(Mgr.taskStatus);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.True(CanStart("102-2003"));
+		Assert.False(CanStart("102-2002"));
+	}
+
+	[Fact]
+	public void ConditionGatesTheFirstPart()
+	{
+		Idle();
+		OneTaskConditionData done1001 = Table<TaskConditionData>("TaskCondition").AllTaskConditionDt[0];
+		done1001.id = "7";
+		done1001.finishZhiTaskId = "101-1001";
+		Mgr.checkCondition.InitCondition(new List<OneTaskConditionData> { done1001 });
+		AddTask("501", new[] { "5001" }, Wait("101", 0f, ""));
+		Mgr.getBigtaskObj("501").allParts[0].conditionId = "7";
+		Assert.False(CanStart("501-5001"));
+		Assert.Null(Mgr.getBigtaskObj("999"));
+		Mgr.AddTestFinishTask("101", "1001");
+		Assert.True(CanStart("501-5001"));
+		Assert.False(CanStart("501"));
+		Assert.False(CanStart("501-5002"));
+	}
+
+	[Fact]
+	public void JoiningRaisesFavorabilityWhichPicksTheBranch()
+	{
+		Idle();
+		MainTaskNode join = new MainTaskNode { id = "101", nodeType = TaskNodeType.TalkOption, addFdtype = TalkOptionAddType.joinTeam,
+			nextid = "104", npcFdValues = new List<string> { "4|3" } };
+		MainTaskNode compare = Node("104", TaskNodeType.FriendlyCompare, "103");
+		compare.Favorability.Add(new FriendsValue { nxtnodeid = "102",
+			requirement = new List<Requirement> { new Requirement { type = "0", firistid = "4", haogan = "10" } } });
+		AddTask("102", new[] { "2001" }, join, compare, Wait("102", 0f, ""), Node("103", TaskNodeType.Quit, ""));
+		Start("102-2001");
+		Assert.False(Mgr.taskStatus);
+		Assert.False(Mgr.CheckFinishTask("102", "2001"));
+		Main.actorMgr.ChangeFavorability(FavorabilityType.ZhaoHeXian, 4);
+		Start("102-2001");
+		Run(0.1f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.Equal(10, Main.actorMgr.GetFavorability(FavorabilityType.ZhaoHeXian));
+	}
+
+	[Fact]
+	public void SolvedLevelResumesAtTheConditionsNode()
+	{
+		Idle();
+		MainTaskNode fight = Node("101", TaskNodeType.Fight, "");
+		fight.conditions.Add(new FightCondition { type = Endfight.level, ntid = "102" });
+		AddTask("102", new[] { "2001" }, fight, Wait("102", 0f, ""));
+		Start("102-2001");
+		Run(0.5f);
+		Assert.False(Mgr.taskStatus);
+		Assert.False(Mgr.CheckFinishTask("102", "2001"));
+		// a node left from an earlier resume must not be where the level resumes
+		Mgr.curNodeId = "101";
+		Mgr.FinishLevel();
+		Run(0.2f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+	}
+
+	[Fact]
+	public void SkippedStoryPassesTalkAndWaitForOneRun()
+	{
+		Idle();
+		Mgr.breakTaskCs.SetBreakType(BreakTaskType.Skip);
+		Start("101-1001");
+		UnityHost.RunFrame();
+		Assert.Equal("去找赵鹤仙。", Option(0).text);
+		Run(0.4f);
+		Click(0);
+		Assert.True(Mgr.CheckFinishTask("101", "1001"));
+		Assert.Equal(BreakTaskType.None, Mgr.breakTaskCs.getBreakType());
+	}
+
+	[Fact]
+	public void VerseAnswerPicksTheBranch()
+	{
+		Idle();
+		MainTaskNode answer = new MainTaskNode { id = "101", nodeType = TaskNodeType.Answer, firstid = "102", secondid = "103",
+			allNodeStr = "101_1001_101~1", allNodeStr2 = "101_1001_102~1" };
+		AddTask("102", new[] { "2001" }, answer, Wait("102", 0f, ""), Node("103", TaskNodeType.Quit, ""));
+		Start("102-2001");
+		TaskShiCiSelected verse = GameObject.Find("TaskTalkUI").GetComponent<TaskShiCiSelected>();
+		UIInput input = verse.GetComponentInChildren<UIInput>();
+		input.text = "再歇一会儿。";
+		verse.SureOnClick();
+		Assert.False(Mgr.CheckFinishTask("102", "2001"));
+		Start("102-2001");
+		Assert.True(verse.gameObject.activeSelf);
+		input.text = " 去找赵鹤仙。";
+		verse.SureOnClick();
+		Run(0.1f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+	}
+
+	[Fact]
+	public void NpcBubbleSpeaksItsLinesThenGoes()
+	{
+		Main.actorMgr.CreateActor(new Vector3(0f, 0f, 5f), 10200, 0, 0, "npc10200");
+		List<int> chat = new List<int> { 2 };
+		Assert.True(Main.chat.CheckChat(chat));
+		Assert.False(Main.chat.CheckChat(new List<int> { 99 }));
+		Main.chat.StarChat(chat);
+		UnityHost.RunFrame();
+		NpcTalkAutoWindowTest bubble = Main.uiMgr.windowpanel.GetComponentInChildren<NpcTalkAutoWindowTest>();
+		Assert.Equal("此地不宜久留。", bubble.text.text);
+		Assert.False(Main.chat.CheckChat(chat));
+		Run(3.1f);
+		Assert.Equal("走吧。", bubble.text.text);
+		Run(3.2f);
+		Assert.True(bubble == null);
+		Assert.True(Main.chat.CheckChat(chat));
+	}
+
+	[Fact]
+	public void TaskWindowListsPartsThatGoThroughTheArchive()
+	{
+		Idle();
+		Mgr.AddTestFinishTask("101", "1001");
+		Mgr.AddTestTask("101", "1002");
+		TaskArchive saved = (TaskArchive)Main.DeepClone(Mgr.getTaskData());
+		Mgr.setTaskData(null);
+		Assert.False(CanStart("101-1002"));
+		Mgr.setTaskData(saved);
+		// Q opens the task window
+		UnityHost.SetKey(KeyCode.Q, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(KeyCode.Q, false);
+		GameObject panel = GameObject.Find("TaskPanel");
+		Assert.Equal("初入天人教 总坛之战", panel.transform.Find("CurrentTaskUI/TaskTitle").GetComponent<UILabel>().text);
+		panel.GetComponent<TaskWindow>().SetTaskActive();
+		Assert.Equal("初入天人教 总坛醒来", panel.transform.Find("FinishTaskUI/TaskTitle").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void NpcClickChatsAndAreaEntryStartsTheQuest()
+	{
+		Idle();
+		Actor hero = Main.actorMgr.GetMajor();
+		Actor npc = Main.actorMgr.CreateActor(hero.moveCtrl.GetPosition() + Vector3.forward, 10200, 0, 0, "npc10200");
+		ActorTriggerTask trigger = npc.GetObject().AddComponent<ActorTriggerTask>();
+		trigger.taskid.Add("101-1002");
+		trigger.ChatIdLst.Add(2);
+		Assert.True(trigger.IsCanJiaoHu());
+		trigger.TriggerTask();
+		Assert.False(Mgr.taskStatus);
+		Assert.False(Main.chat.CheckChat(trigger.ChatIdLst));
+		TaskPosAreaData area = new GameObject("Area").AddComponent<TaskPosAreaData>();
+		area.taskid.Add("101-1001");
+		area.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>());
+		Assert.False(Mgr.taskStatus);
+		area.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
+		Assert.True(Mgr.taskStatus);
+		Assert.False(trigger.IsCanJiaoHu());
+	}
+
+	[Fact]
+	public void BlackScreenNarrationShowsTextThenGoesOn()
+	{
+		Idle();
+		MainTaskNode card = Node("101", TaskNodeType.NewTalk, "");
+		card.allNodeStr = "101~2";
+		card.times = 1f;
+		AddTask("102", new[] { "2001" }, card);
+		Start("102-2001");
+		Run(3.2f);
+		Assert.Equal("在总坛里四处看看。", GameObject.Find("TweenScreen(Clone)").transform.Find("Camera/Panel/CenterLabel").GetComponent<UILabel>().text);
+		Assert.True(Mgr.taskStatus);
+		Run(1.2f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+	}
+
+	[Fact]
+	public void StagingMovesTheHeroAndGivesTheCameraBackAtTheEnd()
+	{
+		Idle();
+		MainTaskNode move = Node("101", TaskNodeType.Move, "102");
+		move.NpcMoveList.Add(new NpcMove { Npcid = "10100", Pos = new Vector3(3f, 0f, 4f) });
+		MainTaskNode shot = Node("102", TaskNodeType.Camera, "");
+		shot.cameraAni = "TRJZT_Cam01";
+		AddTask("102", new[] { "2001" }, move, shot);
+		Start("102-2001");
+		Run(4f);
+		Assert.InRange(Vector3.Distance(Main.actorMgr.GetMajor().moveCtrl.GetPosition(), new Vector3(3f, 0f, 4f)), 0f, 0.5f);
+		// the shot holds the camera until its clip ends
+		Assert.Equal(CameraMode.None, Main.cameraMgr.GetCameraV());
+		Main.cameraMgr.BreakCameraAni();
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.Equal(CameraMode.Free, Main.cameraMgr.GetCameraV());
+	}
+
+	[Fact]
+	public void FiveDevicePuzzleRaisesTheBridge()
+	{
+		Idle();
+		LoadLevel("WuXianChi", () =>
+		{
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject.Find("01_Private/Path/ShiQiao/QiaoDun" + i);
+				GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0" + i).AddComponent<WXCMouseEvent>();
+			}
+		});
+		AddLevelTask(SceneName.WuXianChi, SceneModel.wxc_Qiao);
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0" + i).GetComponent<WXCMouseEvent>().LeftClicked();
+			Run(5.5f);
+			// each device sends two teams
+			KillEnemies();
+			KillEnemies();
+			Assert.Equal(i == 4, Main.leveMgr.WXC.GetSaveData().state == LevelState.finish);
+		}
+		// the task goes on once the five bridge pieces have risen one after another
+		Assert.True(Mgr.taskStatus);
+		Run(9f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.True(GameObject.Find("01_Private/Path/ShiQiao/QiaoDun4").transform.position.y > 3f);
+	}
+
+	[Fact]
+	public void EightSlabPuzzleOpensTheStoneDoor()
+	{
+		Idle();
+		LoadLevel("LuoYingZhen", () =>
+		{
+			for (int i = 0; i < 8; i++)
+			{
+				foreach (string effect in new[] { "LYZjg_chongfuguang_E", "LYZjg_CaiBo_E", "LYZjg_guanzi01" })
+				{
+					GameObject.Find("01_Private/Path/LYZ_jiguanzi0" + i + "/" + effect);
+				}
+			}
+		});
+		AddLevelTask(SceneName.LuoYingZhen, SceneModel.lyz_Men);
+		// a wrong slab sends the losing team and the count stays
+		Main.leveMgr.LYZ.SetMoveStone("LYZ_jiguanzi05");
+		Run(3f);
+		KillEnemies();
+		Assert.Equal(0, Main.leveMgr.LYZ.GetSaveData().curSBXuHao);
+		for (int i = 0; i < 8; i++)
+		{
+			Main.leveMgr.LYZ.SetMoveStone("LYZ_jiguanzi0" + i);
+			Run(3f);
+			KillEnemies();
+		}
+		Assert.Equal(LevelState.finish, Main.leveMgr.LYZ.GetSaveData().state);
+		Assert.True(Mgr.taskStatus);
+		Run(16f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+	}
+}
