@@ -27,8 +27,9 @@ public static class Program
 		"AttributePanel/3DRoleModel", "AttributePanel/NeiGongWindow", "AttributePanel/ActorList", "AttributePanel/HP", "AttributePanel/MP",
 		"AttributePanel/ZY", "AttributePanel/FontRoleNameSprite", "AttributePanel/RoleLevelLabel", "AttributePanel/AttributeUIList",
 		"AttributePanel/RightAttributeUIList", "AttributePanel/NeiGongButton", "AttributePanel/NeiLabel", "AttributePanel/Class2Attribute",
-		"ShopBossWnd/BtnGridListObj/BtnObj0/Label", "ShopBossWnd/BtnGridListObj/BtnObj1/Label", "ShopBossWnd/BtnGridListObj/BtnObj2/Label",
-		"NetShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot000" };
+		"ShopBossWnd/BtnGridListObj/Button0/Label", "ShopBossWnd/BtnGridListObj/Button1/Label", "ShopBossWnd/BtnGridListObj/Button2/Label",
+		"NetShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot000",
+		"RoleDeadWindow/DeadGrid/Image Button0", "RoleDeadWindow/DeadGrid/Image Button1", "RoleDeadWindow/DeadGrid/Image Button2" };
 
 	// The scene's singletons: windows that only their own Awake registers, by object name.
 	static readonly string[] s_singletonNames = { "NeiGongTip", "BagItemTip", "BuffTip", "WuGongTip", "SaveGamePop", "PopUpWindow", "LingWuSure", "ShopAlert" };
@@ -63,7 +64,7 @@ public static class Program
 				GameObject.Find(s_singletonNames[i]).GetComponent(s_singletons[i]);
 			// the shortcut bar's slots and the save window's, bound by scanning their parent (a save slot's button sprite is its child)
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
-				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i);
+				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;
 			for (int i = 0; i < 3; i++)
 				GameObject.Find("SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid" + i + "/Background").GetComponent<UISprite>();
 			// a bag slot; its icon holds the item atlas that icons are checked against

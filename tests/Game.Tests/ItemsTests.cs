@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -381,5 +382,80 @@ public class ItemsTests : HostTest
 		// picked once only
 		Main.dropItemMgr.PickDropBag(bag);
 		Assert.Equal(2, items.GetItem(2001).nNum);
+	}
+
+	[Fact]
+	public void Item4443RevivesTheDeadHero()
+	{
+		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -99999, true);
+		Run(1.5f);
+		GameObject relive = GameObject.Find("RoleDeadWindow/DeadGrid/Image Button1");
+		UIEventListener.Get(relive).onClick(relive);
+		Assert.True(hero.stateCtrl.IsDead());
+		items.ObtainItem(4443, 1);
+		UIEventListener.Get(relive).onClick(relive);
+		Assert.False(hero.stateCtrl.IsDead());
+		Assert.Equal(hero.attrCtrl.GetAttribute(AttributeType.MaxHP), hero.attrCtrl.GetAttribute(AttributeType.HP));
+		Assert.Null(items.GetItem(4443));
+		Assert.False(relive.activeInHierarchy);
+	}
+
+	// the new game's quest put off (its second option)
+	static void PutOffQuest()
+	{
+		Run(4f);
+		GameObject later = GameObject.Find("TalkPanel/TalkOption/TalkOpt1/NormalBG");
+		UIEventListener.Get(later).onClick(later);
+		Assert.False(Main.taskMgr.taskStatus);
+	}
+
+	static MainTaskNode Goods(string id, SetGoodsType t, string goods, string n, string next)
+	{
+		return new MainTaskNode { id = id, nodeType = TaskNodeType.Goods, goodstype = t, goodsid = goods, goodsnum = n, nextid = next, firstid = next, secondid = "5" };
+	}
+
+	static void AddTask(string id, params MainTaskNode[] nodes)
+	{
+		BigTaskData big = new BigTaskData { id = id, posnum = 2 };
+		big.allParts.Add(new MainTaskData { id = id + "1" });
+		big.allParts[0].nodeList.AddRange(nodes);
+		Main.taskMgr.AddTaskChain(new List<BigTaskData> { big });
+	}
+
+	[Fact]
+	public void ShortcutBarItemIsUsedByItsKey()
+	{
+		PutOffQuest();
+		items.ObtainItem(2001, 2);
+		bag.Display(Main.actorMgr.GetMajorMinorStatus(10100), 1, "bag");
+		GameObject from = bag.transform.Find("ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox").gameObject;
+		Transform bar = ((Component)GetField(GetField(FightUIInterface.uiInterface, "mainWindow"), "uiMajorInfo")).transform;
+		GameObject to = bar.Find("ItemContainer/ShortcutSlotObj3").gameObject;
+		from.SendMessage("OnDrag", Vector2.zero);
+		to.SendMessage("OnDrop", from);
+		Assert.Equal(2001, hero.shortcutCtrl.GetShortcutList()[3].item.nID);
+		UnityHost.SetKey(KeyCode.Alpha4, true);
+		UnityHost.RunFrame();
+		Assert.Equal(1, items.GetItem(2001).nNum);
+	}
+
+	[Fact]
+	public void TaskAtAShopNpcTakesItsItemGivesSilverAndBranchesOnLack()
+	{
+		PutOffQuest();
+		AddTask("901", Goods("1", SetGoodsType.DeductGoods, "7201", "1", "2"), Goods("2", SetGoodsType.GetGoods, "-1", "1500", "3"),
+			Goods("3", SetGoodsType.DeductGoods, "2001", "1", "4"), Goods("4", SetGoodsType.GetGoods, "3001", "9", ""),
+			Goods("5", SetGoodsType.DeductGoods, "-1", "-500", "6"), Goods("6", SetGoodsType.UseGood, "2001", "2", ""));
+		items.ObtainItem(7201, 1);
+		Main.actorMgr.CreateActor(hero.moveCtrl.GetPosition() + Vector3.forward, 40100, 0, 0, "").GetObject().AddComponent<ActorTriggerTask>().taskid.Add("901-9011");
+		FightUIInterface.OpenShopWindow(40100);
+		UnityHost.RunFrame();
+		GameObject handIn = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0");
+		UIEventListener.Get(handIn).onClick(handIn);
+		Assert.Null(items.GetItem(7201));
+		Assert.Equal(1000, items.GetMoney());
+		Assert.Null(items.GetItem(3001));
+		Assert.Equal(1, items.GetItem(2001).nNum);
+		Assert.True(Main.taskMgr.CheckFinishTask("901", "9011") && !handIn.activeInHierarchy);
 	}
 }
