@@ -72,10 +72,20 @@ public static class Program
 			// the hero's buff icons (a 9-letter prefix, then the index)
 			for (int i = 0; i < 8; i++)
 				GameObject.Find("MainPanel/MajorInfo/BuffGrid/OneBuffUI" + i);
-			// the hero's HP and MP bars show their numbers in digit sprites
-			foreach (string bar in new[] { "PlayerRedSlider", "PlayerBuleSlider" })
+			// a teammate's panel (its parts bound by name) and an enemy's panel, each with buff icons; the inner-power window's slots
+			foreach (string part in new[] { "RedSlider", "BlueSlider", "TeammateName", "TeammateHead", "NeiGongUI", "LevelLabel" })
+				GameObject.Find("MainPanel/TeammateTable/TeammateUI0/" + part);
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject.Find("MainPanel/TeammateTable/TeammateUI0/BuffGrid/OneBuffUI" + i);
+				GameObject.Find("MainPanel/EnemyGrid/EnemyInfo0/BuffGrid/OneBuffUI" + i);
+				GameObject.Find("AttributePanel/NeiGongWindow/NeiGongChilds/NeiGongList/NeiGongChild" + i);
+			}
+			// the hero's HP and MP bars, a teammate's MP bar and the attribute window's bars show their numbers in digit sprites
+			foreach (string bar in new[] { "MainPanel/MajorInfo/PlayerRedSlider", "MainPanel/MajorInfo/PlayerBuleSlider", "MainPanel/TeammateTable/TeammateUI0/BlueSlider",
+				"AttributePanel/HP", "AttributePanel/MP", "AttributePanel/ZY" })
 				for (int i = 0; i < 10; i++)
-					GameObject.Find("MainPanel/MajorInfo/" + bar + "/NumContainer/" + (i < 5 ? "Left" : "Right") + "NumGrid/Num" + i % 5);
+					GameObject.Find(bar + "/NumContainer/" + (i < 5 ? "Left" : "Right") + "NumGrid/Num" + i % 5);
 			// the buy dialog's price fields
 			string price = "ShopAlert/ShopBuyAlert/GlodContainer";
 			UIShowGameGlod glod = GameObject.Find(price).GetComponent<UIShowGameGlod>();
@@ -88,6 +98,15 @@ public static class Program
 			options.talkWindow = GameObject.Find("TalkPanel").GetComponent<TalkWindow>();
 			options.NPCHead = GameObject.Find("TalkPanel/PreTalkUI/Head").GetComponent<UISprite>();
 			options.npcname = GameObject.Find("TalkPanel/PreTalkUI/Name").GetComponent<UILabel>();
+			// the attribute window's party portraits: a button and the head sprite it drives
+			for (int i = 0; i < 5; i++)
+			{
+				string head = "AttributePanel/ActorList/Role_" + i;
+				GameObject.Find(head + "/HeadButton").GetComponent<UIImageButton>().target = GameObject.Find(head + "/RoleHeadSprite").GetComponent<UISprite>();
+			}
+			// its attribute rows (a 9-letter prefix, then the index)
+			for (int i = 0; i < 21; i++)
+				GameObject.Find("AttributePanel/" + (i < 9 ? "AttributeUIList/Attribute" + i : "RightAttributeUIList/Attribute" + (i - 9)) + "/AttributeLabel");
 			// the prefabs that the HP bars, floating numbers and text tweens clone (art: blank placeholders)
 			GameObject.Find("SceneXueTiaoUI").GetComponent<SceneXueTiaoManage>().xueTiaoObj = (GameObject)Resources.Load("XueTiao");
 			GameObject.Find("FightNumTweenUI").GetComponent<SceneFightNumManage>().cloneXueTiaoObj = (GameObject)Resources.Load("FightNum");

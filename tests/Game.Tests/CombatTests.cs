@@ -363,4 +363,95 @@ public class CombatTests : HostTest
 		Assert.False(slot.skillStatus.bActive);
 		Assert.False(hero.fighter.UseSkill(1102, null, false));
 	}
+
+	// the opening talk over, as the story's end leaves it: normal play with the HUD up
+	static Transform Hud(string path)
+	{
+		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
+		FightUIInterface.SetMainWindow(true);
+		return GameObject.Find("UI Root").transform.Find(path);
+	}
+
+	static string Text(Transform t, string path)
+	{
+		return t.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void HitShowsItsDamageNumberAndTheEnemyHPBar()
+	{
+		Transform nums = Hud("FightNumTweenUI");
+		Actor enemy = Enemy(1.5f);
+		enemy.inputCtrl.LeftClicked();
+		Assert.Equal("[ffffff]35[-]", Text(nums.GetChild(0), "Label"));
+		Run(0.5f);
+		Transform bar = GameObject.Find("SceneXueTiaoUI").transform.GetChild(0);
+		Assert.Equal(0.825f, bar.Find("Obj/XueUI/Foreground").GetComponent<UISprite>().fillAmount, 3);
+		Assert.StartsWith("LV.1 ", Text(bar, "Obj/NameLabel"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void HudRedrawsTheHeroPanelAfterAChange()
+	{
+		Transform major = Hud("MainPanel/MajorInfo");
+		hero.attrCtrl.AddExp(150);
+		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -100, true);
+		UnityHost.RunFrame();
+		Assert.Equal("LV 2", Text(major, "LevelLabel"));
+		Assert.StartsWith("+", Text(major, "RedLabel"));
+		Assert.Equal(0.25f, major.Find("PlayerEXP").GetComponent<UISprite>().fillAmount, 3);
+		NoErrors();
+	}
+
+	[Fact]
+	public void BuffShowsOnTheHudUntilItRunsOut()
+	{
+		Transform grid = Hud("MainPanel/MajorInfo/BuffGrid");
+		hero.buffCtrl.AddBuff(201, null, 100, true);
+		UnityHost.RunFrame();
+		Assert.True(grid.Find("OneBuffUI1").gameObject.activeSelf);
+		Assert.Equal(201, grid.Find("OneBuffUI0").GetComponent<OneBuffData>().GetBuffData().buffID);
+		Run(3.2f);
+		Assert.False(grid.Find("OneBuffUI1").gameObject.activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TeammateAndSelectedEnemyHaveTheirPanels()
+	{
+		Transform main = Hud("MainPanel");
+		Main.actorMgr.DisplayActor(10200);
+		Actor enemy = Enemy(3f);
+		Main.actorMgr.SetSelectedActor(enemy);
+		enemy.stateCtrl.EnterFight();
+		Main.bUpdateUI = true;
+		UnityHost.RunFrame();
+		NoErrors();
+		Transform mate = main.Find("TeammateTable/TeammateUI0");
+		Assert.True(mate.gameObject.activeSelf);
+		Assert.Equal(Main.dataMgr.npcData.GetNPCInfo(10200).szName, Text(mate, "TeammateName"));
+		Transform foe = main.Find("EnemyGrid/EnemyInfo0");
+		Assert.True(foe.gameObject.activeSelf);
+		Assert.Equal("LV. 1", Text(foe, "LevelLabel"));
+		Assert.Equal(enemy.GetRoleStatus().szName, Text(foe, "EnemyName"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void InnerPowerWindowSwitchesTheHerosTechnique()
+	{
+		GameObject ng = Hud("MainPanel/MajorInfo/NeiGongUI").gameObject;
+		Assert.True(hero.skillCtrl.UseSkillBook(0, 5505));
+		UIEventListener.Get(ng).onClick(ng);
+		UnityHost.RunFrame();
+		Transform list = GameObject.Find("UI Root").transform.Find("AttributePanel/NeiGongWindow/NeiGongChilds/NeiGongList");
+		GameObject slot = list.Find("NeiGongChild1").gameObject;
+		UIEventListener.Get(slot).onClick(slot);
+		Assert.Equal(5505, Main.actorMgr.GetCurNeiGong(10100).neiGongInfo.nID);
+		UIEventListener.Get(slot).onHover(slot, true);
+		Transform tip = GameObject.Find("NeiGongTip").transform;
+		Assert.Equal(Main.dataMgr.neiGongData.GetNeiGongInfo(5505).szName, Text(tip, "NeiGongNameUI"));
+		NoErrors();
+	}
 }
