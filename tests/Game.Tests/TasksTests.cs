@@ -441,4 +441,34 @@ public class TasksTests : HostTest
 		Run(16f);
 		Assert.True(Mgr.CheckFinishTask("102", "2001"));
 	}
+	// A weather node, then a clip for the hero; the next part's place is marked on the mini map.
+	[Fact]
+	public void WeatherAndClipNodesRunAndTheNextPartIsMarked()
+	{
+		Idle();
+		string level = Application.loadedLevelName;
+		GameObject weather = GameObject.Find("Weather") ?? new GameObject("Weather");
+		GameObject rain = Child<Transform>(weather, "2").gameObject;
+		GameObject sun = Child<Transform>(weather, "1").gameObject;
+		Actor hero = Main.actorMgr.GetMajor();
+		Animation ani = hero.GetObject().GetComponentInChildren<Animation>() ?? hero.GetObject().AddComponent<Animation>();
+		MainTaskNode sky = Node("101", TaskNodeType.Weather, "102");
+		sky.sceneNameLst.Add(level);
+		sky.WeatherID = 2;
+		MainTaskNode clip = Node("102", TaskNodeType.Animation, "");
+		clip.npcid = hero.GetID().ToString();
+		clip.ani = "wave";
+		AddTask("102", new[] { "2001", "2002" }, sky, clip);
+		MainTaskData next = Mgr.getBigtaskObj("102").allParts[1];
+		Mgr.getBigtaskObj("102").allParts[0].nextid = "2002";
+		next.sceneName = level;
+		next.posX = 5f;
+		Start("102-2001");
+		Run(0.2f);
+		Assert.True(rain.activeSelf);
+		Assert.False(sun.activeSelf);
+		Assert.True(ani.IsPlaying("wave"));
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.Equal(5f, GameObject.Find("TaskPoint102_2002").transform.position.x);
+	}
 }
