@@ -34,11 +34,6 @@ public class ActorAI
 		actor.moveCtrl.StopMoving();
 	}
 
-	public bool IsFollowMajor()
-	{
-		return bFollowMajor;
-	}
-
 	public void Update()
 	{
 		Actor major = Main.actorMgr.GetCurControlActor();

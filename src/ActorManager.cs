@@ -8,8 +8,6 @@ using System.Collections;
 public class ActorManager
 {
 	public static int s_nActorLayer = 13;
-	public static int s_nItemLayer = 14;
-	public static int s_nTerrainLayer = 8;
 	public static LayerMask s_ClickLayerMask = (1 << 13) | (1 << 14);
 	public static LayerMask s_ItemLayerMask = 1 << 14;
 	public static LayerMask s_TerrainLayerMask = 1 << 8;

@@ -7,17 +7,4 @@ public class RealizationData : ScriptableObject
 {
 	[SerializeField]
 	public List<RealizationInfo> allRealizationInfo = new List<RealizationInfo>();
-
-	// null for an unknown id
-	public RealizationInfo GetRealizationInfo(int id)
-	{
-		foreach (RealizationInfo info in allRealizationInfo)
-		{
-			if (info.nID == id)
-			{
-				return info;
-			}
-		}
-		return null;
-	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		internal static int s_loadedLevel;
 
 		public static string dataPath { get { return s_dataPath; } }
-		public static string streamingAssetsPath { get { return s_dataPath + "/StreamingAssets"; } }
 		public static string persistentDataPath { get { return s_persistentDataPath; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 		public static int loadedLevel { get { return s_loadedLevel; } }

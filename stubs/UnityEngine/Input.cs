@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return GetKey(Code(name)); }
 		public static bool GetKeyDown(KeyCode key) { return UnityHost.keys.Contains(key) && !UnityHost.keysBefore.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Code(name)); }
-		public static bool GetKeyUp(KeyCode key) { return !UnityHost.keys.Contains(key) && UnityHost.keysBefore.Contains(key); }
 
 		static KeyCode Code(string name)
 		{

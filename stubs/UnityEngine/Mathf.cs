@@ -41,7 +41,6 @@ namespace UnityEngine
 			float d = Repeat(target - current, 360f);
 			return d > 180f ? d - 360f : d;
 		}
-		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{
