@@ -6,15 +6,7 @@ public static class NGUIMath
 	// World bounds of every widget under trans (trans itself included).
 	public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
 	{
-		Vector3 min = Vector3.zero, max = Vector3.zero;
-		bool any = false;
-		foreach (UIWidget w in trans.GetComponentsInChildren<UIWidget>())
-		{
-			Vector2 a, b;
-			w.GetLocalRect(out a, out b);
-			Add(w.cachedTransform, a, b, null, ref min, ref max, ref any);
-		}
-		return any ? FromMinMax(min, max) : new Bounds(trans.position, Vector3.zero);
+		return WidgetBounds(trans, null, trans.position);
 	}
 
 	// Bounds of the sprite in root's space; a sliced sprite's border is left out.
@@ -39,15 +31,21 @@ public static class NGUIMath
 	// Bounds of every widget under root, in root's space.
 	internal static Bounds CalculateRelativeWidgetBounds(Transform root)
 	{
+		return WidgetBounds(root, root, Vector3.zero);
+	}
+
+	// Bounds of the widgets under trans, in world space (space null) or in space's; empty at none when there are none.
+	static Bounds WidgetBounds(Transform trans, Transform space, Vector3 none)
+	{
 		Vector3 min = Vector3.zero, max = Vector3.zero;
 		bool any = false;
-		foreach (UIWidget w in root.GetComponentsInChildren<UIWidget>())
+		foreach (UIWidget w in trans.GetComponentsInChildren<UIWidget>())
 		{
 			Vector2 a, b;
 			w.GetLocalRect(out a, out b);
-			Add(w.cachedTransform, a, b, root, ref min, ref max, ref any);
+			Add(w.cachedTransform, a, b, space, ref min, ref max, ref any);
 		}
-		return any ? FromMinMax(min, max) : new Bounds(Vector3.zero, Vector3.zero);
+		return any ? FromMinMax(min, max) : new Bounds(none, Vector3.zero);
 	}
 
 	// Adds the rectangle's four corners, in world space or in root's space.
