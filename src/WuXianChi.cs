@@ -264,18 +264,16 @@ public class WuXianChi  {
 	public void DiaoXiangMove(string name)
 	{
 		//队伍已经出现了 不能再转动
+		if(moving || fighting)
+		{
+			return;
+		}
 		curdata =  (OneDiaoXiangData)nameDataHs [name];
-		// curdata is assigned before the checks, so a rejected call still replaces it; it is not
-		// changed while the device is busy.
 		if(curdata.states == 1)
 		{
 			return ;
 		}
 		
-		if(moving || fighting)
-		{
-			return;
-		}
 		moving = true;
 		
 		curContrlDiaoxiang =  (UnityEngine.Transform)nameObjHs [name];
