@@ -21,7 +21,7 @@ public class FinishTaskManage : MonoBehaviour
 		foreach (TaskSaveData sd in Main.taskMgr.GetFinishTaskSave())
 		{
 			titles += Main.languageMgr.GetText(sd.taskTitle) + " " + Main.languageMgr.GetText(sd.partTitle) + "\n";
-			msgs += Main.languageMgr.GetText(sd.taskMsg) + "\n";
+			msgs += Main.languageMgr.GetText(sd.partMsg) + "\n";
 		}
 		titleLabel.text = titles.TrimEnd('\n');
 		msgLabel.text = msgs.TrimEnd('\n');
