@@ -110,6 +110,8 @@ namespace UnityEngine
 					b.m_started = true;
 					Messages.Invoke(b, "Start", null, false);
 				}
+			// the fixed step at this frame rate: once a frame, before Update
+			Call("FixedUpdate");
 			Call("Update");
 			RunInvokes();
 			StepCoroutines(false);
