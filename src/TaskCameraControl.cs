@@ -37,6 +37,9 @@ public class TaskCameraControl : MonoBehaviour
                 thisAnimation.Stop(ani);
             }
             thisAnimation.Play(AniCamName);
+            // The story goes on when the clip ends (an animation event in the scene).
+            CancelInvoke("backCamera");
+            Invoke("backCamera", thisAnimation[AniCamName].length);
 		}
 		else
         {
@@ -67,6 +70,7 @@ public class TaskCameraControl : MonoBehaviour
 		if(taskCameIsUse)
 		{
 			thisAnimation.Stop(AniCamName);
+            CancelInvoke("backCamera");
             Main.cameraMgr.SetCameraV(CameraMode.Free);//关闭当前主控制器，恢复原先控制器
 			taskCameIsUse = false;
             return true;

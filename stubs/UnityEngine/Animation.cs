@@ -1,4 +1,4 @@
-// Stand-in for the engine's Animation (UnityEngine): holds an AnimationState per clip name (made on first use); Play/Stop only set the playing state.
+// Stand-in for the engine's Animation (UnityEngine): holds an AnimationState per clip name (made on first use); Play/Stop set the playing state; the host loop moves a playing clip on, and one that does not loop ends at its length.
 using System.Collections;
 using System.Collections.Generic;
 namespace UnityEngine
@@ -85,6 +85,20 @@ namespace UnityEngine
 		{
 			s.enabled = false;
 			s.time = 0f;
+		}
+
+		internal void Advance(float deltaTime)
+		{
+			foreach (AnimationState s in states)
+			{
+				if (!s.enabled)
+					continue;
+				s.time += deltaTime;
+				if (s.time >= s.length && (s.wrapMode == WrapMode.Default || s.wrapMode == WrapMode.Once))
+				{
+					Stop(s);
+				}
+			}
 		}
 
 		public void RemoveClip(string name)

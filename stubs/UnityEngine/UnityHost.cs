@@ -115,6 +115,7 @@ namespace UnityEngine
 			Call("Update");
 			RunInvokes();
 			StepCoroutines(false);
+			SampleAnimations();
 			Call("LateUpdate");
 			Call("OnGUI");
 			StepCoroutines(true);
@@ -138,6 +139,16 @@ namespace UnityEngine
 		}
 
 		static bool Runs(MonoBehaviour b) { return !b.m_destroyed && b.m_enabled && b.gameObject.activeInHierarchy; }
+
+		// The playing clips move on with game time.
+		static void SampleAnimations()
+		{
+			foreach (GameObject go in s_objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.m_components.ToArray())
+						if (c is Animation && !c.m_destroyed && ((Animation)c).m_enabled)
+							((Animation)c).Advance(Time.deltaTime);
+		}
 
 		static void Call(string message)
 		{

@@ -363,20 +363,23 @@ public class TasksTests : HostTest
 	}
 
 	[Fact]
-	public void StagingMovesTheHeroAndGivesTheCameraBackAtTheEnd()
+	public void StagingMovesTheHeroAndTheShotEndsWithItsClip()
 	{
 		Idle();
 		MainTaskNode move = Node("101", TaskNodeType.Move, "102");
 		move.NpcMoveList.Add(new NpcMove { Npcid = "10100", Pos = new Vector3(3f, 0f, 4f) });
-		MainTaskNode shot = Node("102", TaskNodeType.Camera, "");
+		MainTaskNode shot = Node("102", TaskNodeType.Camera, "103");
 		shot.cameraAni = "TRJZT_Cam01";
-		AddTask("102", new[] { "2001" }, move, shot);
+		AddTask("102", new[] { "2001" }, move, shot, Wait("103", 0f, ""));
+		// the clip's length as the scene's art has it
+		Main.GameMainCamera.animation["TRJZT_Cam01"].length = 5f;
 		Start("102-2001");
 		Run(4f);
 		Assert.InRange(Vector3.Distance(Main.actorMgr.GetMajor().moveCtrl.GetPosition(), new Vector3(3f, 0f, 4f)), 0f, 0.5f);
-		// the shot holds the camera until its clip ends
+		// the shot holds the camera until its clip ends, then the next node runs
 		Assert.Equal(CameraMode.None, Main.cameraMgr.GetCameraV());
-		Main.cameraMgr.BreakCameraAni();
+		Assert.False(Mgr.CheckFinishTask("102", "2001"));
+		Run(5f);
 		Assert.True(Mgr.CheckFinishTask("102", "2001"));
 		Assert.Equal(CameraMode.Free, Main.cameraMgr.GetCameraV());
 	}
@@ -452,6 +455,7 @@ public class TasksTests : HostTest
 		GameObject sun = Child<Transform>(weather, "1").gameObject;
 		Actor hero = Main.actorMgr.GetMajor();
 		Animation ani = hero.GetObject().GetComponentInChildren<Animation>() ?? hero.GetObject().AddComponent<Animation>();
+		ani["wave"].length = 1f;
 		MainTaskNode sky = Node("101", TaskNodeType.Weather, "102");
 		sky.sceneNameLst.Add(level);
 		sky.WeatherID = 2;
