@@ -35,6 +35,8 @@ public class TaskManager
 	private string jumpNodeId;
 	private string jumpNextId;
 	private bool newGame;
+	//the scene was entered: the next Update resumes the part
+	private bool entered;
 	private string qiYuNpcId = string.Empty;
 	private List<string> hideNpcLst = new List<string>();
 
@@ -418,6 +420,11 @@ public class TaskManager
 
 	public void Update()
 	{
+		if (entered)
+		{
+			entered = false;
+			ResumeAfterEntry();
+		}
 		foreach (TaskNodeType type in delTaskLst)
 		{
 			runTaskLst.Remove((Task)typeTasks[type]);
@@ -459,6 +466,13 @@ public class TaskManager
 		updateTaskUI.TaskPrompt(prompts);
 		updateTaskUI.UpdateTaskPromt();
 		fightConditionCheck = HasFight();
+		entered = true;
+	}
+
+	// The jumped part goes on (or a new game starts) once the scene's whole entry has run: the
+	// level's own entry would undo a step taken before it.
+	private void ResumeAfterEntry()
+	{
 		if (jumpNextId != null && curPart != null)
 		{
 			string next = jumpNextId;

@@ -384,6 +384,20 @@ public class TasksTests : HostTest
 		Assert.Equal(CameraMode.Free, Main.cameraMgr.GetCameraV());
 	}
 
+	// A jump to the level, then its door: the level's own entry leaves the step after the jump alone.
+	[Fact]
+	public void StepRightAfterAJumpOpensTheDoor()
+	{
+		Idle();
+		MainTaskNode jump = new MainTaskNode { id = "101", nodeType = TaskNodeType.SceneJump, nextid = "102", scenename = SceneName.LuoYingZhen, allNodeStr = "1" };
+		MainTaskNode open = new MainTaskNode { id = "102", nodeType = TaskNodeType.ModelControl, scenename = SceneName.LuoYingZhen, scenemodel = SceneModel.lyz_Men };
+		AddTask("102", new[] { "2001" }, jump, open);
+		Start("102-2001");
+		Run(20f);
+		Assert.Equal("LuoYingZhen", Application.loadedLevelName);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+	}
+
 	[Fact]
 	public void FiveDevicePuzzleRaisesTheBridge()
 	{
