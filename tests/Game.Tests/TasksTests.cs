@@ -414,6 +414,11 @@ public class TasksTests : HostTest
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0" + i).GetComponent<WXCMouseEvent>().LeftClicked();
+			// a click on another device while this one turns changes nothing
+			if (i == 0)
+			{
+				GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo01").GetComponent<WXCMouseEvent>().LeftClicked();
+			}
 			Run(5.5f);
 			// each device sends two teams
 			KillEnemies();
