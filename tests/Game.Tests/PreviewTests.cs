@@ -78,9 +78,10 @@ public class PreviewTests : HostTest
 		Open();
 		dm.borthRole("A002");
 		dm.GetNpcJiNengLst("A002");
+		Transform role = GameObject.Find("A002(Clone)").transform;
+		role.Find("A002").animation["jineng02"].length = 1f;
 		dm.PlayAnimation("jineng02");
 		Run(0.1f);
-		Transform role = GameObject.Find("A002(Clone)").transform;
 		Assert.True(role.Find("A002").animation.IsPlaying("jineng02"));
 		Assert.Equal(new[] { "A002", "daoqi01(Clone)", "baozha01(Clone)" }, Children(role));
 		Assert.True(role.GetChild(1).position == birth.transform.position);
@@ -100,6 +101,7 @@ public class PreviewTests : HostTest
 		NcTrailTexture blade = Child(model, "jianguang").AddComponent<NcTrailTexture>();
 		Child(model, "other").AddComponent<TrailRenderer>();
 		dm.GetNpcJiNengLst("A001");
+		model.animation["jineng01"].length = 2f;
 		dm.PlayAnimationClick(model, "jineng01");
 		Run(1f);
 		Assert.True(trail.enabled);
