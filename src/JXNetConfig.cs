@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.IO;
 
 /// <summary>
 /// Server addresses and the saved account. The server-list server is read from setting.ini
@@ -22,8 +21,9 @@ public static class JXNetConfig
 
     public static void Init()
     {
-        ipServer = ReadSetting("Server", "IP", "127.0.0.1");
-        if (!int.TryParse(ReadSetting("Server", "Port", "0"), out portServer))
+        IniHelper ini = new IniHelper(Application.dataPath + "/setting.ini");
+        ipServer = ini.IniReadValue("Server", "IP");
+        if (!int.TryParse(ini.IniReadValue("Server", "Port"), out portServer))
         {
             portServer = 0;
         }
@@ -59,33 +59,5 @@ public static class JXNetConfig
             return sip;
         }
         return servers[0];
-    }
-
-    // A value of setting.ini: lines "[section]" and "key=value", ';' starts a comment.
-    static string ReadSetting(string section, string key, string defaultValue)
-    {
-        string path = Application.dataPath + "/setting.ini";
-        if (!File.Exists(path))
-        {
-            return defaultValue;
-        }
-        string current = string.Empty;
-        foreach (string raw in File.ReadAllLines(path))
-        {
-            string line = raw.Trim();
-            if (line.StartsWith("[") && line.EndsWith("]"))
-            {
-                current = line.Substring(1, line.Length - 2).Trim();
-            }
-            else if (current == section && !line.StartsWith(";"))
-            {
-                int eq = line.IndexOf('=');
-                if (eq > 0 && line.Substring(0, eq).Trim() == key)
-                {
-                    return line.Substring(eq + 1).Trim();
-                }
-            }
-        }
-        return defaultValue;
     }
 }

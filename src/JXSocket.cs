@@ -16,22 +16,11 @@ public class JXSocket
     const int HEAD_LEN = 8;
     const int CONNECT_TIMEOUT = 3000;
 
-    private static JXSocket instance;
-
     private TcpClient client;
     private NetworkStream stream;
     private string serverIP = string.Empty;
     private int serverPort = 0;
     private object sendLock = new object();
-
-    public static JXSocket GetInstance()
-    {
-        if (instance == null)
-        {
-            instance = new JXSocket();
-        }
-        return instance;
-    }
 
     /// <summary>
     /// Connects and waits for the connection; an open connection to the same server is kept.

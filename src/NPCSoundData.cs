@@ -18,10 +18,4 @@ public class NPCSoundData : ScriptableObject
 			htSound.Add(info.nID, info);
 		}
 	}
-
-	// null for an NPC without sounds
-	public NPCSoundInfo GetNPCSoundInfo(int npcID)
-	{
-		return (NPCSoundInfo)htSound[npcID];
-	}
 }
