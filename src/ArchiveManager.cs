@@ -191,6 +191,9 @@ public class ArchiveManager
 			{
 				actor.equipCtrl.CreateArchive(one.equip);
 			}
+			actor.attrCtrl.CreateArchive(one);
+			actor.skillCtrl.CreateArchive(one);
+			actor.shortcutCtrl.CreateArchive(one);
 			archive.party.Add(one);
 		}
 		foreach (FavorabilityType type in Enum.GetValues(typeof(FavorabilityType)))
@@ -256,7 +259,8 @@ public class ArchiveManager
 		Main.sceneMgr.StartCoroutine(RestoreParty(archive.showData.sceneName, archive.party));
 	}
 
-	//once the scene is entered (the hero made anew): the companions join, everyone stands and is dressed as saved
+	//once the scene is entered (the hero made anew): the companions join, everyone stands, is dressed and
+	//has learned as saved, with the bar, attributes, HP and MP as saved
 	private IEnumerator RestoreParty(string sceneName, List<PartyArchive> party)
 	{
 		while (Application.loadedLevelName != sceneName || Main.actorMgr.GetMajor() == null
@@ -282,6 +286,9 @@ public class ArchiveManager
 			{
 				actor.equipCtrl.LoadArchive(one.equip);
 			}
+			actor.skillCtrl.LoadArchive(one);
+			actor.shortcutCtrl.LoadArchive(one);
+			actor.attrCtrl.LoadArchive(one);
 		}
 		Main.bUpdateUI = true;
 	}

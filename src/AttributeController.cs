@@ -259,6 +259,35 @@ public class AttributeController
 		return !ActorManager.IsPartyID(actor.GetID());
 	}
 
+	// The base values, exp, HP and MP into the save; equipment and buff extras are made again.
+	public void CreateArchive(PartyArchive i_archive)
+	{
+		i_archive.nExp = nExp;
+		i_archive.nHP = nHP;
+		i_archive.nMP = nMP;
+		i_archive.htBaseAttr.Clear();
+		foreach (DictionaryEntry de in htAttr)
+		{
+			i_archive.htBaseAttr[de.Key] = ((Attribute)de.Value).nBaseValue;
+		}
+	}
+
+	// After the equipment and NeiGong are back, so HP and MP keep within their maxima.
+	public void LoadArchive(PartyArchive i_archive)
+	{
+		foreach (DictionaryEntry de in i_archive.htBaseAttr)
+		{
+			if (htAttr.Contains(de.Key))
+			{
+				((Attribute)htAttr[de.Key]).nBaseValue = (int)de.Value;
+			}
+		}
+		nExp = i_archive.nExp;
+		nHP = Mathf.Clamp(i_archive.nHP, 0, GetMaxHP());
+		nMP = Mathf.Clamp(i_archive.nMP, 0, GetMaxMP());
+		Main.bUpdateUI = true;
+	}
+
 	public void GetRoleStatus(RoleStatus i_roleStatus)
 	{
 		i_roleStatus.nID = actor.GetID();

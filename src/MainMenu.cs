@@ -121,11 +121,13 @@ public class MainMenu : MonoBehaviour {
     private void IntoProgressScene()
     {
         Close();
-        // Task data is cleared and actors reset before the first scene loads.
+        // Task data, bag, silver and play time are cleared and actors reset before the first scene loads.
         Main.taskMgr.setTaskData(null);
 
         Main.sceneMgr.Clear();
         Main.actorMgr.Init();
+        Main.itemMgr.Init();
+        Main.archiveMgr.Init();
 
         Main.sceneMgr.LoadScene("TianRenJiaoZongTan", "1",true);
     }

@@ -199,6 +199,45 @@ public class ShortcutController
 		}
 	}
 
+	// The bar into the save: each slot's move or item id.
+	public void CreateArchive(PartyArchive i_archive)
+	{
+		i_archive.arrShortcutType.Clear();
+		i_archive.arrShortcutID.Clear();
+		i_archive.nRightClickIndex = -1;
+		for (int i = 0; i < arrShortcut.Length; ++i)
+		{
+			ShortcutItem si = arrShortcut[i];
+			i_archive.arrShortcutType.Add(si.eType);
+			i_archive.arrShortcutID.Add(!si.bUsed ? 0 : si.eType == ShortcutType.Item ? si.item.nID : si.skillStatus.fightSkillInfo.nID);
+			if (si.bUsed && si.bSetRightClick)
+			{
+				i_archive.nRightClickIndex = i;
+			}
+		}
+	}
+
+	// The bar as saved; the bag and the moves must be back first.
+	public void LoadArchive(PartyArchive i_archive)
+	{
+		foreach (ShortcutItem si in arrShortcut)
+		{
+			si.Clear();
+		}
+		for (int i = 0; i < i_archive.arrShortcutID.Count; ++i)
+		{
+			if (i_archive.arrShortcutType[i] == ShortcutType.Item)
+			{
+				AddItemShortcut(i_archive.arrShortcutID[i], i);
+			}
+			else
+			{
+				AddSkillShortcut(i_archive.arrShortcutID[i], i);
+			}
+		}
+		SetRightButtonShortcut(i_archive.nRightClickIndex, true);
+	}
+
 	bool _IsIndex(int i_nIndex)
 	{
 		return i_nIndex >= 0 && i_nIndex < arrShortcut.Length;

@@ -192,6 +192,56 @@ public class SkillController
 		return true;
 	}
 
+	// What it has learned into the save: moves with levels, WuGong, NeiGong and the running one.
+	public void CreateArchive(PartyArchive i_archive)
+	{
+		i_archive.arrSkillID.Clear();
+		i_archive.arrSkillLevel.Clear();
+		i_archive.arrActiveSkillID.Clear();
+		foreach (SkillStatus status in arrSkill)
+		{
+			i_archive.arrSkillID.Add(status.fightSkillInfo.nID);
+			i_archive.arrSkillLevel.Add(status.nLevel);
+			if (status.bActive)
+			{
+				i_archive.arrActiveSkillID.Add(status.fightSkillInfo.nID);
+			}
+		}
+		i_archive.arrWuGongID.Clear();
+		foreach (int nID in arrWuGong)
+		{
+			i_archive.arrWuGongID.Add(nID);
+		}
+		i_archive.arrNeiGongID.Clear();
+		foreach (NeiGong ng in arrNeiGong)
+		{
+			i_archive.arrNeiGongID.Add(ng.neiGongInfo.nID);
+		}
+		i_archive.nCurNeiGongID = curNeiGong != null ? curNeiGong.neiGongInfo.nID : 0;
+	}
+
+	// Learns what the save holds on top of the table's defaults (the moves first, so their order stays).
+	public void LoadArchive(PartyArchive i_archive)
+	{
+		for (int i = 0; i < i_archive.arrSkillID.Count; ++i)
+		{
+			SkillStatus status = LearnSkill(i_archive.arrSkillID[i], i_archive.arrSkillLevel[i]);
+			if (status != null)
+			{
+				status.bActive = i_archive.arrActiveSkillID.Contains(status.fightSkillInfo.nID);
+			}
+		}
+		foreach (int nID in i_archive.arrWuGongID)
+		{
+			LearnWuGong(nID);
+		}
+		foreach (int nID in i_archive.arrNeiGongID)
+		{
+			LearnNeiGong(nID);
+		}
+		SetCurNeiGong(i_archive.nCurNeiGongID);
+	}
+
 	// The Realization row of a move this actor may realise now (a move of a learned WuGong); else null.
 	public RealizationInfo GetRealization(int i_nSkillID)
 	{

@@ -10,6 +10,12 @@ public abstract class HostTest : IDisposable
 
 	protected HostTest()
 	{
+		NewProcess();
+	}
+
+	// The game as a new process finds it: an empty world and fresh statics, the same data and save folders.
+	protected void NewProcess()
+	{
 		UnityHost.Reset();
 		FreshStatics();
 		UnityHost.SetDataFolder(Path.Combine(RepoRoot(), "Assets"));

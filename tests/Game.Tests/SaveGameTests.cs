@@ -48,6 +48,19 @@ public class SaveGameTests : HostTest
 		Main.leveMgr.WXC.InitSaveData(new WuXianChiData { state = LevelState.finish, dataLst = new List<OneDiaoXiangData>() });
 		Box().isOpen = true;
 		int tasks = Main.taskMgr.getTaskData().curTaskLst.Count;
+		// the hero's progress: a level, a martial art from a book and its move realised, a second inner power running, a potion on the bar
+		Main.actorMgr.AddExp(150, false, 0);
+		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 2, true);
+		foreach (int id in new[] { 5101, 5102, 7101, 2001 })
+			Main.itemMgr.ObtainItem(id, 1);
+		Assert.True(Main.actorMgr.UseItem(10100, 5101));
+		Assert.True(hero.skillCtrl.RealizeSkill(1102, 7101));
+		Assert.True(Main.actorMgr.UseItem(10100, 5102));
+		Assert.True(Main.actorMgr.SetCurNeiGong(10100, 5505));
+		Main.actorMgr.AddItemShortcut(10100, 2001, 4);
+		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -100, true);
+		hero.attrCtrl.ChangeMP(-30);
+		int hp = hero.attrCtrl.GetAttribute(AttributeType.HP), mp = hero.attrCtrl.GetMP();
 
 		FightUIInterface.uiInterface.OpenSaveWindow();
 		GameObject slot = saveGrid.GetChild(1).gameObject;
@@ -55,15 +68,12 @@ public class SaveGameTests : HostTest
 		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"), slot.GetComponentInChildren<UILabel>().text);
 		Assert.True(File.Exists(Path.Combine(saveFolder, "UserData/Save/save_1.sav")));
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
+		// play time counts from the new game, not from the boot
+		Assert.InRange(((ArchiveShowData)Main.archiveMgr.getArchiveShowDatas()[0]).gameTime, 2.9f, 3.5f);
 
-		// the game goes on, then the save is loaded
-		Main.actorMgr.Init();
-		Main.itemMgr.Init();
-		Main.SceneOpenMgr.Clear();
-		Main.xinshouMgr.InitXinShouData();
-		Main.leveMgr.WXC.InitSaveData(null);
-		Main.treasureBoxManager.Init();
-		Main.taskMgr.setTaskData(null);
+		// loaded in a new process
+		NewProcess();
+		BootToMenu();
 		Main.archiveMgr.Load(1);
 		Assert.Equal(GameStateManager.GameState.ChangeScene, Main.stateMgr.getCurrState());
 		Run(3f);
@@ -79,6 +89,15 @@ public class SaveGameTests : HostTest
 		Main.leveMgr.WXC.InitSaveData(null);
 		Assert.Equal(tasks, Main.taskMgr.getTaskData().curTaskLst.Count);
 		Assert.True(Box().isOpen);
+		Assert.Equal(2, hero.attrCtrl.GetAttribute(AttributeType.Level));
+		Assert.Equal(50, hero.GetRoleStatus().nExp);
+		Assert.Equal(1, hero.attrCtrl.GetAttribute(AttributeType.SkillPoint));
+		Assert.Equal(new[] { hp, mp }, new[] { hero.attrCtrl.GetAttribute(AttributeType.HP), hero.attrCtrl.GetMP() });
+		Assert.True(hero.skillCtrl.IsSkillLearned(6101));
+		Assert.NotNull(hero.skillCtrl.GetSkillStatus(1102));
+		Assert.Equal(2, hero.skillCtrl.GetNeiGong().Count);
+		Assert.Equal(5505, hero.skillCtrl.GetCurNeiGong().neiGongInfo.nID);
+		Assert.Same(Main.itemMgr.GetItem(2001), hero.shortcutCtrl.GetShortcutList()[4].item);
 	}
 
 	[Fact]
