@@ -101,7 +101,7 @@ public class GameSceneManager : MonoBehaviour
 		sceneInitObj.GetComponent<SceneInitControl>();
 	}
 
-	//回主菜单: first start stays in the boot level and wakes the UI (logo, then the menu)
+	//回主菜单: first start stays in the boot level and wakes the UI (logo, then the menu); later the party leaves
 	public void LoadMainMenu(bool isFirst)
 	{
 		if (isFirst)
@@ -110,10 +110,8 @@ public class GameSceneManager : MonoBehaviour
 			Main.uiMgr.uiInterface.gameObject.SetActive(true);
 			return;
 		}
-		if (currSceneName != "GameStart" && currSceneName != "MainMenu")
-		{
-			Main.actorMgr.SwitchScene();
-		}
+		//the game is left: its actors and party go (the next new game or load makes the party anew)
+		Main.actorMgr.Init();
 		LoadScene("MainMenu", string.Empty, true);
 	}
 

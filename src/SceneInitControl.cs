@@ -82,7 +82,11 @@ public class SceneInitControl : MonoBehaviour {
 	{
 	    Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
 		state = SceneInitState.Finish;
-		Main.actorMgr.EnterScene();
+		//the menu level holds no party
+		if (Application.loadedLevelName != "MainMenu")
+		{
+			Main.actorMgr.EnterScene();
+		}
 		Main.itemMgr.EnterScene();
 		Main.cameraMgr.EnterScene();
 		Main.treasureBoxManager.EnterScene();

@@ -98,6 +98,26 @@ public class SaveGameTests : HostTest
 		Assert.Equal(2, hero.skillCtrl.GetNeiGong().Count);
 		Assert.Equal(5505, hero.skillCtrl.GetCurNeiGong().neiGongInfo.nID);
 		Assert.Same(Main.itemMgr.GetItem(2001), hero.shortcutCtrl.GetShortcutList()[4].item);
+		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
+	public void BackAtTheTitleThePartyIsGoneAndTheNextNewGameStartsWithAnEmptyBag()
+	{
+		NewGame();
+		Main.itemMgr.ObtainItem(2001, 2);
+		Main.itemMgr.ChangeMoney(30);
+		GameObject hero = Main.actorMgr.GetMajor().GetObject();
+		Main.sceneMgr.LoadMainMenu(false);
+		Run(2f);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(hero == null);
+		Assert.Empty(Main.actorMgr.GetMajorMinorActors());
+
+		NewGame();
+		Assert.Empty(Main.itemMgr.GetAllItems());
+		Assert.Equal(0, Main.itemMgr.GetMoney());
+		Assert.True(Main.actorMgr.GetMajor().GetObject().activeSelf);
 	}
 
 	[Fact]
