@@ -101,7 +101,7 @@ public class GameSceneManager : MonoBehaviour
 		sceneInitObj.GetComponent<SceneInitControl>();
 	}
 
-	//回主菜单: first start stays in the boot level and wakes the UI (logo, then the menu); later the party leaves
+	//回主菜单: first start stays in the boot level and wakes the UI (logo, then the menu)
 	public void LoadMainMenu(bool isFirst)
 	{
 		if (isFirst)
