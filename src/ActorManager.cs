@@ -75,6 +75,11 @@ public class ActorManager
 	// The scene is loaded: make the hero on a new game and bring the party in.
 	public void EnterScene()
 	{
+		//the menu level holds no party
+		if (Application.loadedLevelName == "MainMenu")
+		{
+			return;
+		}
 		if (!bListenAsset && Main.assetMgr != null)
 		{
 			Main.assetMgr.AssetLoadFinish += OnAssetLoadFinish;

@@ -82,11 +82,7 @@ public class SceneInitControl : MonoBehaviour {
 	{
 	    Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
 		state = SceneInitState.Finish;
-		//the menu level holds no party
-		if (Application.loadedLevelName != "MainMenu")
-		{
-			Main.actorMgr.EnterScene();
-		}
+		Main.actorMgr.EnterScene();
 		Main.itemMgr.EnterScene();
 		Main.cameraMgr.EnterScene();
 		Main.treasureBoxManager.EnterScene();
