@@ -335,7 +335,7 @@ public class CombatTests : HostTest
 		Assert.Equal(1102, slot2.GetItemData().itemID);
 		Assert.False(slot2.isCanDrag);
 		Assert.Equal(0, grid.transform.Find("SkillItem3").GetComponent<OneItemDragEvent>().GetItemData().itemID);
-		Assert.Equal("NewZhaoShiUI-KeLingWu", wnd.wugongObj.ShowSkill(1102).zsState);
+		Assert.Equal(Localization.Localize("NewZhaoShiUI-KeLingWu"), wnd.wugongObj.ShowSkill(1102).zsState);
 
 		Bag(7101, 1);
 		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 1, true);

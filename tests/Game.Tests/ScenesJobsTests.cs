@@ -66,7 +66,7 @@ public class ScenesJobsTests : HostTest
 		Main.SceneOpenMgr.InitState();
 		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoZongTan", "close", "Locked");
 		map.OpenWorldMap();
-		Assert.Equal("TianRenJiaoZongTan Locked", label.text);
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan") + " Locked", label.text);
 	}
 
 	[Fact]
@@ -78,7 +78,7 @@ public class ScenesJobsTests : HostTest
 		SceneNameWindow banner = ui.AddComponent<SceneNameWindow>();
 		banner.InitAwake();
 		banner.PlayTween("LinAn");
-		Assert.Equal("LinAn", label.text);
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("LinAn"), label.text);
 		Run(0.5f);
 		Assert.InRange(label.alpha, 0.3f, 0.7f);
 		Run(2f);
@@ -255,12 +255,12 @@ public class SceneChangeTests : HostTest
 		// a pull before the bite loses the fish
 		receive.SendMessage("OnClick");
 		receive.SendMessage("OnClick");
-		Assert.Equal("DiaoYuUIControl-Cast", state.text);
+		Assert.Equal(Localization.Localize("DiaoYuUIControl-Cast"), state.text);
 		// the table gives a carp 30 times in 100
 		for (int i = 0; i < 40 && Main.itemMgr.GetItem(7201) == null; i++)
 		{
 			receive.SendMessage("OnClick");
-			for (int t = 0; t < 200 && state.text != "DiaoYuUIControl-Bite"; t++)
+			for (int t = 0; t < 200 && state.text != Localization.Localize("DiaoYuUIControl-Bite"); t++)
 				UnityHost.RunFrame();
 			receive.SendMessage("OnClick");
 		}
