@@ -270,8 +270,7 @@ public class CombatTests : HostTest
 		Assert.Null(hero.skillCtrl.GetRealization(1102));
 		Assert.True(hero.skillCtrl.LearnWuGong(6101));
 		Bag(7101, 3, 2001, 1);
-		Assert.False(hero.skillCtrl.RealizeSkill(1102, 7101));
-		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 2, true);
+		// the hero starts with 2 points
 		Assert.False(hero.skillCtrl.RealizeSkill(1102, 2001));
 		Assert.True(hero.skillCtrl.RealizeSkill(1102, 7101));
 		Assert.Equal(1, hero.skillCtrl.GetSkillStatus(1102).nLevel);
@@ -279,6 +278,7 @@ public class CombatTests : HostTest
 		Assert.Equal(2, hero.skillCtrl.GetSkillStatus(1102).nLevel);
 		Assert.Equal(0, hero.attrCtrl.GetAttribute(AttributeType.SkillPoint));
 		Assert.Equal(1, Main.itemMgr.GetItem(7101).nNum);
+		Assert.False(hero.skillCtrl.RealizeSkill(1102, 7101));
 		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 1, true);
 		Main.actorMgr.Test_LearnSkill(1102, SkillController.s_nMaxSkillLevel);
 		Assert.False(hero.skillCtrl.RealizeSkill(1102, 7101));
@@ -338,7 +338,6 @@ public class CombatTests : HostTest
 		Assert.Equal(Localization.Localize("NewZhaoShiUI-KeLingWu"), wnd.wugongObj.ShowSkill(1102).zsState);
 
 		Bag(7101, 1);
-		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 1, true);
 		slot2.SendMessage("OnClick");
 		Assert.True(LingWuSureWindow.IsOpenSkillInputNameWnd());
 		Assert.Equal(7101, LingWuSureWindow.itemID);
@@ -346,7 +345,7 @@ public class CombatTests : HostTest
 		Assert.False(LingWuSureWindow.IsOpenSkillInputNameWnd());
 		Assert.True(hero.skillCtrl.IsSkillLearned(1102));
 		Assert.True(slot2.isCanDrag);
-		Assert.EndsWith("0", panel.transform.Find("WuGongPointAnchor/WuGongPoint/SkillPointLabel").GetComponent<UILabel>().text);
+		Assert.EndsWith("1", panel.transform.Find("WuGongPointAnchor/WuGongPoint/SkillPointLabel").GetComponent<UILabel>().text);
 		NoErrors();
 	}
 

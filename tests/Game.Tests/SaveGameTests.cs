@@ -48,9 +48,8 @@ public class SaveGameTests : HostTest
 		Main.leveMgr.WXC.InitSaveData(new WuXianChiData { state = LevelState.finish, dataLst = new List<OneDiaoXiangData>() });
 		Box().isOpen = true;
 		int tasks = Main.taskMgr.getTaskData().curTaskLst.Count;
-		// the hero's progress: a level, a martial art from a book and its move realised, a second inner power running, a potion on the bar
+		// the hero's progress: a level, a martial art from a book and its move realised (on the starting points), a second inner power running, a potion on the bar
 		Main.actorMgr.AddExp(150, false, 0);
-		hero.attrCtrl.ChangeAttribute(AttributeType.SkillPoint, 2, true);
 		foreach (int id in new[] { 5101, 5102, 7101, 2001 })
 			Main.itemMgr.ObtainItem(id, 1);
 		Assert.True(Main.actorMgr.UseItem(10100, 5101));
