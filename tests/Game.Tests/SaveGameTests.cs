@@ -122,9 +122,8 @@ public class SaveGameTests : HostTest
 	[Fact]
 	public void StoryPointAutosavesIntoSlotZeroAndContinueLoadsTheNewestSave()
 	{
-		StoryResManager.AutoTriggerData.allSaveTrigger.Add(new OneSaveTrigger { taskid = "101", partid = "1001" });
+		// the shipped trigger table lists the quest's first part
 		NewGame();
-		StoryResManager.AutoTriggerData.allSaveTrigger.Clear();
 		ArchiveShowData auto = Main.archiveMgr.getAutoShowData();
 		Assert.Equal(0, auto.index);
 		Assert.Equal("TianRenJiaoZongTan", auto.sceneName);
@@ -144,6 +143,7 @@ public class SaveGameTests : HostTest
 	[Fact]
 	public void SavesListInIndexOrderSkipDamagedFilesAndForbiddenTimes()
 	{
+		StoryResManager.AutoTriggerData.allSaveTrigger.Clear();
 		NewGame();
 		Main.archiveMgr.Save(5);
 		Main.archiveMgr.Save(2);
