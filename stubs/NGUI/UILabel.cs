@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Outline }
 
 	public UIFont font;
 	public Effect effectStyle = Effect.None;

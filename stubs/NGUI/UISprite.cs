@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
-	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+	public enum Type { Simple, Sliced, Filled }
+	public enum FillDirection { Radial360 }
 
 	public UIAtlas atlas;
 	public string spriteName;

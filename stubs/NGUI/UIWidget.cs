@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Top = 1, Left = 3, Center = 4, Right = 5 }
 
 	public Color color = Color.white;
 	public int depth;

@@ -45,5 +45,4 @@ public class KGFMapSystem : MonoBehaviour
 	public void SetClickUsed() { m_bClickUsed = true; }
 	public void ZoomIn() { m_fZoom = Math.Min(4f, m_fZoom * 2f); }
 	public void ZoomOut() { m_fZoom = Math.Max(0.25f, m_fZoom / 2f); }
-	public float GetZoom() { return m_fZoom; }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		// As in the engine, the level changes at the end of the frame.
 		public static void LoadLevel(string name) { UnityHost.LoadLevel(name); }
-		public static void LoadLevel(int index) { UnityHost.LoadLevel(UnityHost.LevelName(index)); }
 
 		public static void Quit() { UnityHost.Quit(); }
 	}

@@ -35,7 +35,6 @@ namespace UnityEngine
 			TextAsset t = new TextAsset();
 			t.name = name;
 			t.m_text = text;
-			t.m_bytes = System.Text.Encoding.UTF8.GetBytes(text);
 			return t;
 		}
 

@@ -2,7 +2,7 @@
 namespace UnityEngine
 {
 	public enum Space { World = 0, Self = 1 }
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum TransparencySortMode { Default = 0, Perspective = 1, Orthographic = 2 }
-	public enum CursorMode { Auto = 0, ForceSoftware = 1 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+	public enum TransparencySortMode { Orthographic = 2 }
+	public enum CursorMode { Auto = 0 }
 }

@@ -87,13 +87,6 @@ namespace UnityEngine
 				return AddComponent(type);
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			T[] all = GetComponentsInChildren<T>(false);
@@ -114,12 +107,6 @@ namespace UnityEngine
 			Collect(this, typeof(T), includeInactive, list);
 			return list.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> list = new List<Component>();
-			Collect(this, type, includeInactive, list);
-			return list.ToArray();
-		}
 		static void Collect<T>(GameObject go, Type type, bool includeInactive, List<T> list)
 		{
 			if (!includeInactive && !go.activeInHierarchy)
@@ -131,14 +118,8 @@ namespace UnityEngine
 				Collect(child.gameObject, type, includeInactive, list);
 		}
 
-		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Messages.Broadcast(this, methodName, value, options);
-		}
+		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true); }
 
 		public static GameObject Find(string name) { return UnityHost.FindByPath(name); }
 		public static GameObject FindWithTag(string tag) { return UnityHost.FindByTag(tag); }

@@ -1,6 +1,4 @@
 // Stand-in for the engine's Input: keys, mouse, buttons and axes as the host set them for this frame.
-using System;
-
 namespace UnityEngine
 {
 	public static class Input
@@ -9,18 +7,7 @@ namespace UnityEngine
 		public static string inputString { get { return UnityHost.inputString; } }
 
 		public static bool GetKey(KeyCode key) { return UnityHost.keys.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Code(name)); }
 		public static bool GetKeyDown(KeyCode key) { return UnityHost.keys.Contains(key) && !UnityHost.keysBefore.Contains(key); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(Code(name)); }
-
-		static KeyCode Code(string name)
-		{
-			KeyCode key;
-			string n = name.Replace(" ", "");
-			if (n.Length == 1 && char.IsDigit(n[0]))
-				n = "Alpha" + n;
-			return Enum.TryParse(n, true, out key) ? key : KeyCode.None;
-		}
 
 		public static bool GetMouseButton(int button) { return UnityHost.mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return UnityHost.mouse[button] && !UnityHost.mouseBefore[button]; }

@@ -1,4 +1,4 @@
-// Part of the engine stand-in: calls a script's methods by name (SendMessage, BroadcastMessage, Invoke, the lifecycle messages).
+// Part of the engine stand-in: calls a script's methods by name (SendMessage, Invoke, the lifecycle messages).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,23 +85,13 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void Send(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+		internal static void Send(GameObject go, string name, object value, bool hasValue)
 		{
 			if (!go || !go.activeInHierarchy)
 				return;
-			bool received = false;
 			foreach (Component c in go.m_components.ToArray())
 				if (c is MonoBehaviour && !c.m_destroyed)
-					received |= Invoke((MonoBehaviour)c, name, value, hasValue);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + name + " has no receiver!");
-		}
-
-		internal static void Broadcast(GameObject go, string name, object value, SendMessageOptions options)
-		{
-			Send(go, name, value, value != null, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in go.transform.m_children.ToArray())
-				Broadcast(child.gameObject, name, value, options);
+					Invoke((MonoBehaviour)c, name, value, hasValue);
 		}
 	}
 }

@@ -17,18 +17,11 @@ namespace UnityEngine
 			IEnumerator routine = Messages.Call(this, methodName, value, value != null) as IEnumerator;
 			if (routine == null)
 				return null;
-			Coroutine co = StartCoroutine(routine);
-			co.method = methodName;
-			return co;
+			return StartCoroutine(routine);
 		}
-		public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { UnityHost.StopCoroutines(this, null); }
 
-		public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { UnityHost.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { UnityHost.CancelInvoke(this, null); }
+		public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { UnityHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return UnityHost.IsInvoking(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -38,7 +31,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal int frame;

@@ -4,9 +4,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		internal string m_text = "";
-		internal byte[] m_bytes = new byte[0];
 
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return m_bytes; } }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1f;
-		public static int frameCount { get { return UnityHost.frameCount; } }
 
 		internal static void Advance(float step)
 		{

@@ -38,7 +38,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public float time;
-			public float rate;
 		}
 
 		// ---- host API ----
@@ -236,7 +235,7 @@ namespace UnityEngine
 			{
 				if (b.m_awoken && b.m_enabled)
 					Messages.Invoke(b, "OnDisable", null, false);
-				StopCoroutines(b, null);
+				StopCoroutines(b);
 			});
 		}
 
@@ -250,7 +249,7 @@ namespace UnityEngine
 				{
 					if (b.m_awoken && b.m_enabled)
 						Messages.Invoke(b, "OnDisable", null, false);
-					StopCoroutines(b, null);
+					StopCoroutines(b);
 				});
 		}
 
@@ -420,26 +419,21 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_coroutines)
-				if (co.owner == owner && (method == null || co.method == method))
+				if (co.owner == owner)
 					co.done = true;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, rate = rate });
+			s_invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(i => i.owner == owner && i.method == method);
 		}
 
 		static void RunInvokes()
@@ -453,10 +447,7 @@ namespace UnityEngine
 				}
 				if (Time.time < inv.time || !s_invokes.Contains(inv))
 					continue;
-				if (inv.rate >= 0f)
-					inv.time += Math.Max(inv.rate, 0.0001f);
-				else
-					s_invokes.Remove(inv);
+				s_invokes.Remove(inv);
 				Messages.Invoke(inv.owner, inv.method, null, false);
 			}
 		}
@@ -501,14 +492,6 @@ namespace UnityEngine
 				s_levels[level] = index;
 			}
 			return index;
-		}
-
-		internal static string LevelName(int index)
-		{
-			foreach (KeyValuePair<string, int> p in s_levels)
-				if (p.Value == index)
-					return p.Key;
-			return "Level" + index;
 		}
 
 		internal static void LoadLevel(string name) { s_levelToLoad = name; }
@@ -575,7 +558,7 @@ namespace UnityEngine
 
 		static void Forget(MonoBehaviour b)
 		{
-			StopCoroutines(b, null);
+			StopCoroutines(b);
 			CancelInvoke(b, null);
 		}
 	}

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 
 		public WWW(string url)
 		{
@@ -39,7 +38,6 @@ namespace UnityEngine
 
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
-		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return m_bytes == null ? "" : Encoding.UTF8.GetString(m_bytes); } }
 
 		public AssetBundle assetBundle

@@ -202,15 +202,15 @@ public class ActorsTests : HostTest
 		Actor npc = Spawn(20100, 5f);
 		HandleFireAndIceHurt fire = new GameObject("fire").AddComponent<HandleFireAndIceHurt>();
 		fire.BuffID = 201;
-		fire.gameObject.SendMessage("OnParticleCollision", npc.GetObject());
-		fire.gameObject.SendMessage("OnParticleCollision", hero.GetObject());
+		fire.gameObject.SendMessage("OnParticleCollision", npc.GetObject(), SendMessageOptions.DontRequireReceiver);
+		fire.gameObject.SendMessage("OnParticleCollision", hero.GetObject(), SendMessageOptions.DontRequireReceiver);
 		Assert.True(hero.buffCtrl.HasBuff(201) && !npc.buffCtrl.HasBuff(201));
-		new GameObject("npcInit").AddComponent<HandleNpcInit>().SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
+		new GameObject("npcInit").AddComponent<HandleNpcInit>().gameObject.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.False(Main.actorMgr.IsTeamDead(300));
 		GameObject axe = new GameObject("axe");
-		axe.AddComponent<HandleAxeHurt>().SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>());
+		axe.AddComponent<HandleAxeHurt>().gameObject.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.False(npc.stateCtrl.IsDead());
-		axe.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
+		axe.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.True(hero.stateCtrl.IsDead());
 	}
 

@@ -338,7 +338,7 @@ public class CombatTests : HostTest
 		Assert.Equal(Localization.Localize("NewZhaoShiUI-KeLingWu"), wnd.wugongObj.ShowSkill(1102).zsState);
 
 		Bag(7101, 1);
-		slot2.SendMessage("OnClick");
+		slot2.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(LingWuSureWindow.IsOpenSkillInputNameWnd());
 		Assert.Equal(7101, LingWuSureWindow.itemID);
 		UIEventListener.Get(sure).onClick(sure);

@@ -431,8 +431,8 @@ public class ItemsTests : HostTest
 		GameObject from = bag.transform.Find("ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox").gameObject;
 		Transform bar = ((Component)GetField(GetField(FightUIInterface.uiInterface, "mainWindow"), "uiMajorInfo")).transform;
 		GameObject to = bar.Find("ItemContainer/ShortcutSlotObj3").gameObject;
-		from.SendMessage("OnDrag", Vector2.zero);
-		to.SendMessage("OnDrop", from);
+		from.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
+		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(2001, hero.shortcutCtrl.GetShortcutList()[3].item.nID);
 		UnityHost.SetKey(KeyCode.Alpha4, true);
 		UnityHost.RunFrame();

@@ -67,7 +67,7 @@ public class PreviewTests : HostTest
 		Assert.True(first == null);
 		Transform role = GameObject.Find("A003(Clone)").transform;
 		Assert.True(role.position == birth.transform.position);
-		Assert.True(role.rotation == birth.transform.rotation);
+		Assert.True(role.rotation.Equals(birth.transform.rotation));
 		Assert.False(dm.borthRole("B001"));
 		Assert.Contains("Error: Not Have B001.ABdata", UnityHost.Errors);
 	}
@@ -128,9 +128,9 @@ public class PreviewTests : HostTest
 		foreach (string c in new[] { "id", "name", "animationName", "texiaoName", "gugeTexiaoNames" })
 			skills.Columns.Add(c, typeof(object));
 		skills.Rows.Add(5.0, "腿法", "jineng04", "zhangfeng01", "");
-		NPCExcelData npcData = ScriptableObject.CreateInstance<NPCExcelData>();
+		NPCExcelData npcData = (NPCExcelData)ScriptableObject.CreateInstance(typeof(NPCExcelData));
 		npcData.SetData(npcs);
-		JiNengExcelData skillData = ScriptableObject.CreateInstance<JiNengExcelData>();
+		JiNengExcelData skillData = (JiNengExcelData)ScriptableObject.CreateInstance(typeof(JiNengExcelData));
 		skillData.SetData(skills);
 		Assert.Equal(10400, npcData.allNpcData[0].id);
 		dm.initNpcExcel(npcData.allNpcData);

@@ -63,7 +63,7 @@ public class SaveGameTests : HostTest
 
 		FightUIInterface.uiInterface.OpenSaveWindow();
 		GameObject slot = saveGrid.GetChild(1).gameObject;
-		slot.SendMessage("OnDoubleClick");
+		slot.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"), slot.GetComponentInChildren<UILabel>().text);
 		Assert.True(File.Exists(Path.Combine(saveFolder, "UserData/Save/save_1.sav")));
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
@@ -184,12 +184,12 @@ public class SaveGameTests : HostTest
 		GameUISoundManage sound = new GameObject("Model").AddComponent<GameUISoundManage>();
 		sound.trigger = GameUISoundManage.Trigger.OnMouseOver;
 		sound.soundName = "shubiaoxiangying_S";
-		sound.SendMessage("OnHover", true);
+		sound.gameObject.SendMessage("OnHover", true, SendMessageOptions.DontRequireReceiver);
 		AudioSource ui = GameObject.Find("NGUI Sound").audio;
 		Assert.Same(Main.assetMgr.queryConstAsset("shubiaoxiangying_S", ABdataType.Sound), ui.clip);
 		ui.clip = null;
-		sound.SendMessage("OnHover", false);
-		sound.SendMessage("OnClick");
+		sound.gameObject.SendMessage("OnHover", false, SendMessageOptions.DontRequireReceiver);
+		sound.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.Null(ui.clip);
 	}
 }

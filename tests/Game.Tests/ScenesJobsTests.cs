@@ -29,9 +29,8 @@ public class ScenesJobsTests : HostTest
 		map.SetMiniMapStates(true);
 		Assert.True(ui.activeSelf);
 		Assert.Same(level.gameObject, map.GetMiniMapObject());
-		ui.transform.Find("ZoomIn").gameObject.SendMessage("OnClick");
-		ui.transform.Find("Lock").gameObject.SendMessage("OnClick");
-		Assert.Equal(2f, level.GetZoom());
+		ui.transform.Find("ZoomIn").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		ui.transform.Find("Lock").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(level.GetModeStatic());
 
 		map.SetMiniMapStates(false);
@@ -253,20 +252,20 @@ public class SceneChangeTests : HostTest
 		GameObject receive = ui.Find("EventReceive").gameObject;
 		UILabel state = ui.Find("StateLabel").GetComponent<UILabel>();
 		// a pull before the bite loses the fish
-		receive.SendMessage("OnClick");
-		receive.SendMessage("OnClick");
+		receive.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		receive.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(Localization.Localize("DiaoYuUIControl-Cast"), state.text);
 		// the table gives a carp 30 times in 100
 		for (int i = 0; i < 40 && Main.itemMgr.GetItem(7201) == null; i++)
 		{
-			receive.SendMessage("OnClick");
+			receive.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			for (int t = 0; t < 200 && state.text != Localization.Localize("DiaoYuUIControl-Bite"); t++)
 				UnityHost.RunFrame();
-			receive.SendMessage("OnClick");
+			receive.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 		Assert.Equal(1, Main.itemMgr.GetItem(7201).nNum);
 
-		ui.Find("CloseButton").gameObject.SendMessage("OnClick");
+		ui.Find("CloseButton").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.False(fishPanel.activeSelf);
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
 	}

@@ -339,9 +339,9 @@ public class TasksTests : HostTest
 		Assert.False(Main.chat.CheckChat(trigger.ChatIdLst));
 		TaskPosAreaData area = new GameObject("Area").AddComponent<TaskPosAreaData>();
 		area.taskid.Add("101-1001");
-		area.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>());
+		area.gameObject.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.False(Mgr.taskStatus);
-		area.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>());
+		area.gameObject.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.True(Mgr.taskStatus);
 		Assert.False(trigger.IsCanJiaoHu());
 	}

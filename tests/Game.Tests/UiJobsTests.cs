@@ -150,9 +150,9 @@ public class UiJobsTests : HostTest
 		GameObject button = new GameObject("Lock");
 		button.AddComponent<KGFMapNGUILock>();
 
-		button.SendMessage("OnClick");
+		button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(map.GetModeStatic());
-		button.SendMessage("OnClick");
+		button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.False(map.GetModeStatic());
 	}
 
@@ -185,7 +185,7 @@ public class UiJobsTests : HostTest
 		drag.target2 = shadow.transform;
 		UnityHost.RunFrame();
 
-		drag.SendMessage("OnDrag", new Vector2(10f, 0f));
+		drag.gameObject.SendMessage("OnDrag", new Vector2(10f, 0f), SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(355f, model.transform.localEulerAngles.y, 3);
 		Assert.Equal(355f, shadow.transform.localEulerAngles.y, 3);
 		Assert.Equal(UICamera.ClickNotification.None, UICamera.currentTouch.clickNotification);
