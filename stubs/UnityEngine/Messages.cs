@@ -66,11 +66,11 @@ namespace UnityEngine
 		}
 
 		// Calls the method as the engine does: logs an exception, starts a returned IEnumerator as a coroutine.
-		internal static bool Invoke(MonoBehaviour target, string name, object value, bool hasValue)
+		internal static void Invoke(MonoBehaviour target, string name, object value, bool hasValue)
 		{
 			MethodInfo m = Pick(target.GetType(), name, value, hasValue);
 			if (m == null)
-				return false;
+				return;
 			object result = null;
 			try
 			{
@@ -82,7 +82,6 @@ namespace UnityEngine
 			}
 			if (result is IEnumerator)
 				UnityHost.StartCoroutine(target, (IEnumerator)result);
-			return true;
 		}
 
 		internal static void Send(GameObject go, string name, object value, bool hasValue)
