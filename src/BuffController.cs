@@ -80,11 +80,6 @@ public class BuffController
 		}
 	}
 
-	public bool HasBuff(int i_nBuffID)
-	{
-		return htBuff.Contains(i_nBuffID);
-	}
-
 	// Ends the timed buffs (on death); lasting ones such as equipment buffs stay.
 	public void ClearTimedBuff()
 	{

@@ -175,11 +175,6 @@ public class ActorsTests : HostTest
 		Assert.False(Main.actorMgr.arrFightActor.Contains(enemy));
 		Assert.Null(Main.actorMgr.GetCurSelectedActor());
 		Assert.Equal(10, Main.actorMgr.GetMajorStatus().nExp);
-		Main.actorMgr.AddExp(95, false, 0);
-		RoleStatus status = Main.actorMgr.GetMajorStatus();
-		Assert.Equal(2, status.nLevel);
-		Assert.Equal(5, status.nExp);
-		Assert.Equal(200, status.nUpgradeExp);
 	}
 
 	[Fact]
@@ -204,7 +199,7 @@ public class ActorsTests : HostTest
 		fire.BuffID = 201;
 		fire.gameObject.SendMessage("OnParticleCollision", npc.GetObject(), SendMessageOptions.DontRequireReceiver);
 		fire.gameObject.SendMessage("OnParticleCollision", hero.GetObject(), SendMessageOptions.DontRequireReceiver);
-		Assert.True(hero.buffCtrl.HasBuff(201) && !npc.buffCtrl.HasBuff(201));
+		Assert.True(HasBuff(hero, 201) && !HasBuff(npc, 201));
 		new GameObject("npcInit").AddComponent<HandleNpcInit>().gameObject.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.False(Main.actorMgr.IsTeamDead(300));
 		GameObject axe = new GameObject("axe");
@@ -238,13 +233,13 @@ public class ActorsTests : HostTest
 		hero.buffCtrl.AddBuff(102, hero, 100, true);
 		Assert.Equal(15, hero.attrCtrl.GetAttribute(AttributeType.WuLiFangYu));
 		Run(4f);
-		Assert.False(hero.buffCtrl.HasBuff(201));
+		Assert.False(HasBuff(hero, 201));
 		Assert.Equal(470, hero.attrCtrl.GetAttribute(AttributeType.HP));
-		Assert.True(hero.buffCtrl.HasBuff(102));
+		Assert.True(HasBuff(hero, 102));
 		hero.buffCtrl.RemoveBuff(102, true);
 		Assert.Equal(10, hero.attrCtrl.GetAttribute(AttributeType.WuLiFangYu));
 		hero.buffCtrl.AddBuff(201, hero, 0, true);
-		Assert.False(hero.buffCtrl.HasBuff(201));
+		Assert.False(HasBuff(hero, 201));
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ public class CombatTests : HostTest
 	{
 		Assert.True(hero.skillCtrl.IsSkillLearned(Fighter.s_nNormalAttackID1) && hero.skillCtrl.IsSkillLearned(1101));
 		Assert.Equal(5500, Main.actorMgr.GetCurNeiGong(10100).neiGongInfo.nID);
-		Assert.True(hero.buffCtrl.HasBuff(102));
+		Assert.True(HasBuff(hero, 102));
 		// the sword's hidden buff and the NeiGong's, as the HUD reads them
 		ArrayList buffs = hero.GetRoleStatus().arrBuff;
 		Assert.Equal(2, buffs.Count);
@@ -131,7 +131,7 @@ public class CombatTests : HostTest
 		Assert.True(hero.skillCtrl.UseSkillBook(0, 5505));
 		Assert.True(Main.actorMgr.SetCurNeiGong(10100, 5505));
 		Assert.False(hero.fighter.CanUseSkill(1101));
-		Assert.True(hero.buffCtrl.HasBuff(102));
+		Assert.True(HasBuff(hero, 102));
 		Assert.False(Main.actorMgr.SetCurNeiGong(10100, 5600));
 		Assert.Equal(2, Main.actorMgr.GetNeiGong(10100).Count);
 		Assert.False(hero.fighter.UseSkill(1102, enemy, false));

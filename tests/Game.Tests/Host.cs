@@ -76,6 +76,15 @@ public abstract class HostTest : IDisposable
 		throw new DirectoryNotFoundException("RepoRoot");
 	}
 
+	// Whether the actor's status (as the HUD reads it) lists the buff.
+	protected static bool HasBuff(Actor actor, int buffID)
+	{
+		foreach (BuffStatus buff in actor.GetRoleStatus().arrBuff)
+			if (buff.nBuffID == buffID)
+				return true;
+		return false;
+	}
+
 	// Runs frames for the given game time.
 	protected static void Run(float seconds)
 	{

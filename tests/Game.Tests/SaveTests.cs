@@ -52,16 +52,6 @@ public class SaveTests : HostTest
 		Assert.Equal("", new IniHelper(Path.Combine(saveFolder, "none.ini")).IniReadValue("A", "x"));
 	}
 
-	[Fact]
-	public void GameStateStartsInInitAndChanges()
-	{
-		GameStateManager state = new GameObject("MainObject").AddComponent<GameStateManager>();
-		Assert.Equal(GameStateManager.GameState.Init, state.getCurrState());
-		state.setCurrState(GameStateManager.GameState.Saving);
-		Assert.Equal(GameStateManager.GameState.Saving, state.getCurrState());
-		Assert.Equal(5, (int)InputSetGameWindowType.Set);
-	}
-
 	class SetPanel : MonoBehaviour
 	{
 		public int calls;

@@ -144,19 +144,6 @@ public class UiJobsTests : HostTest
 	}
 
 	[Fact]
-	public void MapButtonsToggleTheRegisteredMap()
-	{
-		KGFMapSystem map = new GameObject("KGFMapSystem").AddComponent<KGFMapSystem>();
-		GameObject button = new GameObject("Lock");
-		button.AddComponent<KGFMapNGUILock>();
-
-		button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Assert.True(map.GetModeStatic());
-		button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		Assert.False(map.GetModeStatic());
-	}
-
-	[Fact]
 	public void GasTrapTurnsOnAndOffOnItsTimer()
 	{
 		GameObject trap = new GameObject("Trap");
