@@ -1,5 +1,6 @@
 // The host's part: sets the data folder, builds what a scene would hold and runs frames under the engine stand-in.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -13,29 +14,81 @@ public static class Program
 		return Game();
 	}
 
-	// The scene children that the boot path binds by scanning a panel's children.
+	// The scene children that the boot path binds by scanning a panel's children ("Name#N": N of them, Name0 to Name{N-1}).
 	static readonly string[] s_sceneParts = {
 		"PopUpWindow/PopupWindow", "PopUpWindow/WindowMsg", "PopUpWindow/BGSprite", "ShopAlert/ShopBuyAlert", "ShopAlert/ShopSellAlert",
 		"MainPanel/MajorInfo/HeroLifeUIAnchor", "MainPanel/MajorInfo/RedLabel", "MainPanel/MajorInfo/YellowLabel", "MainPanel/MajorInfo/UIBtn",
 		"MainPanel/MajorInfo/ItemContainer", "MainPanel/MajorInfo/HeroHeadSprite", "MainPanel/MajorInfo/PlayerRedSlider",
-		"MainPanel/MajorInfo/PlayerBuleSlider", "MainPanel/MajorInfo/PlayerSkillSlider", "MainPanel/MajorInfo/BuffGrid",
+		"MainPanel/MajorInfo/PlayerBuleSlider", "MainPanel/MajorInfo/PlayerSkillSlider", "MainPanel/MajorInfo/BuffGrid/OneBuffUI#8",
 		"MainPanel/MajorInfo/NeiGongUI", "MainPanel/MajorInfo/LevelLabel", "MainPanel/MajorInfo/PlayerEXP",
-		"MainPanel/TeammateTable", "MainPanel/EnemyGrid",
+		"MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj#" + ShortcutController.s_nShortcutNum + "/ItemNumberGrid/ImgNum#2",
+		// a teammate's panel (its parts bound by name) and an enemy's panel, each with buff icons
+		"MainPanel/TeammateTable/TeammateUI#4/BuffGrid/OneBuffUI#4", "MainPanel/EnemyGrid/EnemyInfo#" + ActorManager.s_nMaxBossStatus + "/BuffGrid/OneBuffUI#4",
+		"MainPanel/TeammateTable/TeammateUI#4/RedSlider", "MainPanel/TeammateTable/TeammateUI#4/TeammateName", "MainPanel/TeammateTable/TeammateUI#4/TeammateHead",
+		"MainPanel/TeammateTable/TeammateUI#4/NeiGongUI", "MainPanel/TeammateTable/TeammateUI#4/LevelLabel",
 		"TalkPanel/BGSprite (dh_1)", "TalkPanel/NPCname", "TalkPanel/BigHeadImage", "TalkPanel/NPCTalk",
 		"TalkPanel/TalkOption/TalkOpt0/NormalBG", "TalkPanel/TalkOption/TalkOpt0/MyTalkLabel",
 		"TalkPanel/TalkOption/TalkOpt1/NormalBG", "TalkPanel/TalkOption/TalkOpt1/MyTalkLabel",
-		"AttributePanel/3DRoleModel", "AttributePanel/NeiGongWindow", "AttributePanel/ActorList", "AttributePanel/HP", "AttributePanel/MP",
-		"AttributePanel/ZY", "AttributePanel/FontRoleNameSprite", "AttributePanel/RoleLevelLabel", "AttributePanel/AttributeUIList",
-		"AttributePanel/RightAttributeUIList", "AttributePanel/NeiGongButton", "AttributePanel/NeiLabel", "AttributePanel/Class2Attribute",
+		"AttributePanel/3DRoleModel", "AttributePanel/NeiGongWindow/NeiGongChilds/NeiGongList/NeiGongChild#4", "AttributePanel/HP", "AttributePanel/MP",
+		"AttributePanel/ZY", "AttributePanel/FontRoleNameSprite", "AttributePanel/RoleLevelLabel", "AttributePanel/NeiGongButton", "AttributePanel/NeiLabel",
+		"AttributePanel/Class2Attribute", "AttributePanel/AttributeUIList/Attribute#9/AttributeLabel", "AttributePanel/RightAttributeUIList/Attribute#12/AttributeLabel",
+		// the bag: name, level, attribute rows (a 12-letter prefix), item slots (35 a page, 5 spare), equipment slots (body part N+1), money
+		"BagPanel/FontRoleNameSprite", "BagPanel/RoleLevelLabel", "BagPanel/3DRoleModel", "BagPanel/Money",
+		"BagPanel/AttributeGrid/OneAttribute#14/ValueLabel", "BagPanel/AttributeGrid/OneAttribute#14/BGSprite",
+		"BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots#40/ItemNumberGrid/ImgNum#2", "BagPanel/EquipUI/OnlyArm#7/ItemSprite",
+		"WuGongPanel/WuGongAnchor/WuGongUI/WuGongGrid/SkillItem#12/ItemSprite",
 		"ShopBossWnd/BtnGridListObj/Button0/Label", "ShopBossWnd/BtnGridListObj/Button1/Label", "ShopBossWnd/BtnGridListObj/Button2/Label",
-		"NetShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot000",
-		"RoleDeadWindow/DeadGrid/Image Button0", "RoleDeadWindow/DeadGrid/Image Button1", "RoleDeadWindow/DeadGrid/Image Button2" };
+		"NetShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot000", "PickUpItemPrompt/ItemListGrid/OnePickUpItem#3/ItemUI/ItemName",
+		"PickUpItemPrompt/ItemListGrid/OnePickUpItem#3/ItemUI/ItemIcon",
+		"RoleDeadWindow/DeadGrid/Image Button0", "RoleDeadWindow/DeadGrid/Image Button1", "RoleDeadWindow/DeadGrid/Image Button2",
+		// the settings (in their own group: the window binds what it finds under its parent): the sliders, the resolution list, the quality buttons
+		"SystemUI/SystemSetPanel/MusicSet#3/NameLabel", "SystemUI/SystemSetPanel/MusicSet#3/YinXiaoSlider/Thumb", "SystemUI/SystemSetPanel/FenBianLvList",
+		"SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Label",
+		// the activation-code boxes of the login window and of the deactivation and redeem forms
+		"NetDengLuWindow/DengLuUI/JiHuoMaUI/InputGrid/Input#4", "JiHuoPanel/BottomAnchor/JiHuoMaUI/InputGrid/Input#4",
+		"JiHuoPanel/CenterAnchor/DuiHuanJiHuoUI/InputGrid/Input#4" };
+
+	// The widgets that the scripts find among the children or by their type (a button's image, the mini map's buttons):
+	// a component, then the paths that hold it.
+	static readonly object[] s_widgets = {
+		typeof(UISprite), "SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background", "ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background",
+		"BagPanel/ArmButtonList/Button#5/Background", "SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Background",
+		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton1/Background", "SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton2/Background",
+		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton3/Background", "SavePanel/Left/LeftButtonGrid/LeftButton1/Background",
+		"SavePanel/Left/LeftButtonGrid/LeftButton2/Background", "SavePanel/Left/LeftButtonGrid/LeftButton3/Background",
+		"ReadPanel/Left/LeftButtonGrid/LeftButton1/Background", "ReadPanel/Left/LeftButtonGrid/LeftButton2/Background",
+		"ReadPanel/Left/LeftButtonGrid/LeftButton3/Background",
+		typeof(UISlider), "SystemUI/SystemSetPanel/Slider",
+		typeof(KGFMapNGUIZoomIn), "KGFMiniMapRoot/MiniMapUI/ZoomIn", typeof(KGFMapNGUIZoomOut), "KGFMiniMapRoot/MiniMapUI/ZoomOut",
+		typeof(KGFMapNGUILock), "KGFMiniMapRoot/MiniMapUI/Lock" };
+
+	// The price fields that UIShowGameGlod shows (labels and icons set in the scene).
+	static readonly string[] s_prices = {
+		"ShopAlert/ShopBuyAlert/GlodContainer", "ShopAlert/ShopSellAlert/GlodContainer", "BagPanel/Money", "NpcShopPanel/Money",
+		"NpcShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot00#5/GlodContainer", "NpcShopPanel/Right/BagItemUI/ItemListUI/ShopSlot00#5/GlodContainer",
+		"PickUpItemPrompt/ItemListGrid/OnePickUpItem#3/GlodContainer" };
 
 	// The scene's singletons: windows that only their own Awake registers, by object name.
-	static readonly string[] s_singletonNames = { "NeiGongTip", "BagItemTip", "BuffTip", "WuGongTip", "SaveGamePop", "PopUpWindow", "LingWuSure", "ShopAlert" };
+	static readonly string[] s_singletonNames = { "NeiGongTip", "BagItemTip", "BuffTip", "WuGongTip", "SaveGamePop", "PopUpWindow", "WuGongPanel/LingWuSureUI", "ShopAlert" };
 	static readonly Type[] s_singletons = {
 		typeof(NeiGongTipManage), typeof(BagItemTipManage), typeof(BuffTipManage), typeof(WuGongTipManage), typeof(SaveGamePopWnd),
 		typeof(PopUpWindowManage), typeof(LingWuSureWindow), typeof(ShopAlertManage) };
+
+	// "Name#N" in a path: the path once for each of Name0 to Name{N-1}.
+	static IEnumerable<string> Expand(string path)
+	{
+		int mark = path.IndexOf('#'), end = mark + 1;
+		if (mark < 0)
+		{
+			yield return path;
+			yield break;
+		}
+		while (end < path.Length && char.IsDigit(path[end]))
+			end++;
+		for (int i = 0; i < int.Parse(path.Substring(mark + 1, end - mark - 1)); i++)
+			foreach (string one in Expand(path.Substring(0, mark) + i + path.Substring(end)))
+				yield return one;
+	}
 
 	// The game: the first scene's objects, then frames until the main menu is up.
 	static int Game()
@@ -58,55 +111,53 @@ public static class Program
 		UnityHost.RunFrame();
 		UnityHost.SetUp(() =>
 		{
-			foreach (string path in s_sceneParts)
-				GameObject.Find(path);
+			foreach (string parts in s_sceneParts)
+				foreach (string path in Expand(parts))
+					GameObject.Find(path);
+			Type widget = null;
+			foreach (object entry in s_widgets)
+				if (entry is Type)
+					widget = (Type)entry;
+				else
+					foreach (string path in Expand((string)entry))
+						GameObject.Find(path).GetComponent(widget);
 			for (int i = 0; i < s_singletons.Length; i++)
 				GameObject.Find(s_singletonNames[i]).GetComponent(s_singletons[i]);
-			// the shortcut bar's slots and the save window's, bound by scanning their parent (a save slot's button sprite is its child)
+			// the shortcut bar's slots
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
 				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;
-			for (int i = 0; i < 3; i++)
-				GameObject.Find("SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid" + i + "/Background").GetComponent<UISprite>();
-			// a bag slot; its icon holds the item atlas that icons are checked against
-			GameObject.Find("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox/ItemSprite").GetComponent<UISprite>().atlas = new GameObject("ItemAtlas").AddComponent<UIAtlas>();
-			// the hero's buff icons (a 9-letter prefix, then the index)
-			for (int i = 0; i < 8; i++)
-				GameObject.Find("MainPanel/MajorInfo/BuffGrid/OneBuffUI" + i);
-			// a teammate's panel (its parts bound by name) and an enemy's panel, each with buff icons; the inner-power window's slots
-			foreach (string part in new[] { "RedSlider", "BlueSlider", "TeammateName", "TeammateHead", "NeiGongUI", "LevelLabel" })
-				GameObject.Find("MainPanel/TeammateTable/TeammateUI0/" + part);
-			for (int i = 0; i < 4; i++)
-			{
-				GameObject.Find("MainPanel/TeammateTable/TeammateUI0/BuffGrid/OneBuffUI" + i);
-				GameObject.Find("MainPanel/EnemyGrid/EnemyInfo0/BuffGrid/OneBuffUI" + i);
-				GameObject.Find("AttributePanel/NeiGongWindow/NeiGongChilds/NeiGongList/NeiGongChild" + i);
-			}
-			// the hero's HP and MP bars, a teammate's MP bar and the attribute window's bars show their numbers in digit sprites
-			foreach (string bar in new[] { "MainPanel/MajorInfo/PlayerRedSlider", "MainPanel/MajorInfo/PlayerBuleSlider", "MainPanel/TeammateTable/TeammateUI0/BlueSlider",
+			// the bag's slot icons hold the item atlas that icons are checked against; its equipment slots, each for its body part
+			UIAtlas items = new GameObject("ItemAtlas").AddComponent<UIAtlas>();
+			foreach (string path in Expand("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots#40/OnlyCanBox/ItemSprite"))
+				GameObject.Find(path).GetComponent<UISprite>().atlas = items;
+			for (int i = 0; i < 7; i++)
+				GameObject.Find("BagPanel/EquipUI/OnlyArm" + i).GetComponent<OneItemDragEvent>().chooseItemType = (BodyPart)(i + 1);
+			// the hero's HP and MP bars, the teammates' MP bars and the attribute window's bars show their numbers in digit sprites
+			foreach (string bar in new[] { "MainPanel/MajorInfo/PlayerRedSlider", "MainPanel/MajorInfo/PlayerBuleSlider", "MainPanel/TeammateTable/TeammateUI#4/BlueSlider",
 				"AttributePanel/HP", "AttributePanel/MP", "AttributePanel/ZY" })
-				for (int i = 0; i < 10; i++)
-					GameObject.Find(bar + "/NumContainer/" + (i < 5 ? "Left" : "Right") + "NumGrid/Num" + i % 5);
-			// the buy dialog's price fields
-			string price = "ShopAlert/ShopBuyAlert/GlodContainer";
-			UIShowGameGlod glod = GameObject.Find(price).GetComponent<UIShowGameGlod>();
-			glod.yinyuanLa = GameObject.Find(price + "/YinLabel").GetComponent<UILabel>();
-			glod.tongLa = GameObject.Find(price + "/TongLabel").GetComponent<UILabel>();
-			glod.yinyuanSp = GameObject.Find(price + "/YinSprite").GetComponent<UISprite>();
-			glod.tongSp = GameObject.Find(price + "/TongSprite").GetComponent<UISprite>();
-			// the talk options' references to their window, head and name
+				foreach (string side in new[] { "/NumContainer/LeftNumGrid/Num#5", "/NumContainer/RightNumGrid/Num#5" })
+					foreach (string path in Expand(bar + side))
+						GameObject.Find(path);
+			// the price fields' labels and icons
+			foreach (string price in s_prices)
+				foreach (string path in Expand(price))
+				{
+					UIShowGameGlod glod = GameObject.Find(path).GetComponent<UIShowGameGlod>();
+					glod.yinyuanLa = GameObject.Find(path + "/YinLabel").GetComponent<UILabel>();
+					glod.tongLa = GameObject.Find(path + "/TongLabel").GetComponent<UILabel>();
+					glod.yinyuanSp = GameObject.Find(path + "/YinSprite").GetComponent<UISprite>();
+					glod.tongSp = GameObject.Find(path + "/TongSprite").GetComponent<UISprite>();
+				}
+			// the talk options' references to their window, head and name; the talk's letters a second
 			DynamicCreateLabel options = GameObject.Find("TalkPanel/TalkOption").GetComponent<DynamicCreateLabel>();
 			options.talkWindow = GameObject.Find("TalkPanel").GetComponent<TalkWindow>();
+			options.talkWindow.talkTimeEffect = 20;
 			options.NPCHead = GameObject.Find("TalkPanel/PreTalkUI/Head").GetComponent<UISprite>();
 			options.npcname = GameObject.Find("TalkPanel/PreTalkUI/Name").GetComponent<UILabel>();
-			// the attribute window's party portraits: a button and the head sprite it drives
-			for (int i = 0; i < 5; i++)
-			{
-				string head = "AttributePanel/ActorList/Role_" + i;
-				GameObject.Find(head + "/HeadButton").GetComponent<UIImageButton>().target = GameObject.Find(head + "/RoleHeadSprite").GetComponent<UISprite>();
-			}
-			// its attribute rows (a 9-letter prefix, then the index)
-			for (int i = 0; i < 21; i++)
-				GameObject.Find("AttributePanel/" + (i < 9 ? "AttributeUIList/Attribute" + i : "RightAttributeUIList/Attribute" + (i - 9)) + "/AttributeLabel");
+			// the party portraits of the attribute, bag and martial-arts windows: a button and the head sprite it drives
+			foreach (string list in new[] { "AttributePanel/ActorList", "BagPanel/ActorList", "WuGongPanel/Left/ActorList" })
+				for (int i = 0; i < 5; i++)
+					GameObject.Find(list + "/Role_" + i + "/HeadButton").GetComponent<UIImageButton>().target = GameObject.Find(list + "/Role_" + i + "/RoleHeadSprite").GetComponent<UISprite>();
 			// the prefabs that the HP bars, floating numbers and text tweens clone (art: blank placeholders)
 			GameObject.Find("SceneXueTiaoUI").GetComponent<SceneXueTiaoManage>().xueTiaoObj = (GameObject)Resources.Load("XueTiao");
 			GameObject.Find("FightNumTweenUI").GetComponent<SceneFightNumManage>().cloneXueTiaoObj = (GameObject)Resources.Load("FightNum");
