@@ -32,12 +32,14 @@ public static class Program
 		"AttributePanel/3DRoleModel", "AttributePanel/NeiGongWindow/NeiGongChilds/NeiGongList/NeiGongChild#4", "AttributePanel/HP", "AttributePanel/MP",
 		"AttributePanel/ZY", "AttributePanel/FontRoleNameSprite", "AttributePanel/RoleLevelLabel", "AttributePanel/NeiGongButton", "AttributePanel/NeiLabel",
 		"AttributePanel/Class2Attribute", "AttributePanel/AttributeUIList/Attribute#9/AttributeLabel", "AttributePanel/RightAttributeUIList/Attribute#12/AttributeLabel",
-		// the bag: name, level, attribute rows (a 12-letter prefix), item slots (35 a page, 5 spare), equipment slots (body part N+1), money
-		"BagPanel/FontRoleNameSprite", "BagPanel/RoleLevelLabel", "BagPanel/3DRoleModel", "BagPanel/Money",
+		// the bag: name, level, model, attribute rows (a 12-letter prefix), item slots (35 a page, 5 spare), equipment slots (body part N+1)
+		"BagPanel/FontRoleNameSprite", "BagPanel/RoleLevelLabel", "BagPanel/3DRoleModel",
 		"BagPanel/AttributeGrid/OneAttribute#14/ValueLabel", "BagPanel/AttributeGrid/OneAttribute#14/BGSprite",
 		"BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots#40/ItemNumberGrid/ImgNum#2", "BagPanel/EquipUI/OnlyArm#7/ItemSprite",
 		"WuGongPanel/WuGongAnchor/WuGongUI/WuGongGrid/SkillItem#12/ItemSprite",
 		"ShopBossWnd/BtnGridListObj/Button0/Label", "ShopBossWnd/BtnGridListObj/Button1/Label", "ShopBossWnd/BtnGridListObj/Button2/Label",
+		"NpcShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot00#5/ItemIconUI/ItemNumberGrid/ImgNum#2",
+		"NpcShopPanel/Right/BagItemUI/ItemListUI/ShopSlot00#5/ItemIconUI/ItemNumberGrid/ImgNum#2",
 		"NetShopPanel/TopAnchor/BuyItemUI/ItemListUI/ShopSlot000", "PickUpItemPrompt/ItemListGrid/OnePickUpItem#3/ItemUI/ItemName",
 		"PickUpItemPrompt/ItemListGrid/OnePickUpItem#3/ItemUI/ItemIcon",
 		"RoleDeadWindow/DeadGrid/Image Button0", "RoleDeadWindow/DeadGrid/Image Button1", "RoleDeadWindow/DeadGrid/Image Button2",
@@ -54,10 +56,7 @@ public static class Program
 		typeof(UISprite), "SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background", "ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background",
 		"BagPanel/ArmButtonList/Button#5/Background", "SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Background",
 		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton1/Background", "SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton2/Background",
-		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton3/Background", "SavePanel/Left/LeftButtonGrid/LeftButton1/Background",
-		"SavePanel/Left/LeftButtonGrid/LeftButton2/Background", "SavePanel/Left/LeftButtonGrid/LeftButton3/Background",
-		"ReadPanel/Left/LeftButtonGrid/LeftButton1/Background", "ReadPanel/Left/LeftButtonGrid/LeftButton2/Background",
-		"ReadPanel/Left/LeftButtonGrid/LeftButton3/Background",
+		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton3/Background",
 		typeof(UISlider), "SystemUI/SystemSetPanel/Slider",
 		typeof(KGFMapNGUIZoomIn), "KGFMiniMapRoot/MiniMapUI/ZoomIn", typeof(KGFMapNGUIZoomOut), "KGFMiniMapRoot/MiniMapUI/ZoomOut",
 		typeof(KGFMapNGUILock), "KGFMiniMapRoot/MiniMapUI/Lock" };

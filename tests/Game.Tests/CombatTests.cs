@@ -284,68 +284,41 @@ public class CombatTests : HostTest
 		Assert.False(hero.skillCtrl.RealizeSkill(1102, 7101));
 	}
 
-	static GameObject Make(GameObject root, string path)
+	static void Key(KeyCode key)
 	{
-		Transform parent = root.transform;
-		foreach (string name in path.Split('/'))
-		{
-			Transform child = parent.Find(name);
-			if (child == null)
-			{
-				child = new GameObject(name).transform;
-				child.parent = parent;
-			}
-			parent = child;
-		}
-		return parent.gameObject;
+		UnityHost.SetKey(key, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(key, false);
+		UnityHost.RunFrame();
 	}
 
 	[Fact]
 	public void MartialArtsWindowListsMovesAndRealisesOneOnConfirm()
 	{
-		GameObject panel = new GameObject("WuGongPanel");
-		Make(panel, "PublicBG/UITitleAnchor/UITitle");
-		Make(panel, "WuGongPointAnchor/WuGongPoint/SkillPointLabel").AddComponent<UILabel>();
-		Make(panel, "Left/ActorList").AddComponent<UIRoleHeadList>();
-		GameObject grid = Make(panel, "WuGongAnchor/WuGongUI/WuGongGrid");
-		for (int i = 0; i < 4; i++)
-		{
-			Make(grid, "SkillItem" + i + "/ItemSprite").AddComponent<UISprite>();
-			grid.transform.Find("SkillItem" + i).gameObject.AddComponent<OneItemDragEvent>();
-		}
-		grid.AddComponent<WuGongManage>();
-		foreach (string path in new string[] { "ItemIconUI/ItemSprite", "SkillIconUI/SkillSprite" })
-			Make(panel, "LingWuSureUI/" + path).AddComponent<UISprite>();
-		Make(panel, "LingWuSureUI/BGSprite").AddComponent<BoxCollider>();
-		Make(panel, "LingWuSureUI/WindowMsg").AddComponent<UILabel>();
-		Make(panel, "LingWuSureUI/SureMsg").AddComponent<UILabel>();
-		GameObject sure = Make(panel, "LingWuSureUI/SureButton");
-		panel.transform.Find("LingWuSureUI").gameObject.AddComponent<LingWuSureWindow>();
-		WuGongWindows wnd = panel.AddComponent<WuGongWindows>();
-		wnd.InitAwake();
-
 		Assert.True(hero.skillCtrl.LearnWuGong(6101));
-		UIRoleHeadList.currHeroID = 10100;
-		wnd.wugongObj.Display(false);
-		OneItemDragEvent slot1 = grid.transform.Find("SkillItem1").GetComponent<OneItemDragEvent>();
-		OneItemDragEvent slot2 = grid.transform.Find("SkillItem2").GetComponent<OneItemDragEvent>();
+		Transform panel = Hud("WuGongPanel");
+		Key(KeyCode.F3);
+		Transform grid = panel.Find("WuGongAnchor/WuGongUI/WuGongGrid");
+		OneItemDragEvent slot1 = grid.Find("SkillItem1").GetComponent<OneItemDragEvent>();
+		OneItemDragEvent slot2 = grid.Find("SkillItem2").GetComponent<OneItemDragEvent>();
 		Assert.Equal(1101, slot1.GetItemData().itemID);
 		Assert.Equal("skill", slot1.GetItemData().itemType);
 		Assert.True(slot1.isCanDrag);
 		Assert.Equal(1102, slot2.GetItemData().itemID);
 		Assert.False(slot2.isCanDrag);
-		Assert.Equal(0, grid.transform.Find("SkillItem3").GetComponent<OneItemDragEvent>().GetItemData().itemID);
-		Assert.Equal(Localization.Localize("NewZhaoShiUI-KeLingWu"), wnd.wugongObj.ShowSkill(1102).zsState);
+		Assert.Equal(0, grid.Find("SkillItem3").GetComponent<OneItemDragEvent>().GetItemData().itemID);
+		Assert.Equal(Localization.Localize("NewZhaoShiUI-KeLingWu"), panel.GetComponent<WuGongWindows>().wugongObj.ShowSkill(1102).zsState);
 
 		Bag(7101, 1);
 		slot2.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(LingWuSureWindow.IsOpenSkillInputNameWnd());
 		Assert.Equal(7101, LingWuSureWindow.itemID);
+		GameObject sure = panel.Find("LingWuSureUI/SureButton").gameObject;
 		UIEventListener.Get(sure).onClick(sure);
 		Assert.False(LingWuSureWindow.IsOpenSkillInputNameWnd());
 		Assert.True(hero.skillCtrl.IsSkillLearned(1102));
 		Assert.True(slot2.isCanDrag);
-		Assert.EndsWith("1", panel.transform.Find("WuGongPointAnchor/WuGongPoint/SkillPointLabel").GetComponent<UILabel>().text);
+		Assert.EndsWith("1", panel.Find("WuGongPointAnchor/WuGongPoint/SkillPointLabel").GetComponent<UILabel>().text);
 		NoErrors();
 	}
 
@@ -417,23 +390,48 @@ public class CombatTests : HostTest
 	}
 
 	[Fact]
-	public void TeammateAndSelectedEnemyHaveTheirPanels()
+	public void TeammatesAndASelectedEnemysTeamHaveTheirPanels()
 	{
 		Transform main = Hud("MainPanel");
 		Main.actorMgr.DisplayActor(10200);
-		Actor enemy = Enemy(3f);
+		Main.actorMgr.DisplayActor(10300);
+		// a bandit of a three-enemy team, with its boss
+		Main.actorMgr.DisplayTeam(300);
+		Run(2f);
+		Actor enemy = (Actor)Main.actorMgr.GetActorsFromID(30100)[0];
 		Main.actorMgr.SetSelectedActor(enemy);
-		enemy.stateCtrl.EnterFight();
 		Main.bUpdateUI = true;
 		UnityHost.RunFrame();
 		NoErrors();
-		Transform mate = main.Find("TeammateTable/TeammateUI0");
+		Transform mate = main.Find("TeammateTable/TeammateUI1");
 		Assert.True(mate.gameObject.activeSelf);
-		Assert.Equal(Main.dataMgr.npcData.GetNPCInfo(10200).szName, Text(mate, "TeammateName"));
-		Transform foe = main.Find("EnemyGrid/EnemyInfo0");
-		Assert.True(foe.gameObject.activeSelf);
-		Assert.Equal("LV. 1", Text(foe, "LevelLabel"));
-		Assert.Equal(enemy.GetRoleStatus().szName, Text(foe, "EnemyName"));
+		Assert.Equal(Main.dataMgr.npcData.GetNPCInfo(10300).szName, Text(mate, "TeammateName"));
+		// the boss and the selected bandit, each in its panel
+		ArrayList shown = Main.actorMgr.GetBossStatus();
+		Assert.Contains(enemy.GetRoleStatus(), shown.ToArray());
+		for (int i = 0; i < shown.Count; i++)
+		{
+			Transform foe = main.Find("EnemyGrid/EnemyInfo" + i);
+			Assert.True(foe.gameObject.activeSelf);
+			Assert.Equal("LV. " + ((RoleStatus)shown[i]).nLevel, Text(foe, "LevelLabel"));
+			Assert.Equal(((RoleStatus)shown[i]).szName, Text(foe, "EnemyName"));
+		}
+		Assert.Equal(2, shown.Count);
+	}
+
+	[Fact]
+	public void AttributeWindowShowsEachOfTheFivePartyMembers()
+	{
+		int[] party = { 10100, 10200, 10300, 10400, 10500 };
+		Transform heads = Hud("AttributePanel/ActorList");
+		for (int i = 1; i < party.Length; i++)
+			Main.actorMgr.DisplayActor(party[i]);
+		Key(KeyCode.F1);
+		for (int i = 0; i < party.Length; i++)
+		{
+			heads.GetComponent<UIRoleHeadList>().OnSelectedActor(heads.Find("Role_" + i).gameObject);
+			Assert.Equal(party[i], UIRoleHeadList.currHeroID);
+		}
 		NoErrors();
 	}
 

@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The item jobs (issue 4), in the first scene of a new game; windows are built with the children they bind.
+// The item jobs (issue 4), in the first scene of a new game, through the host's windows.
 public class ItemsTests : HostTest
 {
 	Actor hero;
@@ -21,100 +21,25 @@ public class ItemsTests : HostTest
 		hero = Main.actorMgr.GetMajor();
 		FightUIInterface hub = FightUIInterface.uiInterface;
 		prompt = (ShowTimeLabelPrompt)GetField(hub, "timeText");
-		Bag();
-		Tips();
-		pickWnd = PickWindow();
-		SetField(hub, "pickupItemWnd", pickWnd);
+		pickWnd = (PickUpItemWindow)GetField(hub, "pickupItemWnd");
 	}
 
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
-	static void SetField(object o, string name, object v) { o.GetType().GetField(name, Any).SetValue(o, v); }
 	static object GetField(object o, string name) { return o.GetType().GetField(name, Any).GetValue(o); }
 
-	// The object at path below parent (made when absent), with a T on it
-	static T Add<T>(GameObject parent, string path) where T : Component
+	static Transform UI(string path) { return GameObject.Find("UI Root").transform.Find(path); }
+
+	static void Key(KeyCode key)
 	{
-		Transform t = parent == null ? null : parent.transform;
-		foreach (string part in path.Split('/'))
-		{
-			if (part.Length == 0) continue;
-			Transform c = t == null ? null : t.Find(part);
-			if (c == null) { c = new GameObject(part).transform; c.parent = t; }
-			t = c;
-		}
-		T comp = t.GetComponent<T>();
-		return comp != null ? comp : t.gameObject.AddComponent<T>();
+		UnityHost.SetKey(key, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(key, false);
+		UnityHost.RunFrame();
 	}
 
-	static UIShowGameGlod Glod(GameObject parent, string path)
+	static void NoErrors()
 	{
-		UIShowGameGlod g = Add<UIShowGameGlod>(parent, path);
-		g.yinyuanLa = Add<UILabel>(g.gameObject, "YinLabel"); g.tongLa = Add<UILabel>(g.gameObject, "TongLabel");
-		g.yinyuanSp = Add<UISprite>(g.gameObject, "YinSprite"); g.tongSp = Add<UISprite>(g.gameObject, "TongSprite");
-		return g;
-	}
-
-	static void Numbers(GameObject parent, string path)
-	{
-		Add<UISprite>(parent, path + "/ImgNum0"); Add<UISprite>(parent, path + "/ImgNum1");
-		Add<ImageNumberSet>(parent, path);
-	}
-
-	static void ScrollBar(GameObject parent)
-	{
-		Add<CustomScrollBar>(parent, "DragBar/BagScrollBar");
-		Add<ScrollBarReceiveEvent>(parent, "DragBar/BagScrollBar");
-	}
-
-	BagItemManage bag;
-
-	// A bag of five slots whose icon atlas holds the medicine and armour icons
-	void Bag()
-	{
-		GameObject go = new GameObject("ItemList");
-		ScrollBar(go);
-		UIAtlas atlas = new GameObject("Atlas").AddComponent<UIAtlas>();
-		foreach (string n in new[] { "2001", "1102", "1150" }) atlas.spriteList.Add(new UIAtlas.Sprite { name = n });
-		for (int i = 0; i < 5; i++)
-		{
-			GameObject slot = Add<TweenPosition>(go, "ItemPanel/ItemsTable/ItemSlots" + i).gameObject;
-			Add<UISprite>(slot, "OnlyCanBox/ItemSprite").atlas = atlas;
-			Add<OneItemDragEvent>(slot, "OnlyCanBox");
-			Numbers(slot, "ItemNumberGrid");
-		}
-		bag = go.AddComponent<BagItemManage>();
-		bag.InitAwake(null);
-	}
-
-	GameObject tip;
-
-	void Tips()
-	{
-		tip = new GameObject("ItemTip");
-		for (int i = 0; i < 3; i++)
-		{
-			foreach (string n in new[] { "ItemNameUI", "YiZhuangBeiLabel", "HurtAttributeLabel", "NeedLevelLabel", "JianTypeLabel", "ItemMessageLabel" })
-				Add<UILabel>(tip, "OneTip" + i + "/" + n);
-			Add<UISprite>(tip, "OneTip" + i + "/ItemUI/ItemSprite");
-		}
-		Add<UISprite>(tip, "OneTip0/BGSprite"); Add<UISprite>(tip, "OneTip2/BGSprite");
-		tip.AddComponent<BagItemTipManage>();
-	}
-
-	static PickUpItemWindow PickWindow()
-	{
-		GameObject go = new GameObject("PickUpItemPrompt");
-		ScrollBar(go);
-		Add<BoxCollider>(go, "BGSprite"); Add<UISprite>(go, "CloseBtn");
-		for (int i = 0; i < 3; i++)
-		{
-			string row = "ItemListGrid/OnePickUpItem" + i;
-			Add<UILabel>(go, row + "/ItemUI/ItemName"); Add<UISprite>(go, row + "/ItemUI/ItemIcon");
-			Glod(go, row + "/GlodContainer");
-		}
-		PickUpItemWindow w = go.AddComponent<PickUpItemWindow>();
-		w.InitAwake();
-		return w;
+		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
 	string Prompt() { return (string)GetField(prompt, "mTexts"); }
@@ -166,32 +91,43 @@ public class ItemsTests : HostTest
 		Assert.Equal(3, items.GetItem(70001).nNum);
 	}
 
+	// a click on the bag's tab N, as its button tells the window and the tab row
+	static void Tab(int n)
+	{
+		GameObject tab = UI("BagPanel/ArmButtonList/Button" + n).gameObject;
+		UI("BagPanel").gameObject.SendMessage("OnChangeItemList", tab, SendMessageOptions.DontRequireReceiver);
+		tab.transform.parent.gameObject.SendMessage("OnChangeItemList", tab, SendMessageOptions.DontRequireReceiver);
+	}
+
 	[Fact]
 	public void BagTabsShowOnlyTheirItemTypes()
 	{
+		PutOffQuest();
 		items.ObtainItem(2001, 12);
 		items.ObtainItem(1102, 1);
 		items.ObtainItem(7001, 1);
-		RoleStatus status = Main.actorMgr.GetMajorMinorStatus(10100);
-		bag.Display(status, 0, "bag");
-		Transform table = bag.transform.Find("ItemPanel/ItemsTable");
+		Transform table = UI("BagPanel/ItemList/ItemPanel/ItemsTable");
 		GameUIItemDate slot0 = table.Find("ItemSlots0/OnlyCanBox").GetComponent<OneItemDragEvent>().GetItemData();
+		// the item atlas holds the armour's icon and the fallback
+		foreach (string n in new[] { "1102", "1150" }) slot0.iconSp.atlas.spriteList.Add(new UIAtlas.Sprite { name = n });
+		Key(KeyCode.F2);
 		Assert.Equal(1102, slot0.itemID);
 		Assert.Equal("1102", slot0.iconSp.spriteName);
 		Assert.False(table.Find("ItemSlots1/OnlyCanBox").GetComponent<OneItemDragEvent>().GetItemData().iconSp.enabled);
-		bag.Display(status, 1, "bag");
+		Tab(1);
 		Assert.True(slot0.itemID == 2001 && slot0.itemNum == 12);
-		bag.Display(status, 4, "bag");
+		Tab(4);
 		Assert.Equal(7001, slot0.itemID);
 		// no icon of its own in the atlas: the fallback
 		Assert.Equal("1150", slot0.iconSp.spriteName);
 
-		// a skill book's tip names its hero and, without a cooldown, no time
+		// a skill book's tip names its hero (white: the hero shown) and, without a cooldown, no time
 		items.ObtainItem(5101, 1);
-		bag.Display(status, 3, "bag");
+		Tab(3);
 		BagItemTipManage.OnHoverItem(true, slot0.itemdragObj);
-		Assert.Equal("[ff0000]" + Localization.Localize("BagItemTipManage-only") + Localization.Localize("UIActorList-YeLvLi") + "[-]\n",
-			tip.transform.Find("OneTip2/NeedLevelLabel").GetComponent<UILabel>().text);
+		Assert.Equal("[ffffff]" + Localization.Localize("BagItemTipManage-only") + Localization.Localize("UIActorList-YeLvLi") + "[-]\n",
+			GameObject.Find("BagItemTip").transform.Find("OneTip2/NeedLevelLabel").GetComponent<UILabel>().text);
+		NoErrors();
 	}
 
 	[Fact]
@@ -231,71 +167,46 @@ public class ItemsTests : HostTest
 		Assert.Equal(1, items.GetItem(1001).nNum);
 	}
 
-	static OneShopAlert Alert(GameObject parent, string name)
-	{
-		GameObject a = Add<Transform>(parent, name).gameObject;
-		foreach (string n in new[] { "BuyButton/Label", "CloseBtn/Label", "BuyLabel", "ItemNameLabel", "NumLabel" }) Add<UILabel>(a, n);
-		Add<UISprite>(a, "ItemIconUI/ItemSprite"); Add<UISlider>(a, "NumSlider");
-		Add<UISprite>(a, "AddButton"); Add<UISprite>(a, "CutButton");
-		Glod(a, "GlodContainer");
-		return a.AddComponent<OneShopAlert>();
-	}
-
-	static ShopItemManage ShopList(GameObject parent, string path)
-	{
-		GameObject list = Add<Transform>(parent, path).gameObject;
-		ScrollBar(list);
-		for (int i = 0; i < 5; i++)
-		{
-			GameObject slot = Add<Transform>(list, "ItemListUI/ShopSlot00" + i).gameObject;
-			Add<UISprite>(slot, "ItemIconUI/ItemSprite"); Add<OneItemDragEvent>(slot, "ItemIconUI");
-			Numbers(slot, "ItemIconUI/ItemNumberGrid"); Add<UISprite>(slot, "ItemIconUI/BianKuangSprite");
-			Add<UILabel>(slot, "ItemNameLabel"); Add<UILabel>(slot, "ItemType");
-			Glod(slot, "GlodContainer");
-		}
-		return list.AddComponent<ShopItemManage>();
-	}
-
 	static void Click(Component c, string path)
 	{
 		GameObject b = c.transform.Find(path).gameObject;
 		UIEventListener.Get(b).onClick(b);
 	}
 
+	static void DoubleClick(Transform list, string slot)
+	{
+		GameObject icon = list.Find(slot + "/ItemIconUI").gameObject;
+		UIEventListener.Get(icon).onDoubleClick(icon);
+	}
+
 	[Fact]
 	public void ShopSellsForSilverThroughTheQuantityPickerAndBuysBack()
 	{
-		GameObject panel = new GameObject("NpcShopPanel");
-		Transform stock = ShopList(panel, "TopAnchor/BuyItemUI").transform.Find("ItemListUI");
-		Transform sell = ShopList(panel, "Right/BagItemUI").transform.Find("ItemListUI");
-		Add<MouseDragModelRotation>(panel, "3DRoleModel/OrcModel/UIjiaodiquan_E");
-		Add<NGUIModelInfo>(panel, "3DRoleModel");
-		UIShowGameGlod money = Glod(panel, "Money");
-		ShopWindow shop = panel.AddComponent<ShopWindow>();
-		shop.InitAwake();
-		GameObject alertObj = new GameObject("ShopAlert");
-		OneShopAlert buyAlert = Alert(alertObj, "ShopBuyAlert");
-		OneShopAlert sellAlert = Alert(alertObj, "ShopSellAlert");
-		ShopAlertManage alerts = alertObj.AddComponent<ShopAlertManage>();
-
+		PutOffQuest();
 		items.ChangeMoney(1000);
 		items.ObtainItem(7201, 3);
-		shop.Open(40100);
+		// the shop NPC's second button
+		FightUIInterface.OpenShopWindow(40100);
+		UnityHost.RunFrame();
+		Click(UI("ShopBossWnd"), "BtnGridListObj/Button1");
+		Transform stock = UI("NpcShopPanel/TopAnchor/BuyItemUI/ItemListUI");
+		Transform sell = UI("NpcShopPanel/Right/BagItemUI/ItemListUI");
+		Transform alerts = ShopAlertManage.myShopAlert.transform;
+		Transform buyAlert = alerts.Find("ShopBuyAlert");
 		Assert.Equal(40100, ShopWindow.nShopNpcID);
 		Assert.Empty(Main.shopMgr.GetShopItemList(99999));
 		// the lone bag item shows in the first slot only
 		Assert.Equal(GameData.GetItemName("金疮药"), stock.Find("ShopSlot000/ItemNameLabel").GetComponent<UILabel>().text);
 		Assert.True(sell.Find("ShopSlot000").gameObject.activeSelf);
 		Assert.False(sell.Find("ShopSlot001").gameObject.activeSelf);
-		Assert.Equal("1", money.yinyuanLa.text);
+		Assert.Equal("1", UI("NpcShopPanel/Money/YinLabel").GetComponent<UILabel>().text);
 
-		// what a double-click on the stock's first slot opens
-		GameUIItemDate med = stock.Find("ShopSlot000/ItemIconUI").GetComponent<OneItemDragEvent>().GetItemData();
-		Assert.Equal(50, med.itemPrice);
-		alerts.SetBuyAlert(med.itemID, med.iconSp.spriteName, 99 - med.haveItemNum, med.itemPrice, med.itemName, false);
+		// a double-click on the stock's first slot: the quantity picker
+		Assert.Equal(50, stock.Find("ShopSlot000/ItemIconUI").GetComponent<OneItemDragEvent>().GetItemData().itemPrice);
+		DoubleClick(stock, "ShopSlot000");
 		Assert.Equal(1, OneShopAlert.itemNumber);
-		UISlider slider = buyAlert.transform.Find("NumSlider").GetComponent<UISlider>();
-		UILabel total = buyAlert.transform.Find("GlodContainer/TongLabel").GetComponent<UILabel>();
+		UISlider slider = buyAlert.Find("NumSlider").GetComponent<UISlider>();
+		UILabel total = buyAlert.Find("GlodContainer/TongLabel").GetComponent<UILabel>();
 		slider.sliderValue = 1f;
 		Assert.Equal(99, OneShopAlert.itemNumber);
 		Assert.Equal("[ff0000]950[-]", total.text);
@@ -308,28 +219,39 @@ public class ItemsTests : HostTest
 		Assert.Equal(850, items.GetMoney());
 		Assert.Equal(3, items.GetItem(2001).nNum);
 		Assert.True(sell.Find("ShopSlot001").gameObject.activeSelf);
+		// a second good
+		DoubleClick(stock, "ShopSlot001");
+		Click(buyAlert, "BuyButton");
+		Assert.Equal(1, items.GetItem(2002).nNum);
+		int money = items.GetMoney();
 
 		// the fish sells at half its price; the dialog starts at all that is held
-		alerts.SetSellAlert(7201, "7201", 3, 20, "鲤鱼");
+		Transform fish = null;
+		foreach (Transform slot in sell)
+			if (slot.Find("ItemIconUI").GetComponent<OneItemDragEvent>().GetItemData().itemID == 7201)
+				fish = slot;
+		DoubleClick(sell, fish.name);
 		Assert.Equal(3, OneShopAlert.itemNumber);
+		Transform sellAlert = alerts.Find("ShopSellAlert");
 		Click(sellAlert, "CutButton");
 		Click(sellAlert, "BuyButton");
-		Assert.Equal(890, items.GetMoney());
+		Assert.Equal(money + 40, items.GetMoney());
 		Assert.Equal(1, items.GetItem(7201).nNum);
 
 		// a full stack opens no dialog
 		items.ObtainItem(3001, 99);
-		alerts.SetBuyAlert(3001, "3001", 0, 20, "飞镖", false);
+		ShopAlertManage.myShopAlert.SetBuyAlert(3001, "3001", 0, 20, "飞镖", false);
 		Assert.False(buyAlert.gameObject.activeSelf);
 		Assert.Equal(Localization.Localize("ShopAlertManage-ItemFull"), Prompt());
 		// too dear: nothing changes
-		items.ChangeMoney(-890);
-		alerts.SetBuyAlert(2002, "2002", 99, 500, "大力丸", false);
+		items.ChangeMoney(-items.GetMoney());
+		DoubleClick(stock, "ShopSlot001");
 		Click(buyAlert, "BuyButton");
-		Assert.Null(items.GetItem(2002));
+		Assert.Equal(1, items.GetItem(2002).nNum);
 		Assert.Equal(Localization.Localize("GameTip-yinliangBuZu"), Prompt());
-		shop.Close();
-		Assert.False(panel.activeSelf);
+		FightUIInterface.uiInterface.CloseShopWindow();
+		Assert.False(UI("NpcShopPanel").gameObject.activeSelf);
+		NoErrors();
 	}
 
 	[Fact]
@@ -357,11 +279,17 @@ public class ItemsTests : HostTest
 		Assert.Equal(money, items.GetMoney());
 		Assert.Equal(2, items.GetItem(2001).nNum);
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+		// looted: it stays open
+		box.mouseDown();
+		Run(3f);
+		Assert.True(box.isOpen && !pickWnd.gameObject.activeSelf);
+		NoErrors();
 	}
 
 	[Fact]
 	public void DropBagOfAnEnemyIsPickedUpWhenTheHeroWalksUp()
 	{
+		PutOffQuest();
 		Assert.Null(Main.dropItemMgr.CreateDropBag(10100, Vector3.zero));
 		Vector3 at = hero.moveCtrl.GetPosition() + new Vector3(0f, 0f, 8f);
 		DropBag bag = Main.dropItemMgr.CreateDropBag(30200, at);
@@ -373,7 +301,9 @@ public class ItemsTests : HostTest
 		Run(6f);
 		Assert.True(pickWnd.gameObject.activeSelf);
 		Assert.True(pickWnd.transform.Find("ItemListGrid/OnePickUpItem2").gameObject.activeSelf);
-		pickWnd.SurePickUpItem(pickWnd.gameObject);
+		Assert.Equal(GameData.GetItemName(Main.dataMgr.itemData.GetItemInfo(1102).szName) + " * 1", pickWnd.transform.Find("ItemListGrid/OnePickUpItem1/ItemUI/ItemName").GetComponent<UILabel>().text);
+		// Space takes all
+		Key(KeyCode.Space);
 		Assert.Equal(bag.nMoney, items.GetMoney());
 		Assert.Equal(1, items.GetItem(1102).nNum);
 		Assert.Equal(2, items.GetItem(2001).nNum);
@@ -385,9 +315,15 @@ public class ItemsTests : HostTest
 	}
 
 	[Fact]
-	public void Item4443RevivesTheDeadHero()
+	public void DeathWindowLoadsOrRevivesWithItem4443()
 	{
 		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -99999, true);
+		Run(1.5f);
+		// its load button opens the load window in its place; closed, the death window is back
+		GameObject load = GameObject.Find("RoleDeadWindow/DeadGrid/Image Button0");
+		UIEventListener.Get(load).onClick(load);
+		Assert.True(UI("ReadPanel").gameObject.activeSelf && !UI("RoleDeadWindow").gameObject.activeSelf);
+		FightUIInterface.uiInterface.CloseReadWindow();
 		Run(1.5f);
 		GameObject relive = GameObject.Find("RoleDeadWindow/DeadGrid/Image Button1");
 		UIEventListener.Get(relive).onClick(relive);
@@ -398,6 +334,7 @@ public class ItemsTests : HostTest
 		Assert.Equal(hero.attrCtrl.GetAttribute(AttributeType.MaxHP), hero.attrCtrl.GetAttribute(AttributeType.HP));
 		Assert.Null(items.GetItem(4443));
 		Assert.False(relive.activeInHierarchy);
+		NoErrors();
 	}
 
 	// the new game's quest put off (its second option)
@@ -423,20 +360,25 @@ public class ItemsTests : HostTest
 	}
 
 	[Fact]
-	public void ShortcutBarItemIsUsedByItsKey()
+	public void BagEquipsByDoubleClickAndAnItemDraggedToTheBarIsUsedByItsKey()
 	{
 		PutOffQuest();
 		items.ObtainItem(2001, 2);
-		bag.Display(Main.actorMgr.GetMajorMinorStatus(10100), 1, "bag");
-		GameObject from = bag.transform.Find("ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox").gameObject;
-		Transform bar = ((Component)GetField(GetField(FightUIInterface.uiInterface, "mainWindow"), "uiMajorInfo")).transform;
-		GameObject to = bar.Find("ItemContainer/ShortcutSlotObj3").gameObject;
+		items.ObtainItem(1102, 1);
+		Key(KeyCode.F2);
+		GameObject from = UI("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox").gameObject;
+		from.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Assert.Equal(1102, ((ItemInfo)Main.actorMgr.GetEquip(10100)[BodyPart.HuJia]).nID);
+		Assert.Equal(1102, UI("BagPanel/EquipUI/OnlyArm2").GetComponent<OneItemDragEvent>().GetItemData().itemID);
+		Tab(1);
+		GameObject to = UI("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj3").gameObject;
 		from.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
 		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(2001, hero.shortcutCtrl.GetShortcutList()[3].item.nID);
-		UnityHost.SetKey(KeyCode.Alpha4, true);
-		UnityHost.RunFrame();
+		Key(KeyCode.F2);
+		Key(KeyCode.Alpha4);
 		Assert.Equal(1, items.GetItem(2001).nNum);
+		NoErrors();
 	}
 
 	[Fact]

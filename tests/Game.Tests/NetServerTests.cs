@@ -72,6 +72,7 @@ public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 		string refusal = Localization.Localize("GameTip-badactkey");
 		Assert.True(RunUntil(() => Prompt() == refusal));
 		Assert.Equal("player", JXNetConfig.userAccount);
+		Assert.Equal("ABCDEABCDEABCDEABCDE", JXNetConfig.activateKey);
 		Assert.True(Panel("NetDengLuWindow").activeSelf);
 		Assert.False(Main.netMgr.loginFlag);
 	}

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Settings, game state and the settings UI pieces (issue 8); saves, audio and language are in SaveGameTests.cs. Each test has its own data folder.
+// Settings, game state and the system menu (issue 8); saves, audio and language are in SaveGameTests.cs. Each test has its own data folder (the menu's test boots on Assets/ first).
 public class SaveTests : HostTest
 {
 	public SaveTests()
@@ -52,69 +52,66 @@ public class SaveTests : HostTest
 		Assert.Equal("", new IniHelper(Path.Combine(saveFolder, "none.ini")).IniReadValue("A", "x"));
 	}
 
-	class SetPanel : MonoBehaviour
+	static Transform UI(string path) { return GameObject.Find("UI Root").transform.Find(path); }
+
+	static bool Pressed(int tab) { return !UI("SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton" + tab).GetComponent<UIImageButton>().enabled; }
+
+	static void Load(int slot)
 	{
-		public int calls;
-		void SliderSetCurrHuaZhiPos() { calls++; }
+		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
+		FightUIInterface.uiInterface.OpenReadWindow();
+		Assert.True(UI("ReadPanel").gameObject.activeSelf);
+		UI("ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid" + slot).gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Run(3f);
 	}
 
 	[Fact]
-	public void QualitySliderStopsAtTheButtonPositions()
+	public void SystemMenuTabsSaveLoadEachSlotAndSetSlidersThatPersist()
 	{
-		SliderReceiveEvent ev = null;
-		UISlider slider = null;
-		SetPanel panel = null;
-		UnityHost.SetUp(() =>
-		{
-			GameObject root = new GameObject("SystemUI");
-			panel = new GameObject("SystemSetPanel").AddComponent<SetPanel>();
-			panel.transform.parent = root.transform;
-			GameObject grid = new GameObject("HuaZhiBtnGrid");
-			grid.transform.parent = root.transform;
-			for (int i = 0; i < 4; i++)
-				new GameObject("HuaZhiButton" + i).transform.parent = grid.transform;
-			GameObject go = new GameObject("Slider");
-			go.transform.parent = root.transform;
-			slider = go.AddComponent<UISlider>();
-			ev = go.AddComponent<SliderReceiveEvent>();
-		});
-		ev.SetScrollValuePoint(2);
-		Assert.Equal(2f / 3f, slider.sliderValue, 4);
-		Assert.Equal(0, panel.calls);
-		slider.sliderValue = 0.9f;
-		Assert.Equal(1f, slider.sliderValue);
+		UnityHost.SetDataFolder(Path.Combine(RepoRoot(), "Assets"));
+		BootToMenu();
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		// the opening quest put off (its second option)
+		Run(7f);
+		GameObject later = GameObject.Find("TalkPanel/TalkOption/TalkOpt1/NormalBG");
+		UIEventListener.Get(later).onClick(later);
+		Run(1f);
+		Main.itemMgr.ChangeMoney(10);
+		Main.archiveMgr.Save(1);
+		Main.itemMgr.ChangeMoney(20);
+		Main.archiveMgr.Save(2);
+		UnityHost.SetKey(KeyCode.F6, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(KeyCode.F6, false);
+		Assert.True(UI("SystemTitlePanel").gameObject.activeSelf);
+		FightUIInterface hub = FightUIInterface.uiInterface;
+		hub.OpenSaveWindow();
+		Assert.True(UI("SavePanel").gameObject.activeSelf);
+		hub.CloseSaveWindow();
+		// the load tab lists both saves and loads the one double-clicked
+		Load(1);
+		Assert.Equal(10, Main.itemMgr.GetMoney());
+		Load(2);
+		Assert.Equal(30, Main.itemMgr.GetMoney());
+
+		// settings (the file of this test's own folder): the volume sliders apply and are written, the quality slider stops at its buttons
+		UnityHost.SetDataFolder(saveFolder);
+		Main.audioMgr.Reset();
+		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
+		hub.OpenSystemSetWindow();
+		Assert.True(Pressed(3) && !Pressed(1));
+		UI("SystemUI/SystemSetPanel/MusicSet1/YinXiaoSlider").GetComponent<UISlider>().sliderValue = 0.3f;
+		Assert.Equal(0.3f, Main.audioMgr.getAmvienceVolume());
+		Assert.Equal("0.3", new IniHelper(IniPath).IniReadValue("Sound", "Ambience"));
+		UISlider quality = UI("SystemUI/SystemSetPanel/Slider").GetComponent<UISlider>();
+		SliderReceiveEvent ev = quality.GetComponent<SliderReceiveEvent>();
+		quality.sliderValue = 0.9f;
+		Assert.Equal(1f, quality.sliderValue);
 		Assert.Equal(3, ev.currPosition);
-		Assert.Equal(1, panel.calls);
 		ev.SetScrollValuePoint(7);
 		Assert.Equal(3, ev.currPosition);
-	}
-
-	[Fact]
-	public void SystemTabShowsTheChosenButtonPressed()
-	{
-		SystemButtonStateSet set = null;
-		UIImageButton[] btns = new UIImageButton[3];
-		UnityHost.SetUp(() =>
-		{
-			set = new GameObject("LeftButtonGrid").AddComponent<SystemButtonStateSet>();
-			for (int i = 0; i < 3; i++)
-			{
-				GameObject tab = new GameObject("LeftButton" + (i + 1));
-				tab.transform.parent = set.transform;
-				tab.AddComponent<BoxCollider>();
-				new GameObject("Background").AddComponent<UISprite>().transform.parent = tab.transform;
-				btns[i] = tab.AddComponent<UIImageButton>();
-				btns[i].normalSprite = "n";
-				btns[i].pressedSprite = "p";
-			}
-		});
-		set.OnClickSelectedSystem(btns[2].gameObject);
-		Assert.Equal(new[] { "n", "n", "p" }, System.Array.ConvertAll(btns, b => b.target.spriteName));
-		Assert.False(btns[2].enabled);
-		set.ClearData();
-		Assert.True(System.Array.TrueForAll(btns, b => b.enabled && b.target.spriteName == "n"));
-		set.SetBoxEnabled(false, btns[0].gameObject);
-		Assert.False(btns[0].GetComponent<BoxCollider>().enabled);
+		hub.CloseSystemSetWindow();
+		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
 	[Fact]

@@ -4,16 +4,11 @@ using Xunit;
 // Scene-area jobs on single windows: maps, the name banner.
 public class ScenesJobsTests : HostTest
 {
+	// the host's mini map, the game booted to its menu
 	MiniMapManage MiniMap()
 	{
-		MiniMapManage map = new GameObject("KGFMiniMapRoot").AddComponent<MiniMapManage>();
-		GameObject ui = new GameObject("MiniMapUI");
-		ui.transform.parent = map.transform;
-		new GameObject("Points").transform.parent = map.transform;
-		new GameObject("ZoomIn", typeof(KGFMapNGUIZoomIn)).transform.parent = ui.transform;
-		new GameObject("Lock", typeof(KGFMapNGUILock)).transform.parent = ui.transform;
-		map.Init();
-		return map;
+		BootToMenu();
+		return GameObject.Find("KGFMiniMapRoot").GetComponent<MiniMapManage>();
 	}
 
 	[Fact]
@@ -32,6 +27,8 @@ public class ScenesJobsTests : HostTest
 		ui.transform.Find("ZoomIn").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		ui.transform.Find("Lock").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(level.GetModeStatic());
+		map.SetBtnControlMiniMap(false);
+		Assert.False(ui.transform.Find("Lock").gameObject.activeSelf);
 
 		map.SetMiniMapStates(false);
 		map.SetShowFullMap();
