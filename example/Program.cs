@@ -61,6 +61,12 @@ public static class Program
 		typeof(KGFMapNGUIZoomIn), "KGFMiniMapRoot/MiniMapUI/ZoomIn", typeof(KGFMapNGUIZoomOut), "KGFMiniMapRoot/MiniMapUI/ZoomOut",
 		typeof(KGFMapNGUILock), "KGFMiniMapRoot/MiniMapUI/Lock" };
 
+	// What a level's scene holds beside its init object: the devices that a puzzle level's script finds by scanning, and their click handler.
+	static readonly Dictionary<string, object[]> s_levelParts = new Dictionary<string, object[]> {
+		{ "WuXianChi", new object[] { "01_Private/Path/ShiQiao/QiaoDun#5", typeof(WXCMouseEvent), "01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0#5" } },
+		{ "LuoYingZhen", new object[] { "01_Private/Path/LYZ_jiguanzi0#8/LYZjg_chongfuguang_E", "01_Private/Path/LYZ_jiguanzi0#8/LYZjg_CaiBo_E",
+			"01_Private/Path/LYZ_jiguanzi0#8/LYZjg_guanzi01" } } };
+
 	// The price fields that UIShowGameGlod shows (labels and icons set in the scene).
 	static readonly string[] s_prices = {
 		"ShopAlert/ShopBuyAlert/GlodContainer", "ShopAlert/ShopSellAlert/GlodContainer", "BagPanel/Money", "NpcShopPanel/Money",
@@ -89,6 +95,21 @@ public static class Program
 				yield return one;
 	}
 
+	// Each path (the placeholder scene makes it), with the component named before it.
+	static void Build(object[] entries)
+	{
+		Type widget = null;
+		foreach (object entry in entries)
+			if (entry is Type)
+				widget = (Type)entry;
+			else
+				foreach (string path in Expand((string)entry))
+					if (widget == null)
+						GameObject.Find(path);
+					else
+						GameObject.Find(path).GetComponent(widget);
+	}
+
 	// The game: the first scene's objects, then frames until the main menu is up.
 	static int Game()
 	{
@@ -108,18 +129,19 @@ public static class Program
 	{
 		Application.LoadLevel("GameStart");
 		UnityHost.RunFrame();
+		// each level's scene as it loads: its init object, and a puzzle level's devices
+		UnityHost.SetLevelScene(level =>
+		{
+			GameObject.Find("SceneInitControl").GetComponent<SceneInitControl>();
+			if (s_levelParts.ContainsKey(level))
+				Build(s_levelParts[level]);
+		});
 		UnityHost.SetUp(() =>
 		{
 			foreach (string parts in s_sceneParts)
 				foreach (string path in Expand(parts))
 					GameObject.Find(path);
-			Type widget = null;
-			foreach (object entry in s_widgets)
-				if (entry is Type)
-					widget = (Type)entry;
-				else
-					foreach (string path in Expand((string)entry))
-						GameObject.Find(path).GetComponent(widget);
+			Build(s_widgets);
 			for (int i = 0; i < s_singletons.Length; i++)
 				GameObject.Find(s_singletonNames[i]).GetComponent(s_singletons[i]);
 			// the shortcut bar's slots

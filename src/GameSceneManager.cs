@@ -98,7 +98,6 @@ public class GameSceneManager : MonoBehaviour
 		bLoading = false;
 		// the level's SceneInitControl loads its bundles and then enters the scene
 		sceneInitObj = GameObject.Find("SceneInitControl");
-		sceneInitObj.GetComponent<SceneInitControl>();
 	}
 
 	//回主菜单: first start stays in the boot level and wakes the UI (logo, then the menu)

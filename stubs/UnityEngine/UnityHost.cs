@@ -23,6 +23,7 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
 		static GameObject s_placeholderRoot;
 		static string s_levelToLoad;
+		static Action<string> s_levelScene;
 		static Dictionary<string, int> s_levels = new Dictionary<string, int>();
 		internal static int frameCount;
 
@@ -52,6 +53,9 @@ namespace UnityEngine
 		// Objects and components made inside get Awake only once all are attached, as a scene load does.
 		public static void SetUp(Action build) { Batch(() => { build(); return 0; }); }
 
+		// What a level's scene holds: the host builds it as each level loads, before OnLevelWasLoaded.
+		public static void SetLevelScene(Action<string> build) { s_levelScene = build; }
+
 		public static void RunFrames(int count, float step = DefaultStep)
 		{
 			for (int i = 0; i < count; i++)
@@ -78,6 +82,7 @@ namespace UnityEngine
 			s_destroys.Clear();
 			s_placeholderRoot = null;
 			s_levelToLoad = null;
+			s_levelScene = null;
 			s_batch = 0;
 			Time.Reset();
 			keys.Clear(); keysBefore.Clear(); keysNext.Clear();
@@ -477,6 +482,8 @@ namespace UnityEngine
 						DestroyNow(go);
 				Application.s_loadedLevelName = level;
 				Application.s_loadedLevel = LevelIndex(level);
+				if (s_levelScene != null)
+					SetUp(() => s_levelScene(level));
 				foreach (MonoBehaviour b in Behaviours())
 					if (b.m_awoken && Runs(b))
 						Messages.Invoke(b, "OnLevelWasLoaded", Application.s_loadedLevel, true);

@@ -13,15 +13,10 @@ public class TasksTests : HostTest
 		Run(1f);
 	}
 
-	// A story jump to the level; its objects are there before the level's entry binds them.
-	static void LoadLevel(string name, System.Action objects)
+	// A story jump to the level (the host's scene holds its devices).
+	static void LoadLevel(string name)
 	{
 		Main.sceneMgr.LoadScene(name, "1", true);
-		while (Application.loadedLevelName != name)
-		{
-			UnityHost.RunFrame();
-		}
-		objects();
 		Run(3f);
 		Assert.Equal(name, Application.loadedLevelName);
 	}
@@ -402,14 +397,7 @@ public class TasksTests : HostTest
 	public void FiveDevicePuzzleRaisesTheBridge()
 	{
 		Idle();
-		LoadLevel("WuXianChi", () =>
-		{
-			for (int i = 0; i < 5; i++)
-			{
-				GameObject.Find("01_Private/Path/ShiQiao/QiaoDun" + i);
-				GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0" + i).AddComponent<WXCMouseEvent>();
-			}
-		});
+		LoadLevel("WuXianChi");
 		AddLevelTask(SceneName.WuXianChi, SceneModel.wxc_Qiao);
 		for (int i = 0; i < 5; i++)
 		{
@@ -436,16 +424,7 @@ public class TasksTests : HostTest
 	public void EightSlabPuzzleOpensTheStoneDoor()
 	{
 		Idle();
-		LoadLevel("LuoYingZhen", () =>
-		{
-			for (int i = 0; i < 8; i++)
-			{
-				foreach (string effect in new[] { "LYZjg_chongfuguang_E", "LYZjg_CaiBo_E", "LYZjg_guanzi01" })
-				{
-					GameObject.Find("01_Private/Path/LYZ_jiguanzi0" + i + "/" + effect);
-				}
-			}
-		});
+		LoadLevel("LuoYingZhen");
 		AddLevelTask(SceneName.LuoYingZhen, SceneModel.lyz_Men);
 		// a wrong slab sends the losing team and the count stays
 		Main.leveMgr.LYZ.SetMoveStone("LYZ_jiguanzi05");
