@@ -194,6 +194,7 @@ public class ArchiveManager
 			actor.attrCtrl.CreateArchive(one);
 			actor.skillCtrl.CreateArchive(one);
 			actor.shortcutCtrl.CreateArchive(one);
+			actor.buffCtrl.CreateArchive(one);
 			archive.party.Add(one);
 		}
 		foreach (FavorabilityType type in Enum.GetValues(typeof(FavorabilityType)))
@@ -260,7 +261,7 @@ public class ArchiveManager
 	}
 
 	//once the scene is entered (the hero made anew): the companions join, everyone stands, is dressed and
-	//has learned as saved, with the bar, attributes, HP and MP as saved
+	//has learned as saved, with the bar, lasting buffs, attributes, HP and MP as saved
 	private IEnumerator RestoreParty(string sceneName, List<PartyArchive> party)
 	{
 		while (Application.loadedLevelName != sceneName || Main.actorMgr.GetMajor() == null
@@ -288,6 +289,7 @@ public class ArchiveManager
 			}
 			actor.skillCtrl.LoadArchive(one);
 			actor.shortcutCtrl.LoadArchive(one);
+			actor.buffCtrl.LoadArchive(one);
 			actor.attrCtrl.LoadArchive(one);
 		}
 		Main.bUpdateUI = true;

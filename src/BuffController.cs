@@ -80,6 +80,32 @@ public class BuffController
 		}
 	}
 
+	// The lasting buffs (equipment, inner power) into the save; timed ones end with the game.
+	public void CreateArchive(PartyArchive i_archive)
+	{
+		i_archive.arrBuffID.Clear();
+		foreach (DictionaryEntry de in htBuff)
+		{
+			if ((float)de.Value == 0f)
+			{
+				i_archive.arrBuffID.Add((int)de.Key);
+			}
+		}
+	}
+
+	// The lasting buffs as saved, in place of those the remade actor got from its default equipment.
+	public void LoadArchive(PartyArchive i_archive)
+	{
+		foreach (int nBuffID in _GetBuffs(false))
+		{
+			RemoveBuff(nBuffID, false);
+		}
+		foreach (int nBuffID in i_archive.arrBuffID)
+		{
+			AddBuff(nBuffID, actor, 100, false);
+		}
+	}
+
 	// Ends the timed buffs (on death); lasting ones such as equipment buffs stay.
 	public void ClearTimedBuff()
 	{

@@ -22,6 +22,8 @@ public class PartyArchive
 	public List<int> arrWuGongID = new List<int>();
 	public List<int> arrNeiGongID = new List<int>();
 	public int nCurNeiGongID;
+	//BuffController: the lasting buffs (equipment, inner power)
+	public List<int> arrBuffID = new List<int>();
 	//ShortcutController: per slot the move or item id (0 empty), and the slot bound to the right button (-1 none)
 	public List<ShortcutType> arrShortcutType = new List<ShortcutType>();
 	public List<int> arrShortcutID = new List<int>();

@@ -48,10 +48,11 @@ public class SaveGameTests : HostTest
 		Main.leveMgr.WXC.InitSaveData(new WuXianChiData { state = LevelState.finish, dataLst = new List<OneDiaoXiangData>() });
 		Box().isOpen = true;
 		int tasks = Main.taskMgr.getTaskData().curTaskLst.Count;
-		// the hero's progress: a level, a martial art from a book and its move realised (on the starting points), a second inner power running, a potion on the bar
+		// the hero's progress: a level, a martial art from a book and its move realised (on the starting points), a second inner power running, a potion on the bar, armour worn
 		Main.actorMgr.AddExp(150, false, 0);
-		foreach (int id in new[] { 5101, 5102, 7101, 2001 })
+		foreach (int id in new[] { 5101, 5102, 7101, 2001, 1102 })
 			Main.itemMgr.ObtainItem(id, 1);
+		Assert.True(Main.actorMgr.UseItem(10100, 1102));
 		Assert.True(Main.actorMgr.UseItem(10100, 5101));
 		Assert.True(hero.skillCtrl.RealizeSkill(1102, 7101));
 		Assert.True(Main.actorMgr.UseItem(10100, 5102));
@@ -60,6 +61,7 @@ public class SaveGameTests : HostTest
 		hero.attrCtrl.ChangeAttribute(AttributeType.HP, -100, true);
 		hero.attrCtrl.ChangeMP(-30);
 		int hp = hero.attrCtrl.GetAttribute(AttributeType.HP), mp = hero.attrCtrl.GetMP();
+		int defence = hero.attrCtrl.GetAttribute(AttributeType.WuLiFangYu);
 
 		FightUIInterface.uiInterface.OpenSaveWindow();
 		GameObject slot = saveGrid.GetChild(1).gameObject;
@@ -92,6 +94,7 @@ public class SaveGameTests : HostTest
 		Assert.Equal(50, hero.GetRoleStatus().nExp);
 		Assert.Equal(1, hero.attrCtrl.GetAttribute(AttributeType.SkillPoint));
 		Assert.Equal(new[] { hp, mp }, new[] { hero.attrCtrl.GetAttribute(AttributeType.HP), hero.attrCtrl.GetMP() });
+		Assert.Equal(defence, hero.attrCtrl.GetAttribute(AttributeType.WuLiFangYu));
 		Assert.True(hero.skillCtrl.IsSkillLearned(6101));
 		Assert.NotNull(hero.skillCtrl.GetSkillStatus(1102));
 		Assert.Equal(2, hero.skillCtrl.GetNeiGong().Count);
