@@ -43,29 +43,6 @@ public class ScenesJobsTests : HostTest
 	}
 
 	[Fact]
-	public void AreaMapIsTheFullMapAndWorldMapListsTheScenesEntered()
-	{
-		MiniMapManage mini = MiniMap();
-		new GameObject("KGFMap").AddComponent<KGFMapSystem>();
-		MapManage map = new GameObject("WorldMapPanel").AddComponent<MapManage>();
-		new GameObject("AreaMap").transform.parent = map.transform;
-		new GameObject("WorldMap").transform.parent = map.transform;
-		UILabel label = new GameObject("SceneLabel").AddComponent<UILabel>();
-		label.transform.parent = map.transform.Find("WorldMap");
-		map.InitAwake();
-		map.OpenAreaMap(null);
-		Assert.True(map.GetAreaMapActive() && mini.IsFullMiniMap());
-		map.ExitMap();
-		Assert.False(map.GetAreaMapActive());
-
-		Main.SceneOpenMgr.Clear();
-		Main.SceneOpenMgr.InitState();
-		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoZongTan", "close", "Locked");
-		map.OpenWorldMap();
-		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan") + " Locked", label.text);
-	}
-
-	[Fact]
 	public void SceneNameFadesInAndOutAndSanYuanLouWaitsForALoadedGame()
 	{
 		GameObject ui = new GameObject("GameSceneNameUI");
@@ -211,9 +188,11 @@ public class SceneChangeTests : HostTest
 		Press(KeyCode.F4);
 		Assert.False(worldMap.activeSelf);
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
-		// a scene without a map of its own: F4 shows the world map
+		// a scene without a map of its own: F4 shows the world map, which lists the scenes entered with a closed one's tip
+		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoZongTan", "close", "Locked");
 		Press(KeyCode.F4);
 		Assert.True(worldMap.transform.Find("WorldMap").gameObject.activeSelf);
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan") + " Locked", worldMap.transform.Find("WorldMap/SceneLabel").GetComponent<UILabel>().text);
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
 		Press(KeyCode.F4);
 		Assert.False(worldMap.activeSelf);
@@ -224,7 +203,7 @@ public class SceneChangeTests : HostTest
 
 		Main.itemMgr.ObtainItem(7001, 1);
 		PressM();
-		Assert.True(worldMap.GetComponent<MapManage>().GetAreaMapActive());
+		Assert.True(worldMap.GetComponent<MapManage>().GetAreaMapActive() && GameObject.Find("KGFMiniMapRoot").GetComponent<MiniMapManage>().IsFullMiniMap());
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
 		PressM();
 		Assert.False(worldMap.activeSelf);
