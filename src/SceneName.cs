@@ -1,4 +1,4 @@
-// 场景名: spelled as the levels; None first (no list entry), Null and CurrentScene after the real scenes
+// 场景名: spelled as the levels (the menu level too: its entry marks it entered); None first (no list entry), Null and CurrentScene after the real scenes
 public enum SceneName
 {
 	None,
@@ -39,6 +39,7 @@ public enum SceneName
 	YueXiangLou,
 	YW_TianRenJiaoHouYuan,
 	YW_TianRenJiaoZongTan,
+	MainMenu,
 	Null,
 	CurrentScene,
 }

@@ -120,6 +120,7 @@ public class SaveGameTests : HostTest
 		Assert.Empty(Main.itemMgr.GetAllItems());
 		Assert.Equal(0, Main.itemMgr.GetMoney());
 		Assert.True(Main.actorMgr.GetMajor().GetObject().activeSelf);
+		Assert.Empty(UnityHost.Errors);
 	}
 
 	[Fact]
