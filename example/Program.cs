@@ -138,9 +138,7 @@ public static class Program
 		});
 		UnityHost.SetUp(() =>
 		{
-			foreach (string parts in s_sceneParts)
-				foreach (string path in Expand(parts))
-					GameObject.Find(path);
+			Build(s_sceneParts);
 			Build(s_widgets);
 			for (int i = 0; i < s_singletons.Length; i++)
 				GameObject.Find(s_singletonNames[i]).GetComponent(s_singletons[i]);
