@@ -45,10 +45,11 @@ public static class Program
 		"RoleDeadWindow/DeadGrid/Image Button0", "RoleDeadWindow/DeadGrid/Image Button1", "RoleDeadWindow/DeadGrid/Image Button2",
 		// the settings (in their own group: the window binds what it finds under its parent): the sliders, the resolution list, the quality buttons
 		"SystemUI/SystemSetPanel/MusicSet#3/NameLabel", "SystemUI/SystemSetPanel/MusicSet#3/YinXiaoSlider/Thumb", "SystemUI/SystemSetPanel/FenBianLvList",
-		"SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Label",
-		// the activation-code boxes of the login window and of the deactivation and redeem forms
-		"NetDengLuWindow/DengLuUI/JiHuoMaUI/InputGrid/Input#4", "JiHuoPanel/BottomAnchor/JiHuoMaUI/InputGrid/Input#4",
-		"JiHuoPanel/CenterAnchor/DuiHuanJiHuoUI/InputGrid/Input#4" };
+		"SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Label" };
+
+	// The activation-code boxes of the login window and of the deactivation and redeem forms.
+	static readonly string[] s_codeBoxes = { "NetDengLuWindow/DengLuUI/JiHuoMaUI/InputGrid/Input#4",
+		"JiHuoPanel/BottomAnchor/JiHuoMaUI/InputGrid/Input#4", "JiHuoPanel/CenterAnchor/DuiHuanJiHuoUI/InputGrid/Input#4" };
 
 	// The widgets that the scripts find among the children or by their type (a button's image, the mini map's buttons):
 	// a component, then the paths that hold it.
@@ -142,6 +143,10 @@ public static class Program
 			Build(s_widgets);
 			for (int i = 0; i < s_singletons.Length; i++)
 				GameObject.Find(s_singletonNames[i]).GetComponent(s_singletons[i]);
+			// each code box takes its 5 characters
+			foreach (string boxes in s_codeBoxes)
+				foreach (string path in Expand(boxes))
+					GameObject.Find(path).GetComponent<UIInput>().maxChars = 5;
 			// the shortcut bar's slots
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
 				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;

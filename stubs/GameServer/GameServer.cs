@@ -36,6 +36,8 @@ public class GameServer
 	readonly List<Client> m_clients = new List<Client>();
 
 	public int Port { get; private set; }
+	// The licence keys it was asked to activate, deactivate or redeem, as received.
+	public readonly List<string> Keys = new List<string>();
 
 	public void Start(int port)
 	{
@@ -164,16 +166,20 @@ public class GameServer
 				break;
 			case REG_ACTIVATE:
 			case LOGIN_VERIFY:
+				if (type == REG_ACTIVATE)
+					Received(Text(f, 5));
 				// Licence checks always fail. User reply with nickname: state, uid, userType, userMoney, nickname.
 				Send(c, type, Package(type == REG_ACTIVATE ? BAD_KEY : NOT_ACTIVE, 0, 0, 0, ""));
 				break;
 			case SECOND_ACTIVATE:
+				Received(Text(f, 2));
 				Send(c, type, Package(BAD_KEY, 0, 0, 0));
 				break;
 			case USER_CHECK:
 				Send(c, type, Package(NO_USER, 0, 0, 0));
 				break;
 			case REG_DEACTIVATE:
+				Received(Text(f, 5));
 				Send(c, type, Package(BAD_KEY));
 				break;
 		}
@@ -219,6 +225,18 @@ public class GameServer
 	static int Value(byte[] f, int index)
 	{
 		return BitConverter.ToInt32(f, BitConverter.ToInt32(f, HEAD_LEN + index * 4));
+	}
+
+	// A string value of a request: its byte length at the index, its bytes at the next.
+	static string Text(byte[] f, int index)
+	{
+		return Encoding.UTF8.GetString(f, BitConverter.ToInt32(f, HEAD_LEN + (index + 1) * 4), Value(f, index));
+	}
+
+	void Received(string key)
+	{
+		lock (Keys)
+			Keys.Add(key);
 	}
 
 	// The payload of an object reply: the offset table, then the values in order.

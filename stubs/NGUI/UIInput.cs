@@ -7,6 +7,7 @@ public class UIInput : MonoBehaviour
 	UILabel mLabel;
 	string mText = "";
 	string mDefault = "";
+	int mSelectFrame = -1;
 
 	// Found among the children, or made, when the scene gave none.
 	public UILabel label
@@ -52,11 +53,16 @@ public class UIInput : MonoBehaviour
 		label.text = (mText.Length == 0 && !selected) ? mDefault : mText;
 	}
 
-	void OnSelect(bool isSelected) { UpdateLabel(); }
+	// A box selected during a frame takes the typed keys from the next frame on: that frame's keys reached the box before it.
+	void OnSelect(bool isSelected)
+	{
+		if (isSelected) mSelectFrame = UnityHost.frameCount;
+		UpdateLabel();
+	}
 
 	void Update()
 	{
-		if (!selected) return;
+		if (!selected || mSelectFrame == UnityHost.frameCount) return;
 		string s = Input.inputString;
 		if (!string.IsNullOrEmpty(s)) gameObject.SendMessage("OnInput", s, SendMessageOptions.DontRequireReceiver);
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -23,8 +24,11 @@ public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-	public NetServerTests()
+	readonly NetServerFixture fixture;
+
+	public NetServerTests(NetServerFixture fixture)
 	{
+		this.fixture = fixture;
 		BootToMenu();
 	}
 
@@ -75,6 +79,40 @@ public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 		Assert.Equal("ABCDEABCDEABCDEABCDE", JXNetConfig.activateKey);
 		Assert.True(Panel("NetDengLuWindow").activeSelf);
 		Assert.False(Main.netMgr.loginFlag);
+	}
+
+	// Typed a key a frame into a form's first code box: each box takes five, then the next is selected.
+	static void Type(Transform grid, string code)
+	{
+		grid.Find("Input0").GetComponent<UIInput>().selected = true;
+		foreach (char c in code)
+		{
+			UnityHost.SetInputString(c.ToString());
+			UnityHost.RunFrame();
+		}
+	}
+
+	[Fact]
+	public void TypedCodeReachesTheServer()
+	{
+		const string code = "AAAA1BBBB2CCCC3DDDD4";
+		List<string> keys = fixture.server.Keys;
+		Transform login = Panel("NetDengLuWindow").transform;
+		Type(login.Find("DengLuUI/JiHuoMaUI/InputGrid"), code);
+		login.GetComponent<DengLuZhuCeWindow>().OnClickDengLu(null);
+		Assert.True(RunUntil(() => { lock (keys) return keys.Count > 0 && keys[keys.Count - 1] == code; }));
+		// the deactivation form; the redeem form sends only for a logged-in user, so its code is read off the window
+		FightUIInterface.uiInterface.EnterGameOpenJiHuo();
+		UnJiHuoWindow forms = Panel("JiHuoPanel").GetComponent<UnJiHuoWindow>();
+		Type(forms.transform.Find("BottomAnchor/JiHuoMaUI/InputGrid"), code.ToLower());
+		keys.Clear();
+		forms.OnClickUnGame();
+		Assert.True(RunUntil(() => { lock (keys) return keys.Count > 0; }));
+		Assert.Equal(code.ToLower(), keys[0]);
+		Type(forms.transform.Find("CenterAnchor/DuiHuanJiHuoUI/InputGrid"), code);
+		forms.OnClickDuiHuanJiHuoMa();
+		Assert.Equal(code, Field(forms, "duiHuanText"));
+		Assert.Empty(UnityHost.Errors);
 	}
 
 	[Fact]
