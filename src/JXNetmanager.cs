@@ -959,7 +959,7 @@ public class JXNetManager : MonoBehaviour
     public System.Collections.IEnumerator SendLoginMessage(string usrName, string usrPass)
     {
         ServerIpPort sip = JXNetConfig.getServerInfo(JXNetConfig.LoginServers);
-        GameSocket.ConnectServer(sip.serverIP, sip.serverPort);
+        JXSocket.GetInstance().ConnectServer(sip.serverIP, sip.serverPort);
         yield return GameSocket.Connected();
         JsonData jd = new JsonData();
         jd["type"] = "login";

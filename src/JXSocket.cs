@@ -23,6 +23,14 @@ public class JXSocket
     private object sendLock = new object();
 
     /// <summary>
+    /// The game server's socket, the one the net manager made.
+    /// </summary>
+    public static JXSocket GetInstance()
+    {
+        return Main.netMgr.GameSocket;
+    }
+
+    /// <summary>
     /// Connects and waits for the connection; an open connection to the same server is kept.
     /// </summary>
     public void ConnectServer(string ip, int port)
