@@ -24,7 +24,7 @@ public class ItemInfo
 	public int[] arrBuffID = new int[0];
 	public AttributeAddInfo[] arrAttribute = new AttributeAddInfo[0];
 
-	//装备属性描述, one "name +value" line per attribute; "" when there is none
+	//装备属性描述, one "name +value" line per attribute (the name from the text table); "" when there is none
 	public string GetEquipAttributeInfo()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -38,7 +38,7 @@ public class ItemInfo
 			{
 				sb.Append("\n");
 			}
-			sb.Append(info.eAttrType.ToString());
+			sb.Append(Localization.Localize("ItemInfo-" + info.eAttrType));
 			sb.Append(info.nAttrValue >= 0 ? " +" : " ");
 			sb.Append(info.nAttrValue);
 		}

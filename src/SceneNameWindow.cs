@@ -23,6 +23,8 @@ public class SceneNameWindow : MonoBehaviour
 		string text = MiniMapConfig.GetChinaSceneName(sceneName);
 		if (text == string.Empty || (sceneName == "SanYuanLou" && !showSYL))
 		{
+			//上一个场景名还在时也收起
+			gameObject.SetActive(false);
 			return;
 		}
 		nameLabel.text = text;

@@ -64,6 +64,9 @@ public class DataTests : HostTest
 				uiKeys.Add("SceneName-" + scene);
 		foreach (string type in System.Enum.GetNames(typeof(SkillType)))
 			uiKeys.Add("WuGongTipManage-" + type);
+		foreach (string type in System.Enum.GetNames(typeof(AttributeType)))
+			if (type != "None")
+				uiKeys.Add("ItemInfo-" + type);
 		foreach (string type in System.Enum.GetNames(typeof(NeiGongType)))
 			if (type != "None")
 				uiKeys.Add("NeiGongTipManage-" + type);

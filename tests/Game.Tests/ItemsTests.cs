@@ -113,6 +113,10 @@ public class ItemsTests : HostTest
 		Key(KeyCode.F2);
 		Assert.Equal(1102, slot0.itemID);
 		Assert.Equal("1102", slot0.iconSp.spriteName);
+		// the armour's tip names its stat in the game's language
+		BagItemTipManage.OnHoverItem(true, slot0.itemdragObj);
+		Assert.Contains("[00ff00]" + Localization.Localize("ItemInfo-WuLiFangYu") + " +20[-]", GameObject.Find("BagItemTip").transform.Find("OneTip0/NeedLevelLabel").GetComponent<UILabel>().text);
+		BagItemTipManage.OnHoverItem(false, slot0.itemdragObj);
 		Assert.False(table.Find("ItemSlots1/OnlyCanBox").GetComponent<OneItemDragEvent>().GetItemData().iconSp.enabled);
 		Tab(1);
 		Assert.True(slot0.itemID == 2001 && slot0.itemNum == 12);

@@ -45,26 +45,31 @@ public class ScenesJobsTests : HostTest
 	[Fact]
 	public void SceneNameFadesInAndOutAndSanYuanLouWaitsForALoadedGame()
 	{
-		GameObject ui = new GameObject("GameSceneNameUI");
-		UILabel label = new GameObject("NameLabel").AddComponent<UILabel>();
-		label.transform.parent = ui.transform;
-		SceneNameWindow banner = ui.AddComponent<SceneNameWindow>();
-		banner.InitAwake();
-		banner.PlayTween("LinAn");
-		Assert.Equal(MiniMapConfig.GetChinaSceneName("LinAn"), label.text);
+		BootToMenu();
+		GameObject ui = GameObject.Find("UI Root").transform.Find("GameSceneNameUI").gameObject;
+		UILabel label = ui.transform.Find("NameLabel").GetComponent<UILabel>();
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		for (int i = 0; i < 300 && !ui.activeSelf; i++)
+			UnityHost.RunFrame();
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"), label.text);
 		Run(0.5f);
 		Assert.InRange(label.alpha, 0.3f, 0.7f);
-		Run(2f);
+		Run(1f);
 		Assert.Equal(1f, label.alpha);
-		Run(2f);
+		// a new game's way into SanYuanLou shows no name, and the last one goes
+		Main.sceneMgr.LoadScene("SanYuanLou", "1", true);
+		Run(1f);
+		Assert.Equal("SanYuanLou", Application.loadedLevelName);
 		Assert.False(ui.activeSelf);
-
-		banner.PlayTween("SanYuanLou");
-		Assert.False(ui.activeSelf);
+		// after a load it does, then fades out
 		SceneNameWindow.isShowSYLFont = true;
-		banner.PlayTween("SanYuanLou");
-		Assert.True(ui.activeSelf);
+		Main.sceneMgr.LoadScene("SanYuanLou", "1", true);
+		for (int i = 0; i < 300 && !ui.activeSelf; i++)
+			UnityHost.RunFrame();
 		Assert.False(SceneNameWindow.isShowSYLFont);
+		Run(4.5f);
+		Assert.False(ui.activeSelf);
+		Assert.Empty(UnityHost.Errors);
 	}
 }
 
