@@ -134,6 +134,8 @@ public static class Program
 		UnityHost.SetLevelScene(level =>
 		{
 			GameObject.Find("SceneInitControl").GetComponent<SceneInitControl>();
+			if (GlobalBundleMgr.SceneLevelDic.ContainsKey(level))
+				new GameObject("KGFMapSystem").AddComponent<KGFMapSystem>();
 			if (s_levelParts.ContainsKey(level))
 				Build(s_levelParts[level]);
 		});

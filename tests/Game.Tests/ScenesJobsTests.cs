@@ -20,10 +20,14 @@ public class ScenesJobsTests : HostTest
 		map.SetMiniMapStates(true);
 		Assert.False(ui.activeSelf);
 
-		KGFMapSystem level = new GameObject("KGFMap").AddComponent<KGFMapSystem>();
-		map.SetMiniMapStates(true);
+		// a new game: once the first talk is put off, the level's map shows in the mini map
+		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
+		Run(8f);
+		Assert.False(ui.activeSelf);
+		GameObject later = GameObject.Find("UI Root").transform.Find("TalkPanel/TalkOption/TalkOpt1/NormalBG").gameObject;
+		UIEventListener.Get(later).onClick(later);
 		Assert.True(ui.activeSelf);
-		Assert.Same(level.gameObject, map.GetMiniMapObject());
+		KGFMapSystem level = map.GetMiniMapObject().GetComponent<KGFMapSystem>();
 		ui.transform.Find("ZoomIn").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		ui.transform.Find("Lock").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.True(level.GetModeStatic());
@@ -185,7 +189,7 @@ public class SceneChangeTests : HostTest
 	void PressM() { Press(KeyCode.M); }
 
 	[Fact]
-	public void F4OpensTheWorldMapAndMTheAreaMapWithTheSceneMapItem()
+	public void F4OpensTheAreaMapAndMWithTheSceneMapItem()
 	{
 		NewGame();
 		// the first quest talks: no map
@@ -193,16 +197,14 @@ public class SceneChangeTests : HostTest
 		Press(KeyCode.F4);
 		Assert.False(worldMap.activeSelf);
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
-		// a scene without a map of its own: F4 shows the world map, which lists the scenes entered with a closed one's tip
-		Main.SceneOpenMgr.SetOneSceneState("TianRenJiaoZongTan", "close", "Locked");
+		// the level's map: F4 shows the area map
 		Press(KeyCode.F4);
-		Assert.True(worldMap.transform.Find("WorldMap").gameObject.activeSelf);
-		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan") + " Locked", worldMap.transform.Find("WorldMap/SceneLabel").GetComponent<UILabel>().text);
+		Assert.True(worldMap.GetComponent<MapManage>().GetAreaMapActive() && GameObject.Find("KGFMiniMapRoot").GetComponent<MiniMapManage>().IsFullMiniMap());
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
 		Press(KeyCode.F4);
 		Assert.False(worldMap.activeSelf);
 
-		new GameObject("KGFMap").AddComponent<KGFMapSystem>();
+		// M wants the scene's map item
 		PressM();
 		Assert.False(worldMap.activeSelf);
 
@@ -213,6 +215,7 @@ public class SceneChangeTests : HostTest
 		PressM();
 		Assert.False(worldMap.activeSelf);
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+		Assert.Empty(UnityHost.Errors);
 	}
 
 	[Fact]
