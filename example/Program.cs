@@ -66,7 +66,7 @@ public static class Program
 	static readonly Dictionary<string, object[]> s_levelParts = new Dictionary<string, object[]> {
 		{ "WuXianChi", new object[] { "01_Private/Path/ShiQiao/QiaoDun#5", typeof(WXCMouseEvent), "01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0#5" } },
 		{ "LuoYingZhen", new object[] { "01_Private/Path/LYZ_jiguanzi0#8/LYZjg_chongfuguang_E", "01_Private/Path/LYZ_jiguanzi0#8/LYZjg_CaiBo_E",
-			"01_Private/Path/LYZ_jiguanzi0#8/LYZjg_guanzi01" } } };
+			"01_Private/Path/LYZ_jiguanzi0#8/LYZjg_guanzi01", typeof(LYZMouseEvent), "01_Private/Path/LYZ_jiguanzi0#8" } } };
 
 	// The price fields that UIShowGameGlod shows (labels and icons set in the scene).
 	static readonly string[] s_prices = {

@@ -442,6 +442,23 @@ public class TasksTests : HostTest
 		Run(16f);
 		Assert.True(Mgr.CheckFinishTask("102", "2001"));
 	}
+
+	// A press on a slab sinks it: a wrong one sends the losing team, the right one its team and the puzzle moves on.
+	[Fact]
+	public void PressedSlabSendsItsTeam()
+	{
+		Idle();
+		LoadLevel("LuoYingZhen");
+		foreach (int i in new[] { 5, 0 })
+		{
+			GameObject.Find("01_Private/Path/LYZ_jiguanzi0" + i).SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+			Run(3f);
+			KillEnemies();
+			Assert.Equal(i == 0 ? 1 : 0, Main.leveMgr.LYZ.GetSaveData().curSBXuHao);
+		}
+		Assert.Empty(UnityHost.Errors);
+	}
+
 	// A weather node, then a clip for the hero; the next part's place is marked on the mini map.
 	[Fact]
 	public void WeatherAndClipNodesRunAndTheNextPartIsMarked()
