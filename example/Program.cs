@@ -54,7 +54,7 @@ public static class Program
 	// The widgets that the scripts find among the children or by their type (a button's image, the mini map's buttons):
 	// a component, then the paths that hold it.
 	static readonly object[] s_widgets = {
-		typeof(UISprite), "SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background", "ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background",
+		typeof(UISprite), "SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background", "ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#10/Background",
 		"BagPanel/ArmButtonList/Button#5/Background", "SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Background",
 		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton1/Background", "SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton2/Background",
 		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton3/Background",

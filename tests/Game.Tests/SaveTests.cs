@@ -61,7 +61,10 @@ public class SaveTests : HostTest
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
 		FightUIInterface.uiInterface.OpenReadWindow();
 		Assert.True(UI("ReadPanel").gameObject.activeSelf);
-		UI("ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid" + slot).gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Transform save = UI("ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid" + slot);
+		Assert.True(save.gameObject.activeSelf);
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"), save.Find("Label").GetComponent<UILabel>().text);
+		save.gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
 		Run(3f);
 	}
 
@@ -76,10 +79,6 @@ public class SaveTests : HostTest
 		GameObject later = GameObject.Find("TalkPanel/TalkOption/TalkOpt1/NormalBG");
 		UIEventListener.Get(later).onClick(later);
 		Run(1f);
-		Main.itemMgr.ChangeMoney(10);
-		Main.archiveMgr.Save(1);
-		Main.itemMgr.ChangeMoney(20);
-		Main.archiveMgr.Save(2);
 		UnityHost.SetKey(KeyCode.F6, true);
 		UnityHost.RunFrame();
 		UnityHost.SetKey(KeyCode.F6, false);
@@ -87,12 +86,25 @@ public class SaveTests : HostTest
 		FightUIInterface hub = FightUIInterface.uiInterface;
 		hub.OpenSaveWindow();
 		Assert.True(UI("SavePanel").gameObject.activeSelf);
+		// three saves beside the autosave, the third on the save window's second page (the wheel)
+		Transform saves = UI("SavePanel/CenterAnchor/MoveUI/SaveGridUI");
+		Main.itemMgr.ChangeMoney(10);
+		saves.GetChild(1).gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Main.itemMgr.ChangeMoney(20);
+		saves.GetChild(2).gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Main.itemMgr.ChangeMoney(30);
+		Run(1f);
+		saves.GetChild(2).gameObject.SendMessage("OnScroll", -0.1f, SendMessageOptions.DontRequireReceiver);
+		saves.GetChild(2).gameObject.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
+		Assert.NotNull(Main.archiveMgr.getAutoShowData());
 		hub.CloseSaveWindow();
-		// the load tab lists both saves and loads the one double-clicked
+		// the load tab lists the saves and loads the one double-clicked
 		Load(1);
 		Assert.Equal(10, Main.itemMgr.GetMoney());
 		Load(2);
 		Assert.Equal(30, Main.itemMgr.GetMoney());
+		Load(3);
+		Assert.Equal(60, Main.itemMgr.GetMoney());
 
 		// settings (the file of this test's own folder): the volume sliders apply and are written, the quality slider stops at its buttons
 		UnityHost.SetDataFolder(saveFolder);
