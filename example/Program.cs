@@ -62,6 +62,13 @@ public static class Program
 		typeof(KGFMapNGUIZoomIn), "KGFMiniMapRoot/MiniMapUI/ZoomIn", typeof(KGFMapNGUIZoomOut), "KGFMiniMapRoot/MiniMapUI/ZoomOut",
 		typeof(KGFMapNGUILock), "KGFMiniMapRoot/MiniMapUI/Lock" };
 
+	// The windows with a tab bar (PublicBG/UITitleAnchor/UITitle): a tab for each window that F1-F6 open.
+	static readonly string[] s_titleBars = { "AttributePanel", "BagPanel", "WuGongPanel", "TaskPanel", "SystemTitlePanel", "SystemUI/SystemSetPanel", "SavePanel", "ReadPanel", "JiHuoPanel" };
+
+	// The system menu's actions, a TitleGrid row each: the object that does it and its method (the row's button message).
+	static readonly string[] s_systemMenu = { "PlayerHead", "OpenSaveWindow", "PlayerHead", "OpenReadWindow", "PlayerHead", "OpenSystemSetWindow",
+		"PlayerHead", "OpenJiHuoAndFanJiHuoWnd", "SystemTitlePanel", "BackGameEnter", "PopUpWindow", "OpenPopWindow" };
+
 	// What a level's scene holds beside its init object: the devices that a puzzle level's script finds by scanning, and their click handler.
 	static readonly Dictionary<string, object[]> s_levelParts = new Dictionary<string, object[]> {
 		{ "WuXianChi", new object[] { "01_Private/Path/ShiQiao/QiaoDun#5", typeof(WXCMouseEvent), "01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0#5" } },
@@ -94,6 +101,14 @@ public static class Program
 		for (int i = 0; i < int.Parse(path.Substring(mark + 1, end - mark - 1)); i++)
 			foreach (string one in Expand(path.Substring(0, mark) + i + path.Substring(end)))
 				yield return one;
+	}
+
+	// An image button over its sprite (the button's target).
+	static GameObject ImageButton(string path)
+	{
+		GameObject button = GameObject.Find(path);
+		button.GetComponent<UIImageButton>().target = GameObject.Find(path + "/Background").GetComponent<UISprite>();
+		return button;
 	}
 
 	// Each path (the placeholder scene makes it), with the component named before it.
@@ -152,6 +167,15 @@ public static class Program
 			// the shortcut bar's slots
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
 				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;
+			// each tab bar's tabs (Set, the system menu's, the last); the system menu's rows, each sending its action
+			foreach (string bar in s_titleBars)
+				foreach (string path in Expand(bar + "/PublicBG/UITitleAnchor/UITitle/Title#" + ((int)InputSetGameWindowType.Set + 1) + "/Image Button"))
+					ImageButton(path);
+			for (int i = 0; i < s_systemMenu.Length; i += 2)
+			{
+				string target = s_systemMenu[i], action = s_systemMenu[i + 1];
+				UIEventListener.Get(ImageButton("SystemTitlePanel/TitleGrid/TitleButton" + i / 2)).onClick += go => GameObject.Find(target).SendMessage(action, go, SendMessageOptions.DontRequireReceiver);
+			}
 			// the bag's slot icons hold the item atlas that icons are checked against; its equipment slots, each for its body part
 			UIAtlas items = new GameObject("ItemAtlas").AddComponent<UIAtlas>();
 			foreach (string path in Expand("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots#40/OnlyCanBox/ItemSprite"))

@@ -83,8 +83,10 @@ public class SaveTests : HostTest
 		UnityHost.RunFrame();
 		UnityHost.SetKey(KeyCode.F6, false);
 		Assert.True(UI("SystemTitlePanel").gameObject.activeSelf);
+		// its rows: save, load, settings, activation, back to the title, quit
+		Assert.Equal(6, UI("SystemTitlePanel/TitleGrid").childCount);
+		UI("SystemTitlePanel/TitleGrid/TitleButton0").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		FightUIInterface hub = FightUIInterface.uiInterface;
-		hub.OpenSaveWindow();
 		Assert.True(UI("SavePanel").gameObject.activeSelf);
 		// three saves beside the autosave, the third on the save window's second page (the wheel)
 		Transform saves = UI("SavePanel/CenterAnchor/MoveUI/SaveGridUI");
@@ -111,7 +113,8 @@ public class SaveTests : HostTest
 		Main.audioMgr.Reset();
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
 		hub.OpenSystemSetWindow();
-		Assert.True(Pressed(3) && !Pressed(1));
+		UIImageButton setTab = UI("SystemUI/SystemSetPanel/PublicBG/UITitleAnchor/UITitle/Title5/Image Button").GetComponent<UIImageButton>();
+		Assert.True(Pressed(3) && !Pressed(1) && !setTab.enabled);
 		UI("SystemUI/SystemSetPanel/MusicSet1/YinXiaoSlider").GetComponent<UISlider>().sliderValue = 0.3f;
 		Assert.Equal(0.3f, Main.audioMgr.getAmvienceVolume());
 		Assert.Equal("0.3", new IniHelper(IniPath).IniReadValue("Sound", "Ambience"));
@@ -123,6 +126,7 @@ public class SaveTests : HostTest
 		ev.SetScrollValuePoint(7);
 		Assert.Equal(3, ev.currPosition);
 		hub.CloseSystemSetWindow();
+		Assert.True(setTab.enabled);
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
