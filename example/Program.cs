@@ -153,6 +153,8 @@ public static class Program
 				new GameObject("KGFMapSystem").AddComponent<KGFMapSystem>();
 			if (s_levelParts.ContainsKey(level))
 				Build(s_levelParts[level]);
+			if (level == "TianRenJiaoZongTan")
+				TianRenJiaoZongTan();
 		});
 		UnityHost.SetUp(() =>
 		{
@@ -233,6 +235,24 @@ public static class Program
 			started |= !open;
 		}
 		return Panel("EnterGameButtonPanel");
+	}
+
+	// The first level's own objects: the areas that start quest 101's parts (the first at its marker).
+	static void TianRenJiaoZongTan()
+	{
+		Trigger("TaskArea1001", new Vector3(2f, 0f, 3f)).AddComponent<TaskPosAreaData>().taskid.Add("101-1001");
+		Trigger("TaskArea1002", new Vector3(-4f, 0f, 3f)).AddComponent<TaskPosAreaData>().taskid.Add("101-1002");
+	}
+
+	// A level object at the position with a 2 m trigger box.
+	static GameObject Trigger(string name, Vector3 position)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = position;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(2f, 2f, 2f);
+		box.isTrigger = true;
+		return go;
 	}
 
 	static GameObject Panel(string name) { return GameObject.Find("UI Root").transform.Find(name).gameObject; }

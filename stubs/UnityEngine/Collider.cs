@@ -1,9 +1,11 @@
-// Stand-in for the engine's Collider (UnityEngine): holds whether it is on and answers its world bounds; no physics runs.
+// Stand-in for the engine's Collider (UnityEngine): holds whether it is on and whether it is a trigger, and answers its world bounds;
+// no physics runs (a CharacterController's move finds the triggers it enters).
 namespace UnityEngine
 {
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
 
 		public virtual Bounds bounds { get { return WorldBounds(Vector3.zero, Vector3.zero); } }
 

@@ -122,13 +122,22 @@ public class TasksTests : HostTest
 		Mgr.AddTaskChain(new List<BigTaskData> { big });
 	}
 
+	// The hero walks into the level's area of that name.
+	static void WalkInto(string area)
+	{
+		Main.actorMgr.GetMajor().moveCtrl.MoveTo(GameObject.Find(area).transform.position);
+		Run(1.5f);
+	}
+
 	[Fact]
 	public void NewGameRunsTheShippedQuestNodeByNode()
 	{
-		// refusing quits the part, which can then be taken again
+		// refusing quits the part, which can then be taken again at its area
 		Idle();
 		Assert.False(Mgr.CheckFinishTask("101", "1001"));
 		Assert.False(CanStart("101-1002"));
+		WalkInto("TaskArea1001");
+		Assert.True(Mgr.taskStatus);
 		TalkToOptions();
 		Click(0);
 		// the option's favorability for ZhaoHeXian (4), then the goods node gives two 2001
@@ -140,6 +149,13 @@ public class TasksTests : HostTest
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
 		Assert.True(Mgr.CheckFinishTask("101", "1001"));
 		Assert.Equal("1002", Assert.Single(Mgr.GetZhuTaskSave()).partid);
+		// its area starts the next part: its fight node waits 2 s, then its last node ends the quest
+		WalkInto("TaskArea1002");
+		Assert.True(Mgr.fightConditionCheck);
+		Run(3f);
+		Assert.True(Mgr.CheckFinishTask("101", "1002"));
+		Assert.Empty(Mgr.GetZhuTaskSave());
+		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
 	[Fact]
@@ -332,11 +348,11 @@ public class TasksTests : HostTest
 		trigger.TriggerTask();
 		Assert.False(Mgr.taskStatus);
 		Assert.False(Main.chat.CheckChat(trigger.ChatIdLst));
-		TaskPosAreaData area = new GameObject("Area").AddComponent<TaskPosAreaData>();
-		area.taskid.Add("101-1001");
-		area.gameObject.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
+		// the level's area starts its part for the hero only
+		npc.moveCtrl.MoveTo(GameObject.Find("TaskArea1001").transform.position);
+		Run(1.5f);
 		Assert.False(Mgr.taskStatus);
-		area.gameObject.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
+		WalkInto("TaskArea1001");
 		Assert.True(Mgr.taskStatus);
 		Assert.False(trigger.IsCanJiaoHu());
 	}
