@@ -304,7 +304,8 @@ public class ActorsTests : HostTest
 	[Fact]
 	public void HoveredAndFightingActorsShowBarsWithOneStatus()
 	{
-		Actor npc = Spawn(40100, 4f);
+		// the level's merchant
+		Actor npc = (Actor)Main.actorMgr.GetActorsFromID(40100)[0];
 		Actor far = Spawn(20100, 40f);
 		ArrayList list = Main.actorMgr.GetAllDisplayHPNameActors();
 		RoleStatus status = npc.GetRoleStatus();

@@ -357,7 +357,9 @@ public class CombatTests : HostTest
 		enemy.inputCtrl.LeftClicked();
 		Assert.Equal("[ffffff]35[-]", Text(nums.GetChild(0), "Label"));
 		Run(0.5f);
-		Transform bar = GameObject.Find("SceneXueTiaoUI").transform.GetChild(0);
+		// the newest bar (the level's merchant has his own)
+		Transform bars = GameObject.Find("SceneXueTiaoUI").transform;
+		Transform bar = bars.GetChild(bars.childCount - 1);
 		Assert.Equal(0.825f, bar.Find("Obj/XueUI/Foreground").GetComponent<UISprite>().fillAmount, 3);
 		Assert.StartsWith("LV.1 ", Text(bar, "Obj/NameLabel"));
 		NoErrors();

@@ -183,15 +183,18 @@ public class ItemsTests : HostTest
 		UIEventListener.Get(icon).onDoubleClick(icon);
 	}
 
+	// the general store that the first level shows
+	static Actor Merchant() { return (Actor)Assert.Single(Main.actorMgr.GetActorsFromID(40100)); }
+
 	[Fact]
 	public void ShopSellsForSilverThroughTheQuantityPickerAndBuysBack()
 	{
 		PutOffQuest();
 		items.ChangeMoney(1000);
 		items.ObtainItem(7201, 3);
-		// the shop NPC's second button
-		FightUIInterface.OpenShopWindow(40100);
-		UnityHost.RunFrame();
+		// the level's general store, clicked: his second button
+		Merchant().inputCtrl.LeftClicked();
+		Run(0.5f);
 		Click(UI("ShopBossWnd"), "BtnGridListObj/Button1");
 		Transform stock = UI("NpcShopPanel/TopAnchor/BuyItemUI/ItemListUI");
 		Transform sell = UI("NpcShopPanel/Right/BagItemUI/ItemListUI");
@@ -393,9 +396,9 @@ public class ItemsTests : HostTest
 			Goods("3", SetGoodsType.DeductGoods, "2001", "1", "4"), Goods("4", SetGoodsType.GetGoods, "3001", "9", ""),
 			Goods("5", SetGoodsType.DeductGoods, "-1", "-500", "6"), Goods("6", SetGoodsType.UseGood, "2001", "2", ""));
 		items.ObtainItem(7201, 1);
-		Main.actorMgr.CreateActor(hero.moveCtrl.GetPosition() + Vector3.forward, 40100, 0, 0, "").GetObject().AddComponent<ActorTriggerTask>().taskid.Add("901-9011");
-		FightUIInterface.OpenShopWindow(40100);
-		UnityHost.RunFrame();
+		Merchant().GetObject().AddComponent<ActorTriggerTask>().taskid.Add("901-9011");
+		Merchant().inputCtrl.LeftClicked();
+		Run(0.5f);
 		GameObject handIn = GameObject.Find("ShopBossWnd/BtnGridListObj/Button0");
 		UIEventListener.Get(handIn).onClick(handIn);
 		Assert.Null(items.GetItem(7201));
