@@ -237,11 +237,13 @@ public static class Program
 		return Panel("EnterGameButtonPanel");
 	}
 
-	// The first level's own objects: the areas that start quest 101's parts (the first at its marker).
+	// The first level's own objects: the areas that start quest 101's parts (the first at its marker) and,
+	// away from the birth point, the trigger that brings a team.
 	static void TianRenJiaoZongTan()
 	{
 		Trigger("TaskArea1001", new Vector3(2f, 0f, 3f)).AddComponent<TaskPosAreaData>().taskid.Add("101-1001");
 		Trigger("TaskArea1002", new Vector3(-4f, 0f, 3f)).AddComponent<TaskPosAreaData>().taskid.Add("101-1002");
+		Trigger("NpcInit", new Vector3(-12f, 0f, 0f)).AddComponent<HandleNpcInit>().teamID = 300;
 	}
 
 	// A level object at the position with a 2 m trigger box.

@@ -200,8 +200,6 @@ public class ActorsTests : HostTest
 		fire.gameObject.SendMessage("OnParticleCollision", npc.GetObject(), SendMessageOptions.DontRequireReceiver);
 		fire.gameObject.SendMessage("OnParticleCollision", hero.GetObject(), SendMessageOptions.DontRequireReceiver);
 		Assert.True(HasBuff(hero, 201) && !HasBuff(npc, 201));
-		new GameObject("npcInit").AddComponent<HandleNpcInit>().gameObject.SendMessage("OnTriggerEnter", hero.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
-		Assert.False(Main.actorMgr.IsTeamDead(300));
 		GameObject axe = new GameObject("axe");
 		axe.AddComponent<HandleAxeHurt>().gameObject.SendMessage("OnTriggerEnter", npc.GetObject().GetComponent<CharacterController>(), SendMessageOptions.DontRequireReceiver);
 		Assert.False(npc.stateCtrl.IsDead());

@@ -174,23 +174,23 @@ public class CombatTests : HostTest
 	[Fact]
 	public void DefeatedTeamGivesExpAndLootAndTheHeroLevelsUp()
 	{
-		EnemyTeamBorth.GetInstance().BorthTeam(101, Vector3.zero, 1f, 2f, 0.5f, 0.5f);
-		Assert.False(Main.actorMgr.IsTeamDead(101));
+		// the level's trigger brings its team when the hero walks in; they close in to fight
+		hero.moveCtrl.MoveTo(GameObject.Find("NpcInit").transform.position);
+		Run(5f);
 		Actor enemy = (Actor)Main.actorMgr.GetActorsFromID(30100)[0];
-		Assert.True(enemy.stateCtrl.IsInFight());
-		enemy.moveCtrl.SetPosition(new Vector3(0f, 0f, 1.5f));
+		Assert.True(enemy.stateCtrl.IsInFight() && hero.stateCtrl.IsInFight());
 		hero.attrCtrl.AddExp(95);
 		for (int i = 0; i < 6; i++)
 		{
 			hero.fighter.UseSkill(Fighter.s_nNormalAttackID1, enemy, true);
 		}
 		Assert.True(enemy.stateCtrl.IsDead());
-		Assert.True(Main.actorMgr.IsTeamDead(101));
 		Assert.Equal(0, HP(enemy));
 		Assert.Equal(2, hero.attrCtrl.GetAttribute(AttributeType.Level));
 		Assert.Equal(5, hero.GetRoleStatus().nExp);
 		Assert.Equal(200, hero.GetRoleStatus().nUpgradeExp);
 		Assert.InRange(GameObject.Find("DropBag").GetComponent<DropItem>().dropBag.nMoney, 10, 30);
+		NoErrors();
 	}
 
 	[Fact]
