@@ -13,6 +13,7 @@ public class GameSettingManager
 	{
 		ini = new IniHelper(Application.dataPath + "/setting.ini");
 		currQuality = ReadInt("Quality");
+		QualitySettings.SetQualityLevel(currQuality);
 		width = ReadInt("Width");
 		height = ReadInt("Height");
 		if (width > 0 && height > 0)
@@ -29,6 +30,7 @@ public class GameSettingManager
 	public void setCurrQuality(int quality)
 	{
 		currQuality = quality;
+		QualitySettings.SetQualityLevel(quality);
 		ini.IniWriteValue("Video", "Quality", quality.ToString());
 	}
 

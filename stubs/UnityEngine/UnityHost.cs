@@ -85,6 +85,7 @@ namespace UnityEngine
 			s_levelScene = null;
 			s_batch = 0;
 			Time.Reset();
+			QualitySettings.Reset();
 			keys.Clear(); keysBefore.Clear(); keysNext.Clear();
 			buttons.Clear(); buttonsBefore.Clear(); buttonsNext.Clear();
 			mouse = new bool[3]; mouseBefore = new bool[3]; mouseNext = new bool[3];

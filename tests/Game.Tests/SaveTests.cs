@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Settings, game state and the system menu (issue 8); saves, audio and language are in SaveGameTests.cs. Each test has its own data folder (the menu's test boots on Assets/ first).
+// Settings, game state and the system menu (issue 8); saves, audio and language are in SaveGameTests.cs. Each test has its own data folder (the menu's test a copy of Assets/).
 public class SaveTests : HostTest
 {
 	public SaveTests()
@@ -71,7 +71,14 @@ public class SaveTests : HostTest
 	[Fact]
 	public void SystemMenuTabsSaveLoadEachSlotAndSetSlidersThatPersist()
 	{
-		UnityHost.SetDataFolder(Path.Combine(RepoRoot(), "Assets"));
+		// its data folder a copy of the shipped one, so the settings are written to its own setting.ini
+		string assets = Path.Combine(RepoRoot(), "Assets");
+		foreach (string file in Directory.GetFiles(assets, "*", SearchOption.AllDirectories))
+		{
+			string copy = Path.Combine(saveFolder, Path.GetRelativePath(assets, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
 		BootToMenu();
 		GameObject.Find("EnterGameButtonPanel").GetComponent<MainMenu>().EnterStartGame();
 		// the opening quest put off (its second option)
@@ -109,8 +116,6 @@ public class SaveTests : HostTest
 		Assert.Equal(60, Main.itemMgr.GetMoney());
 
 		// settings (the file of this test's own folder): the volume sliders apply and are written, the quality slider stops at its buttons
-		UnityHost.SetDataFolder(saveFolder);
-		Main.audioMgr.Reset();
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
 		hub.OpenSystemSetWindow();
 		UIImageButton setTab = UI("SystemUI/SystemSetPanel/PublicBG/UITitleAnchor/UITitle/Title5/Image Button").GetComponent<UIImageButton>();
@@ -125,8 +130,20 @@ public class SaveTests : HostTest
 		Assert.Equal(3, ev.currPosition);
 		ev.SetScrollValuePoint(7);
 		Assert.Equal(3, ev.currPosition);
+		// a quality confirmed (the message of the window's confirm button) applies and is written
+		quality.sliderValue = 0.6f;
+		GameObject.Find("SystemSetPanel").SendMessage("SureSetHuaZhi", SendMessageOptions.DontRequireReceiver);
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Assert.Equal("2", new IniHelper(IniPath).IniReadValue("Video", "Quality"));
 		hub.CloseSystemSetWindow();
 		Assert.True(setTab.enabled);
+		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
+
+		// a new process starts at the saved quality
+		NewProcess();
+		UnityHost.SetDataFolder(saveFolder);
+		BootToMenu();
+		Assert.Equal(2, QualitySettings.GetQualityLevel());
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
