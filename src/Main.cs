@@ -127,6 +127,7 @@ public  class Main : MonoBehaviour {
 		StoryResManager.Init () ;
 
         settingMgr.Init();
+        FightUIInterface.SetGameFenBianLv();
 
         netMgr = this.gameObject.GetComponent<JXNetManager>();
 

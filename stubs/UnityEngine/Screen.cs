@@ -31,5 +31,10 @@ namespace UnityEngine
 			height = h;
 			fullScreen = full;
 		}
+
+		internal static void Reset()
+		{
+			SetResolution(1280, 720, false);
+		}
 	}
 }

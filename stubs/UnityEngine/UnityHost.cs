@@ -85,6 +85,7 @@ namespace UnityEngine
 			s_levelScene = null;
 			s_batch = 0;
 			Time.Reset();
+			Screen.Reset();
 			QualitySettings.Reset();
 			keys.Clear(); keysBefore.Clear(); keysNext.Clear();
 			buttons.Clear(); buttonsBefore.Clear(); buttonsNext.Clear();

@@ -130,20 +130,27 @@ public class SaveTests : HostTest
 		Assert.Equal(3, ev.currPosition);
 		ev.SetScrollValuePoint(7);
 		Assert.Equal(3, ev.currPosition);
-		// a quality confirmed (the message of the window's confirm button) applies and is written
+		// the resolution list: the display's sizes from 1024x768, the saved (desktop) one selected; a pick, and a quality confirmed
+		// (the message of the window's confirm button), apply and are written
+		UIPopupList sizes = UI("SystemUI/SystemSetPanel/FenBianLvList").GetComponent<UIPopupList>();
+		Assert.Equal(new[] { "1024*768", "1280*1024", "1366*768", "1600*900", "1920*1080" }, sizes.items);
+		Assert.Equal("1920*1080", sizes.selection);
+		sizes.selection = "1600*900";
 		quality.sliderValue = 0.6f;
 		GameObject.Find("SystemSetPanel").SendMessage("SureSetHuaZhi", SendMessageOptions.DontRequireReceiver);
-		Assert.Equal(2, QualitySettings.GetQualityLevel());
-		Assert.Equal("2", new IniHelper(IniPath).IniReadValue("Video", "Quality"));
+		Assert.Equal(new[] { 1600, 900, 2 }, new[] { Screen.width, Screen.height, QualitySettings.GetQualityLevel() });
+		IniHelper ini = new IniHelper(IniPath);
+		Assert.Equal(new[] { "1600", "900", "2" }, new[] { ini.IniReadValue("Video", "Width"), ini.IniReadValue("Video", "Height"), ini.IniReadValue("Video", "Quality") });
 		hub.CloseSystemSetWindow();
 		Assert.True(setTab.enabled);
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 
-		// a new process starts at the saved quality
+		// a new process starts at the saved size and quality
 		NewProcess();
 		UnityHost.SetDataFolder(saveFolder);
 		BootToMenu();
-		Assert.Equal(2, QualitySettings.GetQualityLevel());
+		Assert.Equal(new[] { 1600, 900, 2 }, new[] { Screen.width, Screen.height, QualitySettings.GetQualityLevel() });
+		Assert.Equal("1600*900", UI("SystemUI/SystemSetPanel/FenBianLvList").GetComponent<UIPopupList>().selection);
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
