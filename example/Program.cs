@@ -145,7 +145,7 @@ public static class Program
 	{
 		Application.LoadLevel("GameStart");
 		UnityHost.RunFrame();
-		// each level's scene as it loads: its init object, and a puzzle level's devices
+		// each level's scene as it loads: its init object, a game level's map, a puzzle level's devices, the first level's own objects
 		UnityHost.SetLevelScene(level =>
 		{
 			GameObject.Find("SceneInitControl").GetComponent<SceneInitControl>();
