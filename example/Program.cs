@@ -169,7 +169,7 @@ public static class Program
 			// the shortcut bar's slots
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
 				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;
-			// each tab bar's tabs (Set, the system menu's, the last); the system menu's rows, each sending its action
+			// each tab bar's six tabs, Title0 to Title5 (the windows F1-F6 open); the system menu's rows, each sending its action
 			foreach (string bar in s_titleBars)
 				foreach (string path in Expand(bar + "/PublicBG/UITitleAnchor/UITitle/Title#" + ((int)InputSetGameWindowType.Set + 1) + "/Image Button"))
 					ImageButton(path);
