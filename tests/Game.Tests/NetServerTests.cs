@@ -101,7 +101,7 @@ public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 		Type(login.Find("DengLuUI/JiHuoMaUI/InputGrid"), code);
 		login.GetComponent<DengLuZhuCeWindow>().OnClickDengLu(null);
 		Assert.True(RunUntil(() => { lock (keys) return keys.Count > 0 && keys[keys.Count - 1] == code; }));
-		// the deactivation form; the redeem form sends only for a logged-in user, so its code is read off the window
+		// the deactivation and redeem forms
 		FightUIInterface.uiInterface.EnterGameOpenJiHuo();
 		UnJiHuoWindow forms = Panel("JiHuoPanel").GetComponent<UnJiHuoWindow>();
 		Type(forms.transform.Find("BottomAnchor/JiHuoMaUI/InputGrid"), code.ToLower());
@@ -110,8 +110,10 @@ public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 		Assert.True(RunUntil(() => { lock (keys) return keys.Count > 0; }));
 		Assert.Equal(code.ToLower(), keys[0]);
 		Type(forms.transform.Find("CenterAnchor/DuiHuanJiHuoUI/InputGrid"), code);
+		keys.Clear();
 		forms.OnClickDuiHuanJiHuoMa();
-		Assert.Equal(code, Field(forms, "duiHuanText"));
+		Assert.True(RunUntil(() => { lock (keys) return keys.Count > 0; }));
+		Assert.Equal(code, keys[0]);
 		Assert.Empty(UnityHost.Errors);
 	}
 
