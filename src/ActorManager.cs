@@ -123,7 +123,7 @@ public class ActorManager
 		htTeamActor.Clear();
 	}
 
-	// A window opened: the hero stops.
+	// A window or a story part opened: the hero stops.
 	public void OpenUI()
 	{
 		if (curControlActor != null)

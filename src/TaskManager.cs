@@ -216,6 +216,7 @@ public class TaskManager
 	private void EnterTaskUI()
 	{
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Talking);
+		Main.actorMgr.OpenUI();
 		FightUIInterface.CurrentTaskStates(true);
 		FightUIInterface.SetHideMainUI();
 	}

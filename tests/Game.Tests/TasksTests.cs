@@ -136,9 +136,16 @@ public class TasksTests : HostTest
 		Idle();
 		Assert.False(Mgr.CheckFinishTask("101", "1001"));
 		Assert.False(CanStart("101-1002"));
-		WalkInto("TaskArea1001");
+		// walking into its area with the movement held (towards 2,0,3): the hero stands where the talk began
+		UnityHost.SetAxis("Horizontal", 2f / 3);
+		UnityHost.SetAxis("Vertical", 1f);
+		Run(1.5f);
 		Assert.True(Mgr.taskStatus);
+		Vector3 stand = Main.actorMgr.GetMajor().moveCtrl.GetPosition();
 		TalkToOptions();
+		Assert.Equal(stand, Main.actorMgr.GetMajor().moveCtrl.GetPosition());
+		UnityHost.SetAxis("Horizontal", 0f);
+		UnityHost.SetAxis("Vertical", 0f);
 		Click(0);
 		// the option's favorability for ZhaoHeXian (4), then the goods node gives two 2001
 		Assert.Equal(5, Main.actorMgr.GetFavorability(FavorabilityType.ZhaoHeXian));
