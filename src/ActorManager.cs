@@ -731,7 +731,8 @@ public class ActorManager
 		return actor.equipCtrl.UnloadEquip(i_eBodyPart);
 	}
 
-	// From DeathController: out of the fight, bar off; the hero's death opens the death window, an enemy's gives exp and drops its loot.
+	// From DeathController: out of the fight, bar off; the hero's death opens the death window, an enemy's gives exp and drops its loot,
+	// and the last enemy in the fight ends the game's Fighting state.
 	public void OnActorDead(Actor i_actor)
 	{
 		arrFightActor.Remove(i_actor);
@@ -752,6 +753,15 @@ public class ActorManager
 		{
 			AddExp(i_actor.attrCtrl.GetAttribute(AttributeType.Level) * s_nKillExpPerLevel, false, 0);
 			Main.dropItemMgr.CreateDropBag(i_actor.GetID(), i_actor.moveCtrl.GetPosition());
+			bool bFightOver = true;
+			foreach (Actor actor in arrFightActor)
+			{
+				bFightOver &= !(actor.stateCtrl.IsInFight() && major.attrCtrl.IsEnemy(actor));
+			}
+			if (bFightOver && Main.stateMgr.getCurrState() == GameStateManager.GameState.Fighting)
+			{
+				Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
+			}
 		}
 		Main.bUpdateUI = true;
 		Main.bUpdateMiniMap = true;

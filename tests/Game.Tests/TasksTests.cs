@@ -479,6 +479,12 @@ public class TasksTests : HostTest
 			KillEnemies();
 			Assert.Equal(i == 0 ? 1 : 0, Main.leveMgr.LYZ.GetSaveData().curSBXuHao);
 		}
+		// the team dead, the fight is over: Q opens the task window
+		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+		UnityHost.SetKey(KeyCode.Q, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(KeyCode.Q, false);
+		Assert.True(GameObject.Find("UI Root").transform.Find("TaskPanel").gameObject.activeSelf);
 		Assert.Empty(UnityHost.Errors);
 	}
 
