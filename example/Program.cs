@@ -56,14 +56,15 @@ public static class Program
 	static readonly object[] s_widgets = {
 		typeof(UISprite), "SavePanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#3/Background", "ReadPanel/CenterAnchor/MoveUI/SaveGridUI/SaveGrid#10/Background",
 		"BagPanel/ArmButtonList/Button#5/Background", "SystemUI/SystemSetPanel/HuaZhiBtnGrid/HuaZhiButton#4/Background",
-		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton1/Background", "SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton2/Background",
-		"SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton3/Background",
 		typeof(UISlider), "SystemUI/SystemSetPanel/Slider",
 		typeof(KGFMapNGUIZoomIn), "KGFMiniMapRoot/MiniMapUI/ZoomIn", typeof(KGFMapNGUIZoomOut), "KGFMiniMapRoot/MiniMapUI/ZoomOut",
 		typeof(KGFMapNGUILock), "KGFMiniMapRoot/MiniMapUI/Lock" };
 
 	// The windows with a tab bar (PublicBG/UITitleAnchor/UITitle): a tab for each window that F1-F6 open.
 	static readonly string[] s_titleBars = { "AttributePanel", "BagPanel", "WuGongPanel", "TaskPanel", "SystemTitlePanel", "SystemUI/SystemSetPanel", "SavePanel", "ReadPanel", "JiHuoPanel" };
+
+	// The tabs' actions, Title0 to Title5: the hub's open message for the window that F1-F6 open.
+	static readonly string[] s_tabActions = { "OpenAttributeWindow", "OpenBagWindow", "OpenWuGongWindow", "OpenWorldMap", "OpenTaskWindow", "OpenSystenTitleWnd" };
 
 	// The system menu's actions, a TitleGrid row each: the object that does it and its method (the row's button message).
 	static readonly string[] s_systemMenu = { "PlayerHead", "OpenSaveWindow", "PlayerHead", "OpenReadWindow", "PlayerHead", "OpenSystemSetWindow",
@@ -109,6 +110,12 @@ public static class Program
 		GameObject button = GameObject.Find(path);
 		button.GetComponent<UIImageButton>().target = GameObject.Find(path + "/Background").GetComponent<UISprite>();
 		return button;
+	}
+
+	// A button whose click sends the action to the object that does it (the button's message in the scene).
+	static void OnClick(GameObject button, string target, string action)
+	{
+		UIEventListener.Get(button).onClick += go => GameObject.Find(target).SendMessage(action, go, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Each path (the placeholder scene makes it), with the component named before it.
@@ -169,15 +176,15 @@ public static class Program
 			// the shortcut bar's slots
 			for (int i = 0; i < ShortcutController.s_nShortcutNum; i++)
 				GameObject.Find("MainPanel/MajorInfo/ItemContainer/ShortcutSlotObj" + i).GetComponent<OneItemDragEvent>().isKJL = true;
-			// each tab bar's six tabs, Title0 to Title5 (the windows F1-F6 open); the system menu's rows, each sending its action
+			// each tab bar's six tabs, Title0 to Title5, opening the windows F1-F6 open; the system menu's rows, each sending its action;
+			// the settings' left buttons
 			foreach (string bar in s_titleBars)
-				foreach (string path in Expand(bar + "/PublicBG/UITitleAnchor/UITitle/Title#" + ((int)InputSetGameWindowType.Set + 1) + "/Image Button"))
-					ImageButton(path);
+				for (int i = 0; i < s_tabActions.Length; i++)
+					OnClick(ImageButton(bar + "/PublicBG/UITitleAnchor/UITitle/Title" + i + "/Image Button"), "PlayerHead", s_tabActions[i]);
 			for (int i = 0; i < s_systemMenu.Length; i += 2)
-			{
-				string target = s_systemMenu[i], action = s_systemMenu[i + 1];
-				UIEventListener.Get(ImageButton("SystemTitlePanel/TitleGrid/TitleButton" + i / 2)).onClick += go => GameObject.Find(target).SendMessage(action, go, SendMessageOptions.DontRequireReceiver);
-			}
+				OnClick(ImageButton("SystemTitlePanel/TitleGrid/TitleButton" + i / 2), s_systemMenu[i], s_systemMenu[i + 1]);
+			for (int i = 1; i <= 3; i++)
+				ImageButton("SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton" + i);
 			// the bag's slot icons hold the item atlas that icons are checked against; its equipment slots, each for its body part
 			UIAtlas items = new GameObject("ItemAtlas").AddComponent<UIAtlas>();
 			foreach (string path in Expand("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots#40/OnlyCanBox/ItemSprite"))

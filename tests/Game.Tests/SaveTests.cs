@@ -56,6 +56,20 @@ public class SaveTests : HostTest
 
 	static bool Pressed(int tab) { return !UI("SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton" + tab).GetComponent<UIImageButton>().enabled; }
 
+	static void Press(KeyCode key)
+	{
+		UnityHost.SetKey(key, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(key, false);
+	}
+
+	// A click on a window's tab, and whether the window it opens is up.
+	static bool Tab(string window, int tab, string opens)
+	{
+		UI(window + "/PublicBG/UITitleAnchor/UITitle/Title" + tab + "/Image Button").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		return UI(opens).gameObject.activeSelf && !UI(window).gameObject.activeSelf;
+	}
+
 	static void Load(int slot)
 	{
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
@@ -86,9 +100,11 @@ public class SaveTests : HostTest
 		GameObject later = GameObject.Find("TalkPanel/TalkOption/TalkOpt1/NormalBG");
 		UIEventListener.Get(later).onClick(later);
 		Run(1f);
-		UnityHost.SetKey(KeyCode.F6, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(KeyCode.F6, false);
+		// the tabs: from the bag, Title0 opens the attributes, whose Title1 brings the bag back, whose Title4 opens the tasks
+		Press(KeyCode.F2);
+		Assert.True(Tab("BagPanel", 0, "AttributePanel") && Tab("AttributePanel", 1, "BagPanel") && Tab("BagPanel", 4, "TaskPanel"));
+		Press(KeyCode.F5);
+		Press(KeyCode.F6);
 		Assert.True(UI("SystemTitlePanel").gameObject.activeSelf);
 		// its rows: save, load, settings, activation, back to the title, quit
 		Assert.Equal(6, UI("SystemTitlePanel/TitleGrid").childCount);
@@ -151,6 +167,11 @@ public class SaveTests : HostTest
 		BootToMenu();
 		Assert.Equal(new[] { 1600, 900, 2 }, new[] { Screen.width, Screen.height, QualitySettings.GetQualityLevel() });
 		Assert.Equal("1600*900", UI("SystemUI/SystemSetPanel/FenBianLvList").GetComponent<UIPopupList>().selection);
+		// the settings from the menu, their tab pressed; closing them brings the menu back
+		FightUIInterface.uiInterface.OpenSystemSetWindow();
+		Assert.True(UI("SystemUI/SystemSetPanel").gameObject.activeSelf && Pressed(3));
+		FightUIInterface.uiInterface.CloseSystemSetWindow();
+		Assert.True(UI("EnterGameButtonPanel").gameObject.activeSelf);
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
 	}
 
