@@ -152,11 +152,12 @@ public static class Program
 	{
 		Application.LoadLevel("GameStart");
 		UnityHost.RunFrame();
-		// each level's scene as it loads: its init object, a game level's map, a puzzle level's devices, the first level's own objects
+		// each level's scene as it loads: its init object, the map of a level that the map table lists, a puzzle level's devices,
+		// the first level's own objects
 		UnityHost.SetLevelScene(level =>
 		{
 			GameObject.Find("SceneInitControl").GetComponent<SceneInitControl>();
-			if (GlobalBundleMgr.SceneLevelDic.ContainsKey(level))
+			if (global::Main.dataMgr.mapData.GetMapInfo(level) != null)
 				new GameObject("KGFMapSystem").AddComponent<KGFMapSystem>();
 			if (s_levelParts.ContainsKey(level))
 				Build(s_levelParts[level]);

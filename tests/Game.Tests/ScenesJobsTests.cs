@@ -189,7 +189,7 @@ public class SceneChangeTests : HostTest
 	void PressM() { Press(KeyCode.M); }
 
 	[Fact]
-	public void F4OpensTheAreaMapAndMWithTheSceneMapItem()
+	public void F4OpensTheAreaOrWorldMapAndMWithTheSceneMapItem()
 	{
 		NewGame();
 		// the first quest talks: no map
@@ -215,6 +215,14 @@ public class SceneChangeTests : HostTest
 		PressM();
 		Assert.False(worldMap.activeSelf);
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
+
+		// a level that the map table doesn't list: F4 shows the world map, which lists the scenes entered, a closed one with its tip
+		Main.sceneMgr.LoadScene("LinAn", "1", true);
+		Run(2f);
+		Press(KeyCode.F4);
+		Assert.True(worldMap.transform.Find("WorldMap").gameObject.activeSelf);
+		Assert.Equal(MiniMapConfig.GetChinaSceneName("LinAn") + " " + Localization.Localize("SceneTip") + "\n" + MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"),
+			worldMap.transform.Find("WorldMap/SceneLabel").GetComponent<UILabel>().text);
 		Assert.Empty(UnityHost.Errors);
 	}
 
