@@ -202,9 +202,7 @@ public class CombatTests : HostTest
 		Assert.Equal(190, hero.GetRoleStatus().nMP);
 		Assert.Equal(165, HP(enemy));
 		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
-		UnityHost.SetKey(KeyCode.Alpha1, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(KeyCode.Alpha1, false);
+		Press(KeyCode.Alpha1);
 		Assert.Equal(130, HP(enemy));
 		Main.actorMgr.SetRightButtonShortcut(0, true);
 		Main.actorMgr.SetRightButtonShortcut(1, true);
@@ -284,20 +282,12 @@ public class CombatTests : HostTest
 		Assert.False(hero.skillCtrl.RealizeSkill(1102, 7101));
 	}
 
-	static void Key(KeyCode key)
-	{
-		UnityHost.SetKey(key, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(key, false);
-		UnityHost.RunFrame();
-	}
-
 	[Fact]
 	public void MartialArtsWindowListsMovesAndRealisesOneOnConfirm()
 	{
 		Assert.True(hero.skillCtrl.LearnWuGong(6101));
 		Transform panel = Hud("WuGongPanel");
-		Key(KeyCode.F3);
+		Press(KeyCode.F3);
 		Transform grid = panel.Find("WuGongAnchor/WuGongUI/WuGongGrid");
 		OneItemDragEvent slot1 = grid.Find("SkillItem1").GetComponent<OneItemDragEvent>();
 		OneItemDragEvent slot2 = grid.Find("SkillItem2").GetComponent<OneItemDragEvent>();
@@ -428,7 +418,7 @@ public class CombatTests : HostTest
 		Transform heads = Hud("AttributePanel/ActorList");
 		for (int i = 1; i < party.Length; i++)
 			Main.actorMgr.DisplayActor(party[i]);
-		Key(KeyCode.F1);
+		Press(KeyCode.F1);
 		for (int i = 0; i < party.Length; i++)
 		{
 			heads.GetComponent<UIRoleHeadList>().OnSelectedActor(heads.Find("Role_" + i).gameObject);

@@ -85,6 +85,15 @@ public abstract class HostTest : IDisposable
 		return false;
 	}
 
+	// A key pressed for a frame and released.
+	protected static void Press(KeyCode key)
+	{
+		UnityHost.SetKey(key, true);
+		UnityHost.RunFrame();
+		UnityHost.SetKey(key, false);
+		UnityHost.RunFrame();
+	}
+
 	// Runs frames for the given game time.
 	protected static void Run(float seconds)
 	{

@@ -29,14 +29,6 @@ public class ItemsTests : HostTest
 
 	static Transform UI(string path) { return GameObject.Find("UI Root").transform.Find(path); }
 
-	static void Key(KeyCode key)
-	{
-		UnityHost.SetKey(key, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(key, false);
-		UnityHost.RunFrame();
-	}
-
 	static void NoErrors()
 	{
 		Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
@@ -110,7 +102,7 @@ public class ItemsTests : HostTest
 		GameUIItemDate slot0 = table.Find("ItemSlots0/OnlyCanBox").GetComponent<OneItemDragEvent>().GetItemData();
 		// the item atlas holds the armour's icon and the fallback
 		foreach (string n in new[] { "1102", "1150" }) slot0.iconSp.atlas.spriteList.Add(new UIAtlas.Sprite { name = n });
-		Key(KeyCode.F2);
+		Press(KeyCode.F2);
 		Assert.Equal(1102, slot0.itemID);
 		Assert.Equal("1102", slot0.iconSp.spriteName);
 		// the armour's tip names its stat in the game's language
@@ -310,7 +302,7 @@ public class ItemsTests : HostTest
 		Assert.True(pickWnd.transform.Find("ItemListGrid/OnePickUpItem2").gameObject.activeSelf);
 		Assert.Equal(GameData.GetItemName(Main.dataMgr.itemData.GetItemInfo(1102).szName) + " * 1", pickWnd.transform.Find("ItemListGrid/OnePickUpItem1/ItemUI/ItemName").GetComponent<UILabel>().text);
 		// Space takes all
-		Key(KeyCode.Space);
+		Press(KeyCode.Space);
 		Assert.Equal(bag.nMoney, items.GetMoney());
 		Assert.Equal(1, items.GetItem(1102).nNum);
 		Assert.Equal(2, items.GetItem(2001).nNum);
@@ -372,7 +364,7 @@ public class ItemsTests : HostTest
 		PutOffQuest();
 		items.ObtainItem(2001, 2);
 		items.ObtainItem(1102, 1);
-		Key(KeyCode.F2);
+		Press(KeyCode.F2);
 		GameObject from = UI("BagPanel/ItemList/ItemPanel/ItemsTable/ItemSlots0/OnlyCanBox").gameObject;
 		from.SendMessage("OnDoubleClick", SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(1102, ((ItemInfo)Main.actorMgr.GetEquip(10100)[BodyPart.HuJia]).nID);
@@ -382,8 +374,8 @@ public class ItemsTests : HostTest
 		from.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
 		to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(2001, hero.shortcutCtrl.GetShortcutList()[3].item.nID);
-		Key(KeyCode.F2);
-		Key(KeyCode.Alpha4);
+		Press(KeyCode.F2);
+		Press(KeyCode.Alpha4);
 		Assert.Equal(1, items.GetItem(2001).nNum);
 		NoErrors();
 	}

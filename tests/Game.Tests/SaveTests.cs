@@ -56,13 +56,6 @@ public class SaveTests : HostTest
 
 	static bool Pressed(int tab) { return !UI("SystemUI/SystemSetPanel/Left/LeftButtonGrid/LeftButton" + tab).GetComponent<UIImageButton>().enabled; }
 
-	static void Press(KeyCode key)
-	{
-		UnityHost.SetKey(key, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(key, false);
-	}
-
 	// A click on a window's tab, and whether the window it opens is up.
 	static bool Tab(string window, int tab, string opens)
 	{

@@ -178,14 +178,6 @@ public class SceneChangeTests : HostTest
 		Near(cam.position, new Vector3(30, 2.4f, 20), 10.01f);
 	}
 
-	void Press(KeyCode key)
-	{
-		UnityHost.SetKey(key, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(key, false);
-		UnityHost.RunFrame();
-	}
-
 	void PressM() { Press(KeyCode.M); }
 
 	[Fact]

@@ -333,9 +333,7 @@ public class TasksTests : HostTest
 		Assert.False(CanStart("101-1002"));
 		Mgr.setTaskData(saved);
 		// Q opens the task window
-		UnityHost.SetKey(KeyCode.Q, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(KeyCode.Q, false);
+		Press(KeyCode.Q);
 		GameObject panel = GameObject.Find("TaskPanel");
 		Assert.Equal("初入天人教 总坛之战", panel.transform.Find("CurrentTaskUI/TaskTitle").GetComponent<UILabel>().text);
 		panel.GetComponent<TaskWindow>().SetTaskActive();
@@ -481,9 +479,7 @@ public class TasksTests : HostTest
 		}
 		// the team dead, the fight is over: Q opens the task window
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
-		UnityHost.SetKey(KeyCode.Q, true);
-		UnityHost.RunFrame();
-		UnityHost.SetKey(KeyCode.Q, false);
+		Press(KeyCode.Q);
 		Assert.True(GameObject.Find("UI Root").transform.Find("TaskPanel").gameObject.activeSelf);
 		Assert.Empty(UnityHost.Errors);
 	}
