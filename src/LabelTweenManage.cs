@@ -123,6 +123,8 @@ public class LabelTweenManage : MonoBehaviour
 
 	void Update()
 	{
+		// A destroyed unit's queue goes with it.
+		xtLst.RemoveAll(item => item.npcObj == null);
 		foreach (var item in xtLst) 
 		{
 			item.curTime -= Time.deltaTime;

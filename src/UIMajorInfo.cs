@@ -588,12 +588,11 @@ public class UIMajorInfo : MonoBehaviour
 		}
 		ShortcutItem[] list = Main.actorMgr.GetSkillList(0);
 		foreach(ShortcutItem si in list) {
-			if(!si.bUsed)
+			// An id in the shortcut list but not yet in dicItem has no grid to set.
+			if(!si.bUsed || grid == null)
 				continue;
 			if(si.eType == ShortcutType.Skill) {
 				if(itemID == si.skillStatus.fightSkillInfo.nID) {
-					// grid is dereferenced before its null check below; an id that is in the
-					// shortcut list but not in dicItem throws here.
 					grid.fCanUseTime = si.skillStatus.fCanUseTime;
 					grid.isItem = false;
 					break;

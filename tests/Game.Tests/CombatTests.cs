@@ -244,6 +244,19 @@ public class CombatTests : HostTest
 	}
 
 	[Fact]
+	public void ItemPutOnTheBarIsUsedByItsKeyBeforeTheHudRedraws()
+	{
+		Hud("MainPanel/MajorInfo");
+		UnityHost.RunFrame();
+		Main.actorMgr.SetSelectedActor(Enemy(6f));
+		Bag(3001, 2);
+		Main.actorMgr.AddItemShortcut(10100, 3001, 2);
+		Press(KeyCode.Alpha3);
+		Assert.Equal(1, Main.actorMgr.GetSkillList(0)[2].item.nNum);
+		NoErrors();
+	}
+
+	[Fact]
 	public void BooksTeachWuGongAndNeiGongOnceAndOnlyTheirOwner()
 	{
 		Bag(5101, 2, 5102, 1);

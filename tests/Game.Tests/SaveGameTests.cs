@@ -110,11 +110,16 @@ public class SaveGameTests : HostTest
 		Main.itemMgr.ObtainItem(2001, 2);
 		Main.itemMgr.ChangeMoney(30);
 		GameObject hero = Main.actorMgr.GetMajor().GetObject();
+		// left with the level-up's texts still queued over the hero
+		Main.actorMgr.AddExp(150, false, 0);
 		Main.sceneMgr.LoadMainMenu(false);
 		Run(2f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.True(hero == null);
 		Assert.Empty(Main.actorMgr.GetMajorMinorActors());
+		// the level-up text queued over the hero does not float up at the title
+		Assert.DoesNotContain(GameObject.Find("LabelTweenUI").GetComponentsInChildren<UILabel>(),
+			label => label.text.Contains(Localization.Localize("FightUIInterface-LevelUp0")));
 
 		NewGame();
 		Assert.Empty(Main.itemMgr.GetAllItems());
