@@ -188,8 +188,11 @@ public class AutoWindowChat : MonoBehaviour
     //销毁窗口
     public void Clear()
     {
-        // Unregisters from the manager before the object is destroyed.
-        myWndObj.ClearOneWindow(this);
+        // Unregisters from the manager, if one made it, before the object is destroyed; the
+        // sphere left on the target goes too.
+        if (myWndObj != null)
+            myWndObj.ClearOneWindow(this);
+        Destroy(myWnd);
         Destroy(gameObject);//销毁窗口绑定
         myWndObj = null;
     }

@@ -119,6 +119,7 @@ public class PopUpWindowManage : MonoBehaviour
         {
             // Hides the window directly instead of calling ClosePopWindow, whose story branch
             // would call TiShi(false) and undo the TiShi(true) below.
+            boxBG.size = Vector3.zero;
             popWndObj.SetActive(false);
             Main.uiMgr.TiShi(true);
         }
@@ -171,7 +172,7 @@ public class PopUpWindowManage : MonoBehaviour
         popWndObj.SetActive(true);
         windowMsg.text = msg;
         popType = "netShop";
-        boxBG.size = new Vector3(Screen.width, Screen.height, boxBG.size.y);
+        boxBG.size = new Vector3(Screen.width, Screen.height, boxBG.size.z);
         // ClosePopWindow reopens this death prompt if the actor is still dead when the window
         // closes.
         FightUIInterface.uiInterface.CloseRoleDeadWindow();//关闭玩家死亡提示
