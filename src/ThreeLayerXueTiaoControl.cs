@@ -40,8 +40,8 @@ public class ThreeLayerXueTiaoControl : MonoBehaviour
         {
             return;
         }
-        // An increase animates the foreground to full (to is always 1, not mValue); a decrease or
-        // equal value sets both layers at once.
+        // An increase animates the foreground up to mValue; a decrease or equal value sets both
+        // layers at once.
         if(sp.fillAmount<mValue)
         {
             if(tween == null)
@@ -49,7 +49,7 @@ public class ThreeLayerXueTiaoControl : MonoBehaviour
                 tween = sp.gameObject.AddComponent<CustomOneToZeroTween>();
             }
             tween.from = sp.fillAmount;
-            tween.to = 1.0f;
+            tween.to = mValue;
             // The sprite must be assigned before Play, as the existing note says.
             tween.uiSpObj = sp;          //*必须要在 play之前
             tween.Play(true);

@@ -90,14 +90,13 @@ public class UIProgressNum : MonoBehaviour
 				};
 				lockSp.enabled = true;
 				currValue = rs.nLockMP;
-				count = 1-((float)rs.nMP/(float)rs.nMaxMP * ((float)rs.nLockMP/(float)rs.nMaxMP));
+				count = (float)rs.nMP/(float)rs.nMaxMP;
 				cForeground.fillAmount = (float)rs.nMP/(float)rs.nMaxMP;
 			}
 			else {
 				count = ((float)rs.nMP/(float)rs.nMaxMP);
 			}
-			// The value computed above is overwritten by the plain MP ratio in every branch before
-			// this line.
+			// Both branches above give the plain MP ratio.
 			cForeground.fillAmount = count;
 			now = rs.nMP;
 			// The number shown as the maximum excludes locked MP.

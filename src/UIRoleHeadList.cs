@@ -94,8 +94,7 @@ public class UIRoleHeadList : MonoBehaviour
             SetObjectState(currRole, false);
         }
         isSaveOpen = false;
-        // The slot parsed from the name becomes the shared selection index that Display reads for
-        // the main character.
+        // The slot parsed from the name becomes the shared selection index.
         chooseRoleIndex = int.Parse(go.name.Substring(5, go.name.Length - 5));
         UIActorRole role = (UIActorRole)arrActorList[chooseRoleIndex];
         currRole = role;
@@ -159,9 +158,8 @@ public class UIRoleHeadList : MonoBehaviour
         // One slot for the main character plus one per companion; the remaining slots are hidden.
         ShowRoleVisible(minor.Count + 1);
 
-        // The main character is written into the slot at chooseRoleIndex, yet companions fill
-        // slots 1..n, so this assumes chooseRoleIndex is 0 while Display runs.
-        UIActorRole majorRole = (UIActorRole)arrActorList[chooseRoleIndex];
+        // The main character is written into slot 0; companions fill slots 1..n.
+        UIActorRole majorRole = (UIActorRole)arrActorList[0];
         // Suffix _0 is normal, _1 hover and _2 pressed.
         majorRole.iconHead.hoverSprite = GetSpriteName(major.szName) + "_1.PNG";
         majorRole.iconHead.normalSprite = GetSpriteName(major.szName) + "_0.PNG";

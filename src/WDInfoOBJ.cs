@@ -48,7 +48,10 @@ public class WindowInfo
 		
 	}
 	public WindowInfo DeepCopy(){
-		return (WindowInfo)MemberwiseClone();
+		WindowInfo copy=(WindowInfo)MemberwiseClone();
+		// The copy gets its own bottom buttons, so moving or clearing them leaves the original's.
+		copy.bottomRects=bottomRects.ConvertAll(b=>new Bottombtn{btn=b.btn,id=b.id,num=b.num,rect=b.rect});
+		return copy;
 	}
 	public void InitBottomRect(string nextid){
 		bottomRects.Clear();

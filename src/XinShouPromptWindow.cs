@@ -100,7 +100,12 @@ public class XinShouPromptWindow : MonoBehaviour
                 stages.Add(item.Key, item.Value);
             }
         }
-        // A null archive passes the null guard above but then throws here.
+        // A save without guide data starts the guide as a new game does.
+        if (xinshoudata == null)
+        {
+            InitXinShouData();
+            return;
+        }
         isFirstLevelUp = xinshoudata.isFirstLevelUp;
         isFirstLearnZhaoShi = xinshoudata.isFirstLearnZhaoShi;
         isFirstGetLingWuItem = xinshoudata.isFirstGetLingWuItem;

@@ -35,6 +35,8 @@ public class XueTiaoData : MonoBehaviour
 
     public void AddXueTiaoToScene(RoleStatus status)
     {
+        // ClearRoleData dropped the camera; a reused bar takes it again.
+        mainCamera = Camera.main;
         followTarget = status.obj.transform;
         roleStatus = status;
         nameLa.text = roleStatus.szName;
