@@ -82,9 +82,10 @@ public class CustomTweenManage : MonoBehaviour
 		if(ScaleEffect!=null)
 		{
 			// A rise in value updates immediately without the drain effect; only drops, or the
-			// first value, replay the tween.
+			// first value, replay the tween. Either way the value is kept for the next call.
 			if(saveOldValue!=0 && saveOldValue<num)//血量增加不用做。
 			{
+				saveOldValue = num;
 				ScaleEffect.SetCurrentEffectValue(num);
 			}
 			else

@@ -229,7 +229,6 @@ public class GameCheatWindow : MonoBehaviour {
 		//获得金钱多少
         if (goldInputObj.text != string.Empty && isIntNum(goldInputObj.text))
         {
-            // int.Parse throws on overflow, because isIntNum checks only digits and not length.
             Main.itemMgr.ChangeMoney(int.Parse(goldInputObj.text));
         }
 
@@ -296,7 +295,9 @@ public class GameCheatWindow : MonoBehaviour {
         {
             return false;
         }
-        return true;
+        // Digits beyond the int range are no int.
+        int nValue;
+        return int.TryParse(_string, out nValue);
     }
     public void InitData()
     {

@@ -219,7 +219,10 @@ public class NGUIModelInfo : MonoBehaviour
         // ignores target2.
         floorObj.target2 = currModel.transform;
         UIEventListener slist2 = UIEventListener.Get(floorObj.gameObject);
+        // The floor stays across models, so its handlers are added once.
+        slist2.onHover -= OnHoverModel;
         slist2.onHover += OnHoverModel;
+        slist2.onPress -= OnPressModel;
         slist2.onPress += OnPressModel;
 	}
 

@@ -33,7 +33,8 @@ public class NGUIMovieControlWindow : MonoBehaviour {
             movieTextrue.loop = false;
         transform.localPosition = Vector3.zero;
         audioSource = transform.Find("Texture").GetComponent<AudioSource>();
-        audioSource.audio.clip = movieObj.audioClip;
+        if (movieObj != null)
+            audioSource.audio.clip = movieObj.audioClip;
 
         texture = transform.Find("Texture").GetComponent<UITexture>();
         texture.mainTexture = movieObj;

@@ -69,13 +69,12 @@ public class NewNeiGongWindow : MonoBehaviour
         {
             return;
         }
-        // The centre effect changes before the manager accepts the switch, so it changes even when
-        // SetCurNeiGong returns false.
-        ChangeCenterEffect(ngData);
-        // The refresh and the switch sound only run once the actor manager accepts the change.
+        // The centre effect, the refresh and the switch sound only run once the actor manager
+        // accepts the change.
         bool ok=Main.actorMgr.SetCurNeiGong(UIRoleHeadList.currHeroID, ngData.neigongID);
         if (ok)
         {
+            ChangeCenterEffect(ngData);
             FightUIInterface.FlushAttNeiGongMsg();
             UnityEngine.Object objSe = Main.assetMgr.queryConstAsset("qiehuanjneigong_S", ABdataType.Sound);
             if (objSe != null)

@@ -170,6 +170,10 @@ public class OneDaoJuLanData : MonoBehaviour {
 		}
 	}
 	private void TweenOver() {
+		// The freezing tween of a paused cooldown leaves the mask up.
+		if (!isPlaying) {
+			return;
+		}
 		tweenBG.SetActive(false);
 		isPlaying = false;
 	}

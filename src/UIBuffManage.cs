@@ -70,7 +70,11 @@ public class UIBuffManage : MonoBehaviour
             {
                 continue;
             }
-            // More buffs with icons than slots gives a null lookup, and AddDataToUI then throws.
+            // Buffs with icons beyond the slots are not shown.
+            if (index >= buffUIList.Count)
+            {
+                break;
+            }
             OneBuffData buffuiobj = (OneBuffData)buffUIList[index];
             buffuiobj.AddDataToUI(bufflist);
             index++;

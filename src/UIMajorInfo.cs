@@ -492,6 +492,8 @@ public class UIMajorInfo : MonoBehaviour
 							{
 								script.MaskBeiDongNotUse(false);
 								script.SetActionPlay(false);
+								script.SetEffectActive(false);
+								itemDate.isActiveSkill = false;
 							}
 						}
 						else {
@@ -549,13 +551,13 @@ public class UIMajorInfo : MonoBehaviour
 					
 					lastItemNum.SetShowNumber(itemDate.itemNum);
 					// A used-up item is removed from the shortcuts and the whole bar is rebuilt
-					// recursively; this loop then carries on with the same list it fetched before
-					// the rebuild.
+					// recursively; the rebuild has filled every slot, so this loop ends there.
 					if(itemDate.itemNum == 0) { //如果道具被使用完则删除快捷键管理中的数据
 						Main.actorMgr.RemoveShortcut(Main.actorMgr.GetCurControlActor().GetID(),i);
 						this.AddSkillItem();
 						but.Play(false);
 						script.InitItemData();
+						return;
 					}
 				}
 				itemDate.isLockSkill = shortItem.bSetRightClick;
