@@ -28,7 +28,7 @@ public class OneItemDragEvent : MonoBehaviour
     public static UIDragMouseState mouseState;
     //保存当前拖动的技能晶石item
     public static OneItemDragEvent currDragItemData = null;
-    bool isUpDragSound = false;
+    static bool isUpDragSound = false;
 
     /// <summary>
     /// 生成自定义的item类型数据结构
@@ -127,6 +127,8 @@ public class OneItemDragEvent : MonoBehaviour
             }
             else if (mDraggedItem != null && UICamera.lastHit.collider != null)
             {
+                // No drop took the item, so its slot shows it again.
+                mDraggedItem.enabled = true;
                 //脱装备后丢弃处理
                 if (Main.itemMgr.CanMoveToShortcutItem(itemDatas.bgType) || itemDatas.itemType == "skill")
                 {
@@ -169,8 +171,13 @@ public class OneItemDragEvent : MonoBehaviour
                     SendEvent(itemDatas.eventObj, itemDatas.itemDiscardEvent);
                 }
             }
-            // Cleared on every release, even when no branch above matched and mDraggedItem is
-            // still set.
+            // A release that no branch above took, such as one over nothing, ends the drag too.
+            if (mDraggedItem != null)
+            {
+                mDraggedItem.enabled = true;
+                mDraggedItem = null;
+                UpdateCursor();
+            }
             isDraging = false;
         }
     }
@@ -276,6 +283,10 @@ public class OneItemDragEvent : MonoBehaviour
                     itemSprite.spriteName = saveDragIcon;
                     itemSprite.enabled = true;
                     saveDragIcon = string.Empty;
+                }
+                else
+                {
+                    mDraggedItem.enabled = true;
                 }
             }
             // Clears the drag for every branch above, even those that already cleared it.
@@ -393,6 +404,7 @@ public class OneItemDragEvent : MonoBehaviour
     {
         if (mDraggedItem != null)
         {
+            mDraggedItem.enabled = true;
             mDraggedItem = null;
             currDragItemData.UpdateCursor();
             mouseState = UIDragMouseState.MouseUp;

@@ -380,6 +380,41 @@ public class ItemsTests : HostTest
 		NoErrors();
 	}
 
+	// a drag from the slot let go with the pointer over the collider (none: over nothing): the drop on what is under it, then the release on the slot
+	static void DragOff(GameObject from, Collider over)
+	{
+		from.SendMessage("OnDrag", Vector2.zero, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnHover", false, SendMessageOptions.DontRequireReceiver);
+		UICamera.lastHit = new RaycastHit { collider = over };
+		if (over != null)
+			over.gameObject.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
+
+	[Fact]
+	public void ABagItemLetGoWhereNothingTakesItShowsAgainInItsSlot()
+	{
+		PutOffQuest();
+		items.ObtainItem(1102, 1);
+		items.ObtainItem(2001, 2);
+		items.ObtainItem(2002, 1);
+		Press(KeyCode.F2);
+		Transform table = UI("BagPanel/ItemList/ItemPanel/ItemsTable");
+		OneItemDragEvent slot0 = table.Find("ItemSlots0/OnlyCanBox").GetComponent<OneItemDragEvent>();
+		// the armour over the bag's background, then each potion over nothing and onto the other (the same icon)
+		DragOff(slot0.gameObject, table.GetComponent<Collider>());
+		Assert.True(slot0.GetItemData().iconSp.enabled);
+		Tab(1);
+		DragOff(slot0.gameObject, null);
+		Assert.True(slot0.GetItemData().iconSp.enabled);
+		Assert.NotEqual(UIDragMouseState.MouseDrag, OneItemDragEvent.mouseState);
+		DragOff(slot0.gameObject, table.Find("ItemSlots1/OnlyCanBox").GetComponent<Collider>());
+		Assert.True(slot0.GetItemData().iconSp.enabled);
+		Press(KeyCode.F2);
+		Assert.False(UI("BagPanel").gameObject.activeSelf);
+		NoErrors();
+	}
+
 	[Fact]
 	public void TaskAtAShopNpcTakesItsItemGivesSilverAndBranchesOnLack()
 	{
