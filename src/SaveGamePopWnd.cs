@@ -56,6 +56,7 @@ public class SaveGamePopWnd : MonoBehaviour
 
     public void OnClickCloseThis() {
         this.gameObject.SetActive(false);
+        FightUIInterface.CloseUIBGBox();
     }
     public void ClickSureBtn() {
         OnClickCloseThis();

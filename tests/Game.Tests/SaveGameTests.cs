@@ -69,6 +69,10 @@ public class SaveGameTests : HostTest
 		Assert.Equal(MiniMapConfig.GetChinaSceneName("TianRenJiaoZongTan"), slot.GetComponentInChildren<UILabel>().text);
 		Assert.True(File.Exists(Path.Combine(saveFolder, "UserData/Save/save_1.sav")));
 		Assert.Equal(GameStateManager.GameState.UI, Main.stateMgr.getCurrState());
+		// the pop-up's button closes it and the backdrop it raised
+		Assert.True(SaveGamePopWnd.IsOpenSaveGamePopWnd() && FightUIInterface.bgWindow.gameObject.activeSelf);
+		SaveGamePopWnd.popWnd.gameObject.SendMessage("ClickSureBtn", SendMessageOptions.DontRequireReceiver);
+		Assert.False(SaveGamePopWnd.IsOpenSaveGamePopWnd() || FightUIInterface.bgWindow.gameObject.activeSelf);
 		// play time counts from the new game, not from the boot
 		Assert.InRange(((ArchiveShowData)Main.archiveMgr.getArchiveShowDatas()[0]).gameTime, 2.9f, 3.5f);
 
