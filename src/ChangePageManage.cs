@@ -251,6 +251,8 @@ public class ChangePageManage : MonoBehaviour
     /// </summary>
     private void MouseScrollSetCurrentPage(int pgae)
     {
+        // The page before this step, which a click or the bar may have changed since the last one.
+        tempScrollIndex = currPage;
         if (pgae > 0)
         {
             currPage += pgae;

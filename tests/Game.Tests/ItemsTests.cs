@@ -199,6 +199,19 @@ public class ItemsTests : HostTest
 		Assert.True(sell.Find("ShopSlot000").gameObject.activeSelf);
 		Assert.False(sell.Find("ShopSlot001").gameObject.activeSelf);
 		Assert.Equal("1", UI("NpcShopPanel/Money/YinLabel").GetComponent<UILabel>().text);
+		// the stock's nine goods page a row at a time by the wheel and the arrow, each page with its bar
+		GameObject first = stock.Find("ShopSlot000/ItemIconUI").gameObject, upArrow = UI("NpcShopPanel/TopAnchor/BuyItemUI/TopImageButton").gameObject;
+		Run(1f);
+		foreach (int row in new[] { 2002, 2001, 2002, 2001 })
+		{
+			if (row == 2002)
+				first.SendMessage("OnScroll", -0.1f, SendMessageOptions.DontRequireReceiver);
+			else
+				upArrow.transform.parent.gameObject.SendMessage("OnClickChangeLine", upArrow, SendMessageOptions.DontRequireReceiver);
+			UnityHost.RunFrame();
+			Assert.Equal(row, first.GetComponent<OneItemDragEvent>().GetItemData().itemID);
+			Assert.Equal(row == 2002 ? 0.25f : 0f, UI("NpcShopPanel/TopAnchor/BuyItemUI/DragBar/BagScrollBar").GetComponent<CustomScrollBar>().scrollValue);
+		}
 
 		// a double-click on the stock's first slot: the quantity picker
 		Assert.Equal(50, stock.Find("ShopSlot000/ItemIconUI").GetComponent<OneItemDragEvent>().GetItemData().itemPrice);
