@@ -32,15 +32,14 @@ public class BagChooseItemState : MonoBehaviour
             UIImageButton imgBtn = (UIImageButton)tableList[i];
             if (btn == imgBtn)
             {
-                // The collider is disabled so the chosen tab cannot be clicked again and sink a
-                // further 6 units.
+                // The collider is disabled so the chosen tab cannot be clicked again.
                 imgBtn.GetComponent<BoxCollider>().enabled = false;
                 imgBtn.enabled = false;
                 imgBtn.target.spriteName = imgBtn.pressedSprite;
                 imgBtn.transform.localPosition = new Vector3
                 {
                     x = imgBtn.transform.localPosition.x,
-                    y = imgBtn.transform.localPosition.y - 6,
+                    y = saveOldPos - 6,
                     z = imgBtn.transform.localPosition.z
                 };
                 currBtn = imgBtn;

@@ -202,7 +202,7 @@ public class PickUpItemWindow : MonoBehaviour
     /// <param name="arr">Arr.</param>
     public void Display(ArrayList arr)
     {
-        tempItemDatas = arr;
+        tempItemDatas = arr != null ? arr : new ArrayList();
         if (tempItemDatas == null || (tempItemDatas != null && tempItemDatas.Count <= 0))
         {
             FightUIInterface.StaticSetGameState(3);
@@ -257,9 +257,13 @@ public class PickUpItemWindow : MonoBehaviour
             else
             {
                 ItemInfo info = Main.dataMgr.itemData.GetItemInfo(itemID);
-                // An unknown item ID leaves that slot still showing its previous contents.
+                // An unknown item ID leaves that slot empty.
                 if (info == null)
+                {
+                    itemData.itemObj.SetActive(false);
+                    itemData.goldObj.gameObject.SetActive(false);
                     continue;
+                }
                 itemData.itemIcon = info.szIcon;
                 itemData.itemName = info.szName;
                 itemData.itemID = itemID;

@@ -45,9 +45,9 @@ public class ShopTitleManage : MonoBehaviour
                 tempBtn.GetComponent<BoxCollider>().enabled = false;
                 tempBtn.enabled = false;
                 tempBtn.target.spriteName = tempBtn.pressedSprite;
-                // The selected tab drops 6 units below its current Y; the others go back to
-                // saveOldPos, so selecting the same tab twice does not stack the offset.
-                tempBtn.transform.localPosition = new Vector3(tempBtn.transform.localPosition.x, tempBtn.transform.localPosition.y - 6, tempBtn.transform.localPosition.z);
+                // The selected tab drops 6 units below saveOldPos and the others go back to it,
+                // so selecting the same tab twice does not stack the offset.
+                tempBtn.transform.localPosition = new Vector3(tempBtn.transform.localPosition.x, saveOldPos - 6, tempBtn.transform.localPosition.z);
                 currBtn = tempBtn;
                 currSp = tempSp;
                 tempSp.gameObject.SetActive(true);
