@@ -761,7 +761,7 @@ public class BagItemManage : MonoBehaviour
 		// InitAwake.
 		string itemIndex = go.transform.parent.name;
 		int index = int.Parse(itemIndex.Substring(9, itemIndex.Length - 9));
-		OneItemDragEvent itemDrag = (OneItemDragEvent)itemList[index];
+		OneItemDragEvent itemDrag = (OneItemDragEvent)(index < pageTotal ? itemList[index] : tempUIList[index % pageTotal]);
 		
 		if(!itemDrag.GetItemData().isHaveItem)
 		{
@@ -773,7 +773,7 @@ public class BagItemManage : MonoBehaviour
 	{
 		string itemIndex = go.transform.parent.name;
 		int index = int.Parse(itemIndex.Substring(9, itemIndex.Length - 9));
-		OneItemDragEvent itemDrag = (OneItemDragEvent)itemList[index];
+		OneItemDragEvent itemDrag = (OneItemDragEvent)(index < pageTotal ? itemList[index] : tempUIList[index % pageTotal]);
 		
 		if(!itemDrag.GetItemData().isHaveItem)
 		{

@@ -716,14 +716,13 @@ public class ItemManager
         }
         if (bSuc == true)
         {
-            // Cooldown and consumption happen only on success. Returns true even when the use
-            // effect failed.
+            // Cooldown and consumption happen only on success.
             item.fCanUseTime = Time.time + item.itemInfo.nCDTime;
             DropItem(i_nItemID, 1);
             Main.bUpdateUI = true;
         }
 
-        return true;
+        return bSuc;
     }
 
     public bool ResponseUseItem(int i_nItemID, int i_nNum)

@@ -262,6 +262,7 @@ public class ReadWindows : MonoBehaviour {
             // Without a thumbnail, the texture is shrunk to almost nothing to hide it.
             gamePhotoSp.transform.localScale = new Vector3(0.001f, 0.001f, 1);
             gamePhotoSp.mainTexture = null;
+            www.Dispose();
         }
     }
 

@@ -453,8 +453,8 @@ public class ShopItemManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Entries that are neither a bag Item with info nor a non-null ItemInfo are dropped; the page
-    /// count, though, uses the unfiltered arrItem.Count.
+    /// Entries that are neither a bag Item with info nor a non-null ItemInfo are dropped, and the
+    /// page count is of the entries kept.
     /// </summary>
     public void Display(ArrayList arrItem,string currUI, bool isIntoPage = false)
     {
@@ -485,7 +485,7 @@ public class ShopItemManage : MonoBehaviour
         }
 
 
-        if (arrItem.Count <= 0)
+        if (tempItemDatas.Count <= 0)
         {
             pageManage.totalPage = 0;
             pageManage.currentPage = 1;
@@ -494,9 +494,9 @@ public class ShopItemManage : MonoBehaviour
         }
         // Five visible slots scrolling one row per page: 5 or fewer items give 1 page, 8 items
         // give ceil(3/1)+1 = 4 pages.
-        pageManage.totalPage = Mathf.CeilToInt((float) (arrItem.Count - pageManage.pageTotal)/pageManage.lineCount) <= 0
+        pageManage.totalPage = Mathf.CeilToInt((float) (tempItemDatas.Count - pageManage.pageTotal)/pageManage.lineCount) <= 0
                                    ? 1
-                                   : Mathf.CeilToInt((float) (arrItem.Count - pageManage.pageTotal)/pageManage.lineCount) + 1;
+                                   : Mathf.CeilToInt((float) (tempItemDatas.Count - pageManage.pageTotal)/pageManage.lineCount) + 1;
 
         // When refreshing in place, the current page is clamped into 1..totalPage rather than
         // reset to 1.
