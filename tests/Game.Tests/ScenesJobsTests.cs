@@ -151,6 +151,12 @@ public class SceneChangeTests : HostTest
 		show.scenename = SceneName.CurrentScene;
 		Main.sceneMgr.ShowHideNpc(show, false);
 		Assert.True(npc.IsHide());
+		// and back: the first level's merchant has his model again (LinAn let go of its bundle)
+		jump.scenename = SceneName.TianRenJiaoZongTan;
+		new SceneJumpTask().Exec(jump);
+		Run(2f);
+		Actor merchant = (Actor)Assert.Single(Main.actorMgr.GetActorsFromID(40100));
+		Assert.NotNull(merchant.GetObject().transform.Find("D001"));
 	}
 
 	[Fact]
