@@ -62,9 +62,9 @@ public class AssetManager : MonoBehaviour {
 			return true;
 		}
 		
-		// After the first test fails, this condition is always true, so each query that is not yet
-		// loaded starts a new LoadSceneAsset coroutine.
-		if(!(scenePool.ContainsKey(name)) || scenePool[name] == null) {
+		// Only a name without a key (never loaded, failed or unloaded) starts a LoadSceneAsset
+		// coroutine.
+		if(!(scenePool.ContainsKey(name))) {
 			StartCoroutine(LoadSceneAsset(name));
 		}
 		return false;
@@ -81,6 +81,9 @@ public class AssetManager : MonoBehaviour {
 		WWW scene = new WWW(url);
 		yield return scene;
 		scenePool[name] = scene.assetBundle;
+		// A failed load leaves no key, so the next query tries again.
+		if(scene.assetBundle == null)
+			scenePool.Remove(name);
 		// Throws if nothing has subscribed to SceneLoadFinish. The event carries no scene name, so
 		// a listener cannot tell which of several pending scenes has finished.
 		SceneLoadFinish();
@@ -96,8 +99,9 @@ public class AssetManager : MonoBehaviour {
 		WWW config = new WWW(AssetBaseUrl + "SceneConfig/" + name + "Config.ABdata");
 		yield return config;
 		ScenePackData data = config.assetBundle.mainAsset as ScenePackData;
-		// Disposes only the request. The config bundle is not unloaded here, and the ScenePackData
-		// taken from it is what gets passed on.
+		// Unload(false) frees the config bundle, so the scene's next visit can load it again; the
+		// ScenePackData taken from it is what gets passed on.
+		config.assetBundle.Unload(false);
 		config.Dispose();
 		config = null;
 		
@@ -164,10 +168,11 @@ public class AssetManager : MonoBehaviour {
 			return null;
 		}
 		
-		// A name present in constPool but still pending maps to null, so this cast gives null and
-		// reading .bundle throws. Callers should query only after loading has finished.
+		// A name present in constPool but still pending maps to null, and a failed load has a null
+		// bundle: both answer null, as an asset not loaded yet.
 		if(constPool.Contains(name)) {
 			ABdata logoback = (ABdata)constPool[name];
+			if(logoback == null || logoback.bundle == null)		return null;
 			return logoback.bundle.mainAsset;
 		} else {
 			// Effects and sounds not found in constPool fall back to normalPool, where
@@ -293,9 +298,8 @@ public class AssetManager : MonoBehaviour {
 		AssetBundle scenebundle = (AssetBundle)scenePool[Main.sceneMgr.currSceneName];
 		if(scenebundle != null)
 			scenebundle.Unload(true);
-		// Keeps the key with a null value, so querySceneAsset treats the scene as not loaded and
-		// will reload it.
-		scenePool[Main.sceneMgr.currSceneName] = null;
+		// Drops the key, so querySceneAsset treats the scene as not loaded and will reload it.
+		scenePool.Remove(Main.sceneMgr.currSceneName);
 		
 		Resources.UnloadUnusedAssets();
 		System.GC.Collect();
@@ -332,8 +336,8 @@ public class AssetManager : MonoBehaviour {
             if (!(abdata.name == "A001" || abdata.name == "A002" || abdata.name == "A003" ||
                     abdata.name == "A004" || abdata.name == "A005")) {
                 // Clears the pool slot and unloads with false, so instances already created keep
-                // their assets. A later query sees null and loads the bundle again.
-                normalPool[rolename] = null;
+                // their assets. A later query finds no entry and loads the bundle again.
+                normalPool.Remove(rolename);
                 AssetBundle bundle = abdata.bundle;
                 bundle.Unload(false);
             }
@@ -384,10 +388,11 @@ public class AssetManager : MonoBehaviour {
             normalPool.Remove(name);
         //主背景
         AssetBundle scenebundle = (AssetBundle)scenePool[Main.sceneMgr.currSceneName];
-        // Unload(false) keeps objects already created from the scene bundle but leaves the
-        // scenePool entry in place.
+        // Unload(false) keeps objects already created from the scene bundle; the scenePool entry
+        // goes, so a later query loads the scene again.
         if(scenebundle != null)
             scenebundle.Unload(false);
+        scenePool.Remove(Main.sceneMgr.currSceneName);
 	}
     
     //进入新场景前，卸载前一场景的专属资源
@@ -396,6 +401,7 @@ public class AssetManager : MonoBehaviour {
         AssetBundle scenebundle = (AssetBundle)scenePool[Main.sceneMgr.currSceneName];
         if (scenebundle != null)
             scenebundle.Unload(false);
+        scenePool.Remove(Main.sceneMgr.currSceneName);
     }
     
 	//ui管理里调用. The entry leaves normalPool, so a later query loads the bundle again.
