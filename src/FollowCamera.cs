@@ -147,10 +147,10 @@ public class FollowCamera
 	
 	private float AngleDistance(float a, float b)
 	{
-		// Both angles are wrapped to 0..360 first; 359 and 1 still give 358, not 2.
+		// Both angles are wrapped to 0..360 first; the shorter way round is taken, so 359 and 1 give 2.
 		a = Mathf.Repeat(a, 360);
 		b = Mathf.Repeat(b, 360);
-		return Mathf.Abs(b-a);
+		return Mathf.Min(Mathf.Abs(b-a), 360 - Mathf.Abs(b-a));
 	
 	}
 	

@@ -96,17 +96,17 @@ public class FreeCamera {
     Vector3 wantPos;
 
     Vector3 curPos;
-    float velX;
+    float velX, velY, velZ;
 
     public void LookAtTargetActor()
     {
         setCenter();
         wantPos = targetCenter + target.forward * distance;
         wantPos.y = targetCenter.y + 0.4f;
-        // All three axes share one velocity variable, so their damping affects each other.
+        // Each axis keeps its own damping velocity.
         curPos.x = Mathf.SmoothDamp(cameraTransform.position.x, wantPos.x, ref velX, 10f * Time.deltaTime);
-        curPos.y = Mathf.SmoothDamp(cameraTransform.position.y, wantPos.y, ref velX, 10f * Time.deltaTime);
-        curPos.z = Mathf.SmoothDamp(cameraTransform.position.z, wantPos.z, ref velX, 10f * Time.deltaTime);
+        curPos.y = Mathf.SmoothDamp(cameraTransform.position.y, wantPos.y, ref velY, 10f * Time.deltaTime);
+        curPos.z = Mathf.SmoothDamp(cameraTransform.position.z, wantPos.z, ref velZ, 10f * Time.deltaTime);
 
         cameraTransform.position = curPos;
         cameraTransform.LookAt(targetCenter);
@@ -151,8 +151,8 @@ public class FreeCamera {
 
     void Rotate()
     {
-        // Only returns when both are null; a null camera alone still reaches the code below.
-        if (cameraTransform == null && target == null)
+        // Returns while the camera or the target is missing.
+        if (cameraTransform == null || target == null)
         {
             return;
         }
