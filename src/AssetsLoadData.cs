@@ -32,11 +32,13 @@ public class AssetsLoadData : MonoBehaviour {
 		// ends the coroutine with the loading UI still up.
 		yield return npcbiao;		
 		npcdataExcel = npcbiao.assetBundle.mainAsset as NPCExcelData;
+		npcbiao.assetBundle.Unload(false);
 		DataManager.datamanagerCs.initNpcExcel(npcdataExcel.allNpcData);
 
         WWW jinengbiao = WWW.LoadFromCacheOrDownload(Path + "/Excel/JiNeng.assetbundle", 1);
         yield return jinengbiao;
         jinengdataExcel = jinengbiao.assetBundle.mainAsset as JiNengExcelData;
+        jinengbiao.assetBundle.Unload(false);
         DataManager.datamanagerCs.initJiNengExcel(jinengdataExcel.allJiNengData);
 
         // Role bundles are loaded only when a UI prefab is assigned.
@@ -57,6 +59,7 @@ public class AssetsLoadData : MonoBehaviour {
                     WWW roledata = WWW.LoadFromCacheOrDownload(Path + "/RoleResource/" + role.Name, 1);
                     yield return roledata;
                     GameObject dt = (GameObject)roledata.assetBundle.mainAsset;
+                    roledata.assetBundle.Unload(false);
                     RolesList.Add(dt);
                 }
 
@@ -76,6 +79,7 @@ public class AssetsLoadData : MonoBehaviour {
                 WWW txdata = WWW.LoadFromCacheOrDownload(Path + "/TeXiaoResource/" + tx.Name, 3);
                 yield return txdata;
                 GameObject dt = (GameObject)txdata.assetBundle.mainAsset;
+                txdata.assetBundle.Unload(false);
                 txList.Add(dt);
             }
 

@@ -38,7 +38,7 @@ public class DataManager : MonoBehaviour {
 	{
 		loadDataCs = transform.GetComponent<AssetsLoadData>();
 		datamanagerCs = this;
-		GameObject cameraTar = Camera.main.gameObject;
+		GameObject cameraTar = Camera.main == null ? null : Camera.main.gameObject;
 		if(cameraTar == null){
 			Debug.LogWarning("Not Have MainCamera !! ");
 			return ;
