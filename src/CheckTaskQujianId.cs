@@ -157,8 +157,8 @@ public class CheckTaskQujianId
     }
 
     /// <summary>
-    /// branchIdLst is a work queue and its head is walked next. Reaching savePartId gives true. An
-    /// empty queue gives false.
+    /// branchIdLst is a work queue and its head is walked next; parts already walked are not queued
+    /// again. Reaching savePartId gives true. An empty queue gives false.
     /// </summary>
     private bool CheckPartNum(string starid, string endid)
     {
@@ -190,7 +190,7 @@ public class CheckTaskQujianId
         {
             foreach (string str in oneObj.jumpPartIdList)
             {
-                if (!branchIdLst.Contains(str))
+                if (!branchIdLst.Contains(str) && !checkPartIdList.Contains(str))
                 {
                     branchIdLst.Add(str);
                 }
@@ -202,7 +202,7 @@ public class CheckTaskQujianId
             string [] ss = oneObj.nextid.Split('-');
             foreach (string str in ss)
             {
-                if (!branchIdLst.Contains(str))
+                if (!branchIdLst.Contains(str) && !checkPartIdList.Contains(str))
                 {
                     branchIdLst.Add(str);
                 }

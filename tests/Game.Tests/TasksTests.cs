@@ -228,6 +228,20 @@ public class TasksTests : HostTest
 		Assert.True(CanStart("501-5001"));
 		Assert.False(CanStart("501"));
 		Assert.False(CanStart("501-5002"));
+		// a range over parts that lead back to its first part: the saved part in the loop is in it, one outside it is not
+		OneTaskConditionData range = Table<TaskConditionData>("TaskCondition").AllTaskConditionDt[0];
+		range.id = "8";
+		range.taskRang = "102-2001|102-2004";
+		Mgr.checkCondition.InitCondition(new List<OneTaskConditionData> { range });
+		AddTask("102", new[] { "2001", "2002", "2003" }, Wait("101", 0f, ""));
+		Mgr.getBigtaskObj("102").allParts[0].nextid = "2002";
+		Mgr.getBigtaskObj("102").allParts[1].nextid = "2001";
+		AddTask("502", new[] { "5002" }, Wait("101", 0f, ""));
+		Mgr.getBigtaskObj("502").allParts[0].conditionId = "8";
+		Mgr.AddTestTask("102", "2002");
+		Assert.True(CanStart("502-5002"));
+		Mgr.AddTestTask("102", "2003");
+		Assert.False(CanStart("502-5002"));
 	}
 
 	[Fact]
