@@ -8,7 +8,6 @@ using UnityEngine;
 /// </summary>
 public class ShakeHeadTask : Task
 {
-    private float vel;
     private float curAngle;
     private List<XuanZhuanNPC> npcList = new List<XuanZhuanNPC>();
 
@@ -16,10 +15,9 @@ public class ShakeHeadTask : Task
     {
         // 摆头部
         Transform[] existingTransforms;
-        // Only the first actor with this id is turned; an empty list throws here before the null
-        // check.
+        // Only the first actor with this id is turned; with none the node just finishes.
         ArrayList actorList = Main.actorMgr.GetTaskActorsFromID(int.Parse(taskNode.npcid));
-        Actor actor = (Actor)actorList[0];
+        Actor actor = actorList.Count > 0 ? (Actor)actorList[0] : null;
         if (null != actor)
         {
             existingTransforms = actor.moveCtrl.GetTransform().GetComponentsInChildren<Transform>();
@@ -32,7 +30,7 @@ public class ShakeHeadTask : Task
                     break;
                 }
             }
-            // With no Neck bone the entry is still added, and Update then fails on the null neck.
+            // With no Neck bone nothing is turned.
             if (neck == null)
             {
                 Debug.LogWarning("Neck is Null...... ! !");
@@ -43,9 +41,14 @@ public class ShakeHeadTask : Task
             npc.wantAngle = taskNode.shakeAngle;
             // Maps the wanted angle into 0..359 to match localEulerAngles, e.g. -30 becomes 330.
             npc.localAngle = ((taskNode.shakeAngle) + 360) % 360;//y 大于零  角度是顺的
-            npcList.Add(npc);
-
-
+            if (neck != null)
+            {
+                npcList.Add(npc);
+            }
+        }
+        if (npcList.Count == 0)
+        {
+            Main.taskMgr.DelTaskList(TaskNodeType.shakeHead);
         }
         // Finishes straight away, so the next node runs while the head is still turning.
         Finish(taskNode.id,string.Empty);
@@ -67,9 +70,9 @@ public class ShakeHeadTask : Task
                 }
                 break;
             }
-            // vel is one shared velocity for every neck, so necks turning at once affect each
+            // Each neck keeps its own velocity, so necks turning at once do not affect each
             // other's damping.
-            curAngle = Mathf.SmoothDampAngle(item.npcNeck.localEulerAngles.x, item.wantAngle, ref vel, 0.35f);
+            curAngle = Mathf.SmoothDampAngle(item.npcNeck.localEulerAngles.x, item.wantAngle, ref item.vel, 0.35f);
             item.npcNeck.localEulerAngles = new Vector3(curAngle, item.npcNeck.localEulerAngles.y, item.npcNeck.localEulerAngles.z);
         }   
 
@@ -83,4 +86,5 @@ public class XuanZhuanNPC
     public Transform npcNeck;
     public int wantAngle;
     public int localAngle;
+    public float vel;
 }

@@ -414,6 +414,23 @@ public class TasksTests : HostTest
 		Assert.Equal(CameraMode.Free, Main.cameraMgr.GetCameraV());
 	}
 
+	// A head turn for an NPC who isn't in the level, then for one whose model has no neck: the part goes on.
+	[Fact]
+	public void HeadTurnWithoutItsNpcOrNeckGoesOn()
+	{
+		Idle();
+		Main.actorMgr.CreateActor(new Vector3(0f, 0f, 5f), 10200, 0, 0, "npc10200");
+		MainTaskNode gone = Node("101", TaskNodeType.shakeHead, "102");
+		gone.npcid = "20700";
+		MainTaskNode still = Node("102", TaskNodeType.shakeHead, "103");
+		still.npcid = "10200";
+		AddTask("102", new[] { "2001" }, gone, still, Wait("103", 0.5f, ""));
+		Start("102-2001");
+		Run(1f);
+		Assert.True(Mgr.CheckFinishTask("102", "2001"));
+		Assert.Empty(UnityHost.Errors);
+	}
+
 	// A jump to the level, then its door: the level's own entry leaves the step after the jump alone.
 	[Fact]
 	public void StepRightAfterAJumpOpensTheDoor()
