@@ -30,7 +30,8 @@ public class FightAreaShield
 		PengZhuangHs.Clear();
 		GameObject gameobject = GameObject.Find("10_DesignLevel/FightBlocks");
 		if(null != gameobject){
-			Transform[] trans = gameobject.GetComponentsInChildren<Transform>();
+			// Inactive shields too: a closed one waits hidden for SetObstacles.
+			Transform[] trans = gameobject.GetComponentsInChildren<Transform>(true);
 			foreach(Transform t in trans){
 				GameObject g = (GameObject)t.gameObject;
 				// GetComponentsInChildren includes the root itself, so the root is skipped by
@@ -39,8 +40,8 @@ public class FightAreaShield
 					continue;
 		
 				FightShield fs = g.GetComponent<FightShield>() as FightShield;
-				// int.Parse throws on a non-numeric ID. Only IDs above zero are registered.
-				if(null != fs && int.Parse(fs.ID) > 0)
+				// An empty or non-numeric ID reads as 0. Only IDs above zero are registered.
+				if(null != fs && GameData.ReadInt(fs.ID) > 0)
                 {
 					if(fs.Open)
 						g.SetActive(true);
