@@ -79,7 +79,7 @@ public class HandleAutoDoor : MonoBehaviour
     void OnTriggerEnter(Collider obj)
     {
         ActorComponent ac = obj.GetComponent<ActorComponent>();
-        if (ac == null)
+        if (ac == null || ac.GetActor() == null)
         {
             return;
         }
@@ -93,6 +93,11 @@ public class HandleAutoDoor : MonoBehaviour
             if (OpenDoorSound != null)
             {
                 audio.PlayOneShot(OpenDoorSound);
+            }
+            // A close request left from an exit before the door was fully open is dropped.
+            if (!doorOpenComplete)
+            {
+                doorUp = false;
             }
             doorDown = true;
         }
@@ -118,7 +123,7 @@ public class HandleAutoDoor : MonoBehaviour
             audio.PlayOneShot(OpenDoorSound);
         }
         // Closing is requested on every exit even if the door never opened. The flag then stays
-        // set until the next full opening.
+        // set until the door has closed, or an entry opens it before it was fully open.
         doorUp = true;
     }
 }

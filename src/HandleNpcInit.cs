@@ -6,12 +6,11 @@ public class HandleNpcInit : MonoBehaviour
     void OnTriggerEnter(Collider obj)
     {
         ActorComponent ac = obj.GetComponent<ActorComponent>();
-        if (ac == null)
+        if (ac == null || ac.GetActor() == null)
         {
             return;
         }
-        // This path does not check GetActor() for null, unlike the other triggers. The team is
-        // shown each time the controlled actor enters.
+        // The team is shown each time the controlled actor enters.
         if (!ac.GetActor().IsBeControlled())
         {
             return;
