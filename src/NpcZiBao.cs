@@ -43,11 +43,12 @@ public class NpcZiBao : MonoBehaviour
         trans = playActor.moveCtrl.GetTransform();
 
         speedY = YspeedY;
+        curMoveDistance = 0;
 		move = true;
         time = SmoothTime;
         // Counts down from 0.5 s less than the value PlayAni returns, so the NPC is hidden that
-        // much earlier.
-        AniTime = playActor.aniCtrl.PlayAni(aniName, false) - 0.5f;
+        // much earlier; a clip shorter than that hides it at once.
+        AniTime = Mathf.Max(0f, playActor.aniCtrl.PlayAni(aniName, false) - 0.5f);
         StartCoroutine(UpdateMove());
 	}
 	 IEnumerator UpdateMove()

@@ -43,6 +43,8 @@ public class ShaoLinSiTiaoYa : MonoBehaviour
 		
 		move = true;
 		playActor.aniCtrl.Play(AnimationInfo.tiaoqi);
+		// A jump still moving is replaced, so only one moves the actor.
+		StopAllCoroutines();
 		StartCoroutine(UpdateMove());
 	}
 	private IEnumerator UpdateMove()

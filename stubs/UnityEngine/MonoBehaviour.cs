@@ -19,6 +19,7 @@ namespace UnityEngine
 				return null;
 			return StartCoroutine(routine);
 		}
+		public void StopAllCoroutines() { UnityHost.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { UnityHost.AddInvoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { UnityHost.CancelInvoke(this, methodName); }

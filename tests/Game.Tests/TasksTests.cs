@@ -431,6 +431,30 @@ public class TasksTests : HostTest
 		Assert.Empty(UnityHost.Errors);
 	}
 
+	// The story's blast throws the NPC 7.5 m forward and hides it; shown again, the next blast throws it as far.
+	[Fact]
+	public void EachBlastThrowsTheNpcItsFullDistance()
+	{
+		Idle();
+		Actor npc = Main.actorMgr.CreateActor(new Vector3(0f, 0f, 5f), 21300, 0, 0, "npc21300");
+		Animation ani = npc.GetObject().GetComponentInChildren<Animation>() ?? npc.GetObject().AddComponent<Animation>();
+		ani["zibao"].length = 3f;
+		MainTaskNode blast = new MainTaskNode { id = "101", nodeType = TaskNodeType.ModelControl, nextid = "102",
+			scenename = SceneName.TianRenJiaoZongTan, scenemodel = SceneModel.TianRenJiaoZongTan_ZiBao };
+		MainTaskNode again = new MainTaskNode { id = "103", nodeType = TaskNodeType.ModelControl, nextid = "104",
+			scenename = SceneName.TianRenJiaoZongTan, scenemodel = SceneModel.TianRenJiaoZongTan_ZiBao };
+		AddTask("102", new[] { "2001" }, blast, Wait("102", 3f, "103"), again, Wait("104", 3f, ""));
+		Start("102-2001");
+		Run(2.8f);
+		Assert.True(npc.IsHide());
+		Assert.InRange(npc.moveCtrl.GetPosition().z, 12.4f, 12.7f);
+		Main.actorMgr.DisplayActor(21300);
+		npc.moveCtrl.SetPosition(new Vector3(0f, 0f, 5f));
+		Run(3f);
+		Assert.True(npc.IsHide());
+		Assert.InRange(npc.moveCtrl.GetPosition().z, 12.4f, 12.7f);
+	}
+
 	// A jump to the level, then its door: the level's own entry leaves the step after the jump alone.
 	[Fact]
 	public void StepRightAfterAJumpOpensTheDoor()
