@@ -266,6 +266,8 @@ public class TalkWindow : MonoBehaviour
             countIndex = 0;
             ClearData();
             Close();
+            // As StopTalk does, so the next dialogue adds the handler only once.
+            Main.talkMgr.talkSoundFinish -= NextDiogue;
             Main.talkMgr.EndTalk();
         }
     }

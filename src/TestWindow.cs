@@ -52,9 +52,9 @@ public class ToolManager
 		
 		if(data.showNpc!=string.Empty){
 			List<int> npclst =stringChangeIntLst(data.showNpc);
-			// When the chosen scene is not the loaded level, the NPC ids are written into that
-			// scene's stored data instead of being shown now.
-			if(data.scenename.ToString()!=Application.loadedLevelName){
+			// When a scene is chosen and it is not the loaded level, the NPC ids are written into
+			// that scene's stored data instead of being shown now.
+			if(data.scenename!=SceneName.None && data.scenename.ToString()!=Application.loadedLevelName){
 				ShowHideOtherSceneNpc(data.scenename.ToString(),npclst,true);
 			}else{
 				foreach (int i in npclst) {
@@ -64,7 +64,7 @@ public class ToolManager
 		}
 		if(data.friendlyNpc!=string.Empty){
 			List<int> ftlist= stringChangeIntLst(data.friendlyNpc);
-			if(data.scenename.ToString()!=Application.loadedLevelName){
+			if(data.scenename!=SceneName.None && data.scenename.ToString()!=Application.loadedLevelName){
 				ShowHideOtherSceneNpc(data.scenename.ToString(),ftlist,true);
 			}else{
 				foreach (int i in ftlist) {

@@ -354,6 +354,17 @@ public class TasksTests : HostTest
 		Assert.Equal("初入天人教 总坛醒来", panel.transform.Find("FinishTaskUI/TaskTitle").GetComponent<UILabel>().text);
 	}
 
+	// The test tool with no scene chosen shows its NPCs in this level.
+	[Fact]
+	public void TestToolShowsItsNpcsInThisLevel()
+	{
+		Idle();
+		Actor npc = Main.actorMgr.CreateActor(new Vector3(0f, 0f, 5f), 10200, 0, 0, "npc10200");
+		Main.actorMgr.HideActor(10200);
+		new ToolManager().RunTestTool(new ToolData { showNpc = "10200" });
+		Assert.False(npc.IsHide());
+	}
+
 	[Fact]
 	public void NpcClickChatsAndAreaEntryStartsTheQuest()
 	{
