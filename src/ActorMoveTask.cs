@@ -23,9 +23,8 @@ public class ActorMoveTask : Task {
 			ArrayList actlist = Main.actorMgr.GetTaskActorsFromID(iD);
 			if(actlist.Count == 0)
 			{
-				FinishMove(i_taskNode.id);
 				UnityEngine.Debug.LogError("Not Have Npc Id:"+iD);
-				break;
+				continue;
 			}
 			
 			Actor act = (Actor)actlist[0];
@@ -57,7 +56,8 @@ public class ActorMoveTask : Task {
 					act.moveCtrl.MoveTo(ma.mudiPos,ma.moveani);
 			}
 		}	
-		if(Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.None)
+		// During a skip, or with no NPC walking, the node finishes now; else when its last move ends.
+		if(Main.taskMgr.breakTaskCs.getBreakType() != BreakTaskType.None || CheckHaveMove(this.id))
 			FinishMove(this.id);
 	}
 	

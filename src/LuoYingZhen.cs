@@ -505,8 +505,8 @@ public	luoYingZhen()
 			{
 				ldata[i].PosStates = 0;
 				
-				// Random.value can return 1.0, which gives index == Lst.Count.
-				int index = (int)(UnityEngine.Random.value * Lst.Count);
+				// Random.value can return 1.0, which would give index == Lst.Count; it takes the last.
+				int index = Math.Min((int)(UnityEngine.Random.value * Lst.Count), Lst.Count - 1);
 				
 				int value = Lst[index];
 				

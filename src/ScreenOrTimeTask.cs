@@ -49,8 +49,8 @@ public class ScreenOrTimeTask : Task
             }
             return;
         }
-        // count is refreshed after RemoveAt, but i still advances, so the node that slides into
-        // slot i waits one more frame.
+        // count is refreshed after RemoveAt and i steps back, so the node that slides into slot i
+        // is counted down in the same frame.
         for(int i =0;i<count;i++)
         {
             if(nodelist[i].times >= 0)
@@ -61,6 +61,7 @@ public class ScreenOrTimeTask : Task
                 {
                     string id = nodelist[i].id;
                     nodelist.RemoveAt(i);
+                    i--;
                     count = nodelist.Count;
                     if (count <= 0)
                         Main.taskMgr.DelTaskList(TaskNodeType.screenOrtime);
