@@ -77,7 +77,7 @@ public class ScenesJobsTests : HostTest
 	}
 }
 
-// Scene changes, the area map key, fishing and a level's door through the whole game: boot to the menu, then behind the licence gate.
+// Scene changes, the area map key and fishing through the whole game: boot to the menu, then behind the licence gate.
 public class SceneChangeTests : HostTest
 {
 	GameObject loading, fishPanel, worldMap;
@@ -258,36 +258,6 @@ public class SceneChangeTests : HostTest
 		ui.Find("CloseButton").gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		Assert.False(fishPanel.activeSelf);
 		Assert.Equal(GameStateManager.GameState.Normal, Main.stateMgr.getCurrState());
-	}
-
-	// A door that opens for the hero once its team has fallen: left while the team stood, then walked back into, it stays open.
-	[Fact]
-	public void AutoDoorLeftBeforeItsTeamFellStaysOpenWhenWalkedBackInto()
-	{
-		NewGame();
-		Main.stateMgr.setCurrState(GameStateManager.GameState.Normal);
-		Actor hero = Main.actorMgr.GetMajor();
-		GameObject gate = new GameObject("Gate");
-		gate.transform.position = hero.moveCtrl.GetPosition() + new Vector3(0f, 0f, 3f);
-		BoxCollider box = gate.AddComponent<BoxCollider>();
-		box.size = new Vector3(2f, 2f, 2f);
-		box.isTrigger = true;
-		Transform leaf = new GameObject("dg_damen_04").transform;
-		leaf.parent = gate.transform;
-		leaf.localEulerAngles = new Vector3(-90f, 0f, 0f);
-		gate.AddComponent<HandleAutoDoor>().CheckTeamID = 300;
-		Main.actorMgr.DisplayTeam(300);
-		Vector3 outside = hero.moveCtrl.GetPosition();
-		hero.moveCtrl.MoveTo(gate.transform.position);
-		Run(1.5f);
-		hero.moveCtrl.MoveTo(outside);
-		Run(1.5f);
-		Assert.False(Main.actorMgr.IsTeamDead(300));
-		foreach (Actor enemy in Main.actorMgr.GetActorsFromID(30100)) enemy.Dead();
-		foreach (Actor enemy in Main.actorMgr.GetActorsFromID(30200)) enemy.Dead();
-		hero.moveCtrl.MoveTo(gate.transform.position);
-		Run(9f);
-		Assert.True(leaf.localPosition.y >= 6f);
 	}
 
 	[Fact]

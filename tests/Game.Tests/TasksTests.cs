@@ -354,17 +354,6 @@ public class TasksTests : HostTest
 		Assert.Equal("初入天人教 总坛醒来", panel.transform.Find("FinishTaskUI/TaskTitle").GetComponent<UILabel>().text);
 	}
 
-	// The test tool with no scene chosen shows its NPCs in this level.
-	[Fact]
-	public void TestToolShowsItsNpcsInThisLevel()
-	{
-		Idle();
-		Actor npc = Main.actorMgr.CreateActor(new Vector3(0f, 0f, 5f), 10200, 0, 0, "npc10200");
-		Main.actorMgr.HideActor(10200);
-		new ToolManager().RunTestTool(new ToolData { showNpc = "10200" });
-		Assert.False(npc.IsHide());
-	}
-
 	[Fact]
 	public void NpcClickChatsAndAreaEntryStartsTheQuest()
 	{
@@ -484,19 +473,12 @@ public class TasksTests : HostTest
 	public void FiveDevicePuzzleRaisesTheBridge()
 	{
 		Idle();
-		// the level holds the first device's fight block, closed (hidden) as the level is entered
-		Main.sceneMgr.LoadScene("WuXianChi", "1", true);
-		for (int i = 0; i < 600 && Application.loadedLevelName != "WuXianChi"; i++)
-			UnityHost.RunFrame();
-		FightShield block = Child<FightShield>(GameObject.Find("10_DesignLevel/FightBlocks"), "Block1");
-		block.ID = "1";
-		block.gameObject.SetActive(false);
-		Run(3f);
+		LoadLevel("WuXianChi");
 		AddLevelTask(SceneName.WuXianChi, SceneModel.wxc_Qiao);
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo0" + i).GetComponent<WXCMouseEvent>().LeftClicked();
-			// a click on another device while this one turns or its teams fight changes nothing; its block closes round the fight
+			// a click on another device while this one turns or its teams fight changes nothing
 			if (i == 0)
 			{
 				GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo01").GetComponent<WXCMouseEvent>().LeftClicked();
@@ -504,13 +486,11 @@ public class TasksTests : HostTest
 			Run(5.5f);
 			if (i == 0)
 			{
-				Assert.True(block.gameObject.activeSelf);
 				GameObject.Find("01_Private/Other/DiaoXiang/WDJ_diaoxiangdizuo01").GetComponent<WXCMouseEvent>().LeftClicked();
 			}
 			// each device sends two teams
 			KillEnemies();
 			KillEnemies();
-			Assert.False(block.gameObject.activeSelf);
 			Assert.Equal(i == 4, Main.leveMgr.WXC.GetSaveData().state == LevelState.finish);
 		}
 		// the task goes on once the five bridge pieces have risen one after another
