@@ -20,8 +20,8 @@ public static class KGFAccessor
 		foreach (object o in s_objects)
 		{
 			UnityEngine.Object uo = o as UnityEngine.Object;
-			if (o is T && (ReferenceEquals(uo, null) || uo))
-				return (T)o;
+			if (o is T t && (ReferenceEquals(uo, null) || uo))
+				return t;
 		}
 		return null;
 	}

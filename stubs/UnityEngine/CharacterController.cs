@@ -26,8 +26,8 @@ namespace UnityEngine
 			foreach (GameObject go in UnityHost.AllObjects())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_components)
-						if (c is Collider && ((Collider)c).isTrigger && ((Collider)c).enabled && Overlaps(b, ((Collider)c).bounds))
-							now.Add((Collider)c);
+						if (c is Collider col && col.isTrigger && col.enabled && Overlaps(b, col.bounds))
+							now.Add(col);
 			foreach (Collider c in now)
 				if (!m_triggers.Contains(c))
 					c.gameObject.SendMessage("OnTriggerEnter", this, SendMessageOptions.DontRequireReceiver);

@@ -96,8 +96,8 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			foreach (Component c in m_components)
-				if (!c.m_destroyed && c is T)
-					list.Add((T)c);
+				if (!c.m_destroyed && c is T t)
+					list.Add(t);
 			return list.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }

@@ -80,8 +80,8 @@ namespace UnityEngine
 			{
 				Debug.LogException(e.InnerException);
 			}
-			if (result is IEnumerator)
-				UnityHost.StartCoroutine(target, (IEnumerator)result);
+			if (result is IEnumerator routine)
+				UnityHost.StartCoroutine(target, routine);
 		}
 
 		internal static void Send(GameObject go, string name, object value, bool hasValue)
@@ -89,8 +89,8 @@ namespace UnityEngine
 			if (!go || !go.activeInHierarchy)
 				return;
 			foreach (Component c in go.m_components.ToArray())
-				if (c is MonoBehaviour && !c.m_destroyed)
-					Invoke((MonoBehaviour)c, name, value, hasValue);
+				if (c is MonoBehaviour b && !c.m_destroyed)
+					Invoke(b, name, value, hasValue);
 		}
 	}
 }

@@ -48,8 +48,8 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
-			if (go == null && target is Component)
-				go = ((Component)target).gameObject;
+			if (go == null && target is Component c)
+				go = c.gameObject;
 			if (go != null)
 				go.transform.root.gameObject.m_keepOnLoad = true;
 		}
@@ -67,8 +67,8 @@ namespace UnityEngine
 			if (IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject;
-			if (srcGo == null && original is Component)
-				srcGo = ((Component)original).gameObject;
+			if (srcGo == null && original is Component c)
+				srcGo = c.gameObject;
 			if (srcGo == null)
 			{
 				Object copy = (Object)original.MemberwiseClone();
@@ -133,8 +133,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (Serialized(f))
 						f.SetValue(to, Copy(f.GetValue(from), map));
-			if (from is Behaviour)
-				((Behaviour)to).m_enabled = ((Behaviour)from).m_enabled;
+			if (from is Behaviour b)
+				((Behaviour)to).m_enabled = b.m_enabled;
 		}
 
 		static bool Serialized(FieldInfo f)
@@ -165,17 +165,17 @@ namespace UnityEngine
 				Object mapped;
 				return map.TryGetValue(uo, out mapped) ? mapped : uo;
 			}
-			if (v is Array)
+			if (v is Array array)
 			{
-				Array arr = (Array)((Array)v).Clone();
+				Array arr = (Array)array.Clone();
 				for (int i = 0; i < arr.Length; i++)
 					arr.SetValue(Copy(arr.GetValue(i), map), i);
 				return arr;
 			}
-			if (v is IList)
+			if (v is IList items)
 			{
 				IList list = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object e in (IList)v)
+				foreach (object e in items)
 					list.Add(Copy(e, map));
 				return list;
 			}

@@ -139,8 +139,8 @@ namespace UnityEngine
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject go in s_objects.ToArray())
 				foreach (Component c in go.m_components)
-					if (c is MonoBehaviour)
-						list.Add((MonoBehaviour)c);
+					if (c is MonoBehaviour b)
+						list.Add(b);
 			return list;
 		}
 
@@ -152,8 +152,8 @@ namespace UnityEngine
 			foreach (GameObject go in s_objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.m_components.ToArray())
-						if (c is Animation && !c.m_destroyed && ((Animation)c).m_enabled)
-							((Animation)c).Advance(Time.deltaTime);
+						if (c is Animation a && !c.m_destroyed && a.m_enabled)
+							a.Advance(Time.deltaTime);
 		}
 
 		static void Call(string message)
@@ -211,8 +211,8 @@ namespace UnityEngine
 		static void Visit(GameObject go, Action<MonoBehaviour> action)
 		{
 			foreach (Component c in go.m_components.ToArray())
-				if (c is MonoBehaviour && !c.m_destroyed)
-					action((MonoBehaviour)c);
+				if (c is MonoBehaviour b && !c.m_destroyed)
+					action(b);
 			foreach (Transform child in go.transform.m_children.ToArray())
 				if (child.gameObject.m_activeSelf)
 					Visit(child.gameObject, action);
@@ -381,12 +381,12 @@ namespace UnityEngine
 					continue;
 				}
 				object current = top.Current;
-				if (current is IEnumerator)
+				if (current is IEnumerator nested)
 				{
-					co.stack.Push((IEnumerator)current);
+					co.stack.Push(nested);
 					continue;
 				}
-				co.waitFor = current is WaitForSeconds ? (object)(Time.time + ((WaitForSeconds)current).seconds) : current;
+				co.waitFor = current is WaitForSeconds wait ? Time.time + wait.seconds : current;
 				co.frame = frameCount;
 				return;
 			}
@@ -400,12 +400,12 @@ namespace UnityEngine
 				return endOfFrame;
 			if (endOfFrame || co.frame >= frameCount)
 				return false;
-			if (w is float)
-				return Time.time >= (float)w;
-			if (w is Coroutine)
-				return ((Coroutine)w).done;
-			if (w is WWW)
-				return ((WWW)w).isDone;
+			if (w is float until)
+				return Time.time >= until;
+			if (w is Coroutine other)
+				return other.done;
+			if (w is WWW www)
+				return www.isDone;
 			return true;
 		}
 
