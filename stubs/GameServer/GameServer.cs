@@ -61,8 +61,7 @@ public class GameServer
 	// Pushes a server announcement to everyone in the chat.
 	public void Announce(string text)
 	{
-		JsonObject o = new JsonObject { ["type"] = "announcement", ["message"] = text };
-		ToChat(o);
+		ToChat(new JsonObject { ["type"] = "announcement", ["message"] = text });
 	}
 
 	public static int ReadPort(string iniPath)

@@ -33,8 +33,7 @@ public class UIGrid : MonoBehaviour
 		int x = 0, y = 0;
 		foreach (Transform c in list)
 		{
-			float z = c.localPosition.z;
-			c.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
+			c.localPosition = new Vector3(cellWidth * x, -cellHeight * y, c.localPosition.z);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
 	}

@@ -47,8 +47,7 @@ namespace UnityEngine
 		{
 			if (m_activeSelf == value)
 				return;
-			bool was = activeInHierarchy;
-			if (!value && was)
+			if (!value && activeInHierarchy)
 				UnityHost.Deactivating(this);
 			m_activeSelf = value;
 			if (value && activeInHierarchy)
