@@ -34,8 +34,8 @@ public static class NGUIMath
 		return WidgetBounds(root, root, Vector3.zero);
 	}
 
-	// Bounds of the widgets under trans, in world space (space null) or in space's; empty at none when there are none.
-	static Bounds WidgetBounds(Transform trans, Transform space, Vector3 none)
+	// Bounds of the widgets under trans, in world space (space null) or in space's; empty at emptyCenter when there are none.
+	static Bounds WidgetBounds(Transform trans, Transform space, Vector3 emptyCenter)
 	{
 		Vector3 min = Vector3.zero, max = Vector3.zero;
 		bool any = false;
@@ -45,7 +45,7 @@ public static class NGUIMath
 			w.GetLocalRect(out a, out b);
 			Add(w.cachedTransform, a, b, space, ref min, ref max, ref any);
 		}
-		return any ? FromMinMax(min, max) : new Bounds(none, Vector3.zero);
+		return any ? FromMinMax(min, max) : new Bounds(emptyCenter, Vector3.zero);
 	}
 
 	// Adds the rectangle's four corners, in world space or in root's space.
