@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// The actor jobs (issue 5): party and NPCs made from the shipped tables, moving, clicks, damage, buffs, death, teams.
+// Actors: party and NPCs made from the shipped tables, moving, clicks, damage, buffs, death, teams.
 public class ActorsTests : HostTest
 {
 	Actor hero;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Scene-area jobs on single windows: maps, the name banner.
+// Scene windows on their own: maps, the name banner.
 public class ScenesJobsTests : HostTest
 {
 	// the host's mini map, the game booted to its menu

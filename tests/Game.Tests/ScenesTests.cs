@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Scene-area jobs that run with what has joined: the orbit camera and its modes, camera shake.
+// Scene cameras: the orbit camera and its modes, camera shake.
 // The rest (scene changes, maps, fishing) is in ScenesJobsTests.cs.
 public class ScenesTests : HostTest
 {

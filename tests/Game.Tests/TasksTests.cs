@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Tasks, dialogue and puzzles (issue 7): a new game runs the shipped quest; small parts built here run through TaskManager.
+// Tasks, dialogue and puzzles: a new game runs the shipped quest; small parts built here run through TaskManager.
 public class TasksTests : HostTest
 {
 	// A new game behind the licence gate: entering the first scene starts the shipped quest's first part.
