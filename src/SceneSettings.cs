@@ -25,38 +25,3 @@ public class SceneSettings
 
     public int heightmapMaximumLOD;         // node in our xml = h1, LOD setting                                
 }
-
-public class AmbientParticleSettings
-{
-    public float minSize;               // node in our xml = p1
-    public float maxSize;               // node in our xml = p2
-    public float minEmission;           // node in our xml = p3
-    public float maxEmission;           // node in our xml = p4
-}
-
-
-
-/// <summary>
-/// strDisplayName starts as an empty string rather than null, so it can be compared or concatenated
-/// before it is assigned.
-/// </summary>
-public class SceneDoorInfo
-{
-    public GameObject obj;
-    public string strDisplayName = string.Empty;
-}
-
-/// <summary>
-/// The Serializable attribute lets .NET and Unity serializers include instances of this class.
-/// </summary>
-[System.Serializable]
-public class SceneContent
-{
-    public string name;
-
-    public ArrayList allNpcs;
-
-    public ArrayList allTreasureBox;
-
-    public int weather;                     // 0: normal, 1: rain, 2: fog, 3: snow
-}
