@@ -42,11 +42,11 @@ public class TaskEdtManager
 		if(newids!=string.Empty){
 			newids=newids.Substring(0,newids.Length-1);
 		}
-		return newids.ToString();
+		return newids;
 		
 	}
 	//type=0  nodeid  type=1  partid  type=2  taskid
-	public static bool IDRange(int type,string _string)
+	public static bool IDRange(int type,string id)
 	{
 		int min=0;
 		int max=0;
@@ -91,9 +91,9 @@ public class TaskEdtManager
 		
 		// int.Parse throws on empty, non-numeric or out-of-int input. Both bounds are inclusive. A
 		// type outside 0–2 leaves min and max at 0, so only "0" passes.
-		int vval=int.Parse(_string);
+		int value=int.Parse(id);
 		
-		if(vval>max||vval<min){
+		if(value>max||value<min){
 			return false;
 		}
 		
