@@ -15,8 +15,8 @@ public class ToolManager
 			}
 		}
 		if(data.finishiTaskLst.Count>0){
-			foreach (string sss in data.finishiTaskLst) {
-				string[]taskpart=sss.Split(new char[]{'-'});
+			foreach (string tasknode in data.finishiTaskLst) {
+				string[]taskpart=tasknode.Split(new char[]{'-'});
 				Main.taskMgr.AddTestFinishTask(taskpart[0],taskpart[1]);
 			}
 		}
@@ -58,20 +58,20 @@ public class ToolManager
 		if(data.jinengLst.Count>0){
 			foreach(string jn in data.jinengLst){
 				string[] jinengs=jn.Split(new char[]{'-'});
-				Main.actorMgr.Test_LearnSkill(GameData.ReadInt(jinengs[0].ToString()),GameData.ReadInt(jinengs[1].ToString()));
+				Main.actorMgr.Test_LearnSkill(GameData.ReadInt(jinengs[0]),GameData.ReadInt(jinengs[1]));
 			}
 		}
 		if(data.itemLst.Count>0){
 			foreach(string id in data.itemLst){
 				string[] items=id.Split(new char[]{'-'});
-		Main.itemMgr.ObtainItem(int.Parse(items[0].ToString()),int.Parse(items[1].ToString()));
+		Main.itemMgr.ObtainItem(int.Parse(items[0]),int.Parse(items[1]));
 			}
 		}
 		if(data.haoganLst.Count>0){
 			foreach(string haogan in data.haoganLst){
 				string[] haogans=haogan.Split(new char[]{'-'});
 		// The first part must be "1"–"8"; anything else maps to FavorabilityType.None.
-		Main.actorMgr.Test_SetFavorability(TaskConfigure.GetFavorabilityType(haogans[0].ToString()),int.Parse(haogans[1].ToString()));
+		Main.actorMgr.Test_SetFavorability(TaskConfigure.GetFavorabilityType(haogans[0]),int.Parse(haogans[1]));
 			}
 		}
 		// Zero means no change; negative amounts are passed on as is.
@@ -99,13 +99,12 @@ public class ToolManager
 	private List<int> stringChangeIntLst(string str)
 	{
 		string[] strings = str.Split(new char[]{'-'});
-		List<int> id = new List<int>();
+		List<int> ids = new List<int>();
         foreach (string i_str in strings)
         {
-            int IDData = GameData.ReadInt(i_str);
-            id.Add(IDData);
+            ids.Add(GameData.ReadInt(i_str));
         }
-		return id;		
+		return ids;		
 	}
 	
 	private void ShowHideOtherSceneNpc(string scene,List<int> npclst,bool isshow)
