@@ -11,7 +11,7 @@ public class TalkWindow : MonoBehaviour
     private UILabel uiTalkMsg;
     private DynamicCreateLabel uiTalkOption;
 
-    private string isTempText;
+    private string fullText;
     private string mText;
     private int mOffset;
     private float mNextChar;
@@ -290,16 +290,16 @@ public class TalkWindow : MonoBehaviour
         // An empty talkList throws here.
         CurOneTalk = TalkList[0].DeepCopy();
 
-        int aaa = GameData.ReadInt(npcid);
+        int actorID = GameData.ReadInt(npcid);
 
-        ArrayList arrList = Main.actorMgr.GetTaskActorsFromID(aaa);
+        ArrayList arrList = Main.actorMgr.GetTaskActorsFromID(actorID);
         if (arrList.Count != 0)
         {
             CurActor = (Actor)arrList[0];
         }
         else
         {
-            Debug.LogError(Main.languageMgr.GetText("noNpc") + aaa);
+            Debug.LogError(Main.languageMgr.GetText("noNpc") + actorID);
             return;
         }
 
@@ -393,8 +393,8 @@ public class TalkWindow : MonoBehaviour
 
         // Text between each pair of $ signs is shown in green; "a$b$c" becomes a, green b, then c.
         // An odd number of $ makes IndexOf return -1 and Substring throw.
-        isTempText = uiNPCName.text + ":" + msg;
-        string tempmsg = isTempText;
+        fullText = uiNPCName.text + ":" + msg;
+        string tempmsg = fullText;
         string oimsg = tempmsg;
 
         ArrayList arr = new ArrayList();
@@ -433,7 +433,7 @@ public class TalkWindow : MonoBehaviour
             }
         }
 
-        isTempText = oimsg;
+        fullText = oimsg;
 
         uiTalkMsg.gameObject.SetActive(true);
     }
@@ -446,12 +446,12 @@ public class TalkWindow : MonoBehaviour
     /// </summary>
     private void OnGUI()
     {
-        if (mOffset < isTempText.Length && mNextChar <= Time.time)
+        if (mOffset < fullText.Length && mNextChar <= Time.time)
         {
             // Values below 1 become 1, so each character waits at most one second.
             talkTimeEffect = Mathf.Max(1, talkTimeEffect);
             float scale = 1f / talkTimeEffect;
-            char c = isTempText[mOffset];
+            char c = fullText[mOffset];
 
             // Punctuation and line breaks hold four times as long.
             if (c == '.' || c == '\n' || c == '!' || c == '?')
@@ -470,7 +470,7 @@ public class TalkWindow : MonoBehaviour
             }
 
             mNextChar = Time.time + scale;
-            mText = isTempText.Substring(0, mOffset);
+            mText = fullText.Substring(0, mOffset);
             uiTalkMsg.text = mText;
         }
     }
@@ -482,7 +482,7 @@ public class TalkWindow : MonoBehaviour
     {
         mNextChar = 0;
         mOffset = 0;
-        isTempText = string.Empty;
+        fullText = string.Empty;
         mText = string.Empty;
         uiTalkMsg.text = string.Empty;
     }
