@@ -12,7 +12,7 @@ public class TalkManager
 
     List<int> haogan = new List<int>();
     List<string> xuanxid = new List<string>();
-    List<int> haoGanNum = new List<int>();
+    List<int> haoGanId = new List<int>();
     string endMsg = string.Empty;
 
 
@@ -46,8 +46,8 @@ public class TalkManager
         foreach (string item in npchaogan)
         {
             // Each entry is "type|amount". The amount must parse as an int or Parse throws.
-            string[] a = item.Split('|');
-            Main.actorMgr.ChangeFavorability(TaskConfigure.GetFavorabilityType(a[0]), int.Parse(a[1]));
+            string[] parts = item.Split('|');
+            Main.actorMgr.ChangeFavorability(TaskConfigure.GetFavorabilityType(parts[0]), int.Parse(parts[1]));
         }
         optionsTask.Finish(curID, string.Empty);
     }
@@ -58,7 +58,7 @@ public class TalkManager
     {
         xuanxid.Clear();
         haogan.Clear();
-        haoGanNum.Clear();
+        haoGanId.Clear();
         foreach (TalkOpention item in options)
         {
             bool success = true;
@@ -91,7 +91,7 @@ public class TalkManager
 
             haogan.Add(item.haogan);
             xuanxid.Add(item.ntid);
-            haoGanNum.Add(item.hgid);
+            haoGanId.Add(item.hgid);
             int playerId = GameData.ReadInt(TaskConfigure.playerId);
             NPCInfo info = Main.dataMgr.npcData.GetNPCInfo(playerId);
             FightUIInterface.CreateLabelObject(Main.languageMgr.GetText(item.TalkKey),TaskConfigure.playerId,info.szName);
@@ -104,7 +104,7 @@ public class TalkManager
     {
         // Only positive values change favorability. Zero or negative values are ignored.
         if(haogan[num] > 0 )
-        Main.actorMgr.ChangeFavorability(TaskConfigure.GetFavorabilityType(haoGanNum[num].ToString()), haogan[num]);
+        Main.actorMgr.ChangeFavorability(TaskConfigure.GetFavorabilityType(haoGanId[num].ToString()), haogan[num]);
         Main.taskMgr.GoNext(curID, xuanxid[num]);
     }
 
