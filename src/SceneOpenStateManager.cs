@@ -98,7 +98,7 @@ public class SceneOpenStateManager
 
     public void SetHaveIntoSceneState()
     {
-        string currsceneName = Main.sceneMgr.GetCurrSceneName().ToString();
+        string currsceneName = Main.sceneMgr.GetCurrSceneName();
 
         // Names must match sceneName exactly, including case.
         OneSceneState data = FindSceneData(currsceneName);
