@@ -31,8 +31,8 @@ public class ShowNpcTask : Task
                 string[] npclst = taskNode.npcids.Split('-');
                 foreach (string i in npclst)
                 {
-                    int iint = GameData.ReadInt(i); if (iint != 0)
-                        idlist.Add(iint);
+                    int id = GameData.ReadInt(i); if (id != 0)
+                        idlist.Add(id);
                 }
                 Main.actorMgr.DisplayActorsByIDList(idlist);
             }
