@@ -63,8 +63,7 @@ public class TalkTask : Task
                 Vector3 v1 = mubiaoObj.moveCtrl.GetTransform().position - moveTart.moveCtrl.GetTransform().position;
                 // y is cleared so actors turn only around the vertical axis and never tilt.
                 v1.y = 0;
-                Quaternion mQ;
-                mQ = new Quaternion();
+                Quaternion mQ = new Quaternion();
                 mQ.SetLookRotation(v1);
                 MoveActor node = new MoveActor();
                 node.mudiAngle = mQ.eulerAngles;
@@ -86,8 +85,7 @@ public class TalkTask : Task
                     Actor moveTart = (Actor) Main.actorMgr.GetTaskActorsFromID(int.Parse(i))[0];
                     Vector3 v1 = mubiaoObj2.moveCtrl.GetTransform().position - moveTart.moveCtrl.GetTransform().position;
                     v1.y = 0;
-                    Quaternion mQ;
-                    mQ = new Quaternion();
+                    Quaternion mQ = new Quaternion();
                     mQ.SetLookRotation(v1);
                     MoveActor node = new MoveActor();
                     node.mudiAngle = mQ.eulerAngles;
