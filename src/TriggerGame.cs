@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Collections.Generic;
 using System;
 /// <summary>
 /// 战斗中触发条件检测
