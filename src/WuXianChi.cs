@@ -167,15 +167,15 @@ public class WuXianChi  {
 				{
 					UnityEngine.Transform trs = DiaoxiangTrs[i];
 					weiZhiObjHs.Add(DiaoxiangNum,DiaoxiangTrs[i]);
-					UnityEngine.Transform trsData = trs.FindChild("penshuiSound");
-					if(trsData != null)
+					UnityEngine.Transform penshuiSound = trs.FindChild("penshuiSound");
+					if(penshuiSound != null)
 					{
-						penShuiSoundHS.Add(DiaoxiangNum,trsData);
+						penShuiSoundHS.Add(DiaoxiangNum,penshuiSound);
 					}
-					UnityEngine.Transform trsData1 = trs.FindChild("zhuandongSound");
-					if(trsData1 != null)
+					UnityEngine.Transform zhuandongSound = trs.FindChild("zhuandongSound");
+					if(zhuandongSound != null)
 					{
-						zhuanDongSoundHs.Add(DiaoxiangNum,trsData1);
+						zhuanDongSoundHs.Add(DiaoxiangNum,zhuandongSound);
 					}
 
 					// Spawn points are matched by hierarchy order: the n-th matching device uses
