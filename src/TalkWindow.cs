@@ -395,7 +395,7 @@ public class TalkWindow : MonoBehaviour
         // An odd number of $ makes IndexOf return -1 and Substring throw.
         fullText = uiNPCName.text + ":" + msg;
         string tempmsg = fullText;
-        string oimsg = tempmsg;
+        string outMsg = tempmsg;
 
         ArrayList arr = new ArrayList();
         while (tempmsg.Contains("$"))
@@ -412,7 +412,7 @@ public class TalkWindow : MonoBehaviour
             }
         }
         // With no markers the whole text is kept; otherwise it is rebuilt from the pieces.
-        oimsg = arr.Count > 0 ? string.Empty : oimsg;
+        outMsg = arr.Count > 0 ? string.Empty : outMsg;
 
         arrColor.Clear();
         for (int i = 0; i < arr.Count; i++)
@@ -422,18 +422,18 @@ public class TalkWindow : MonoBehaviour
             if (i % 2 == 1)
             {
                 string str = "[" + "00ff00" + "]" + strMsg + "[-]";
-                oimsg += str;
+                outMsg += str;
                 // Each colored segment's full length, tags included, is kept so the typewriter can
                 // add it in one step.
                 arrColor.Add(str.Length);
             }
             else
             {
-                oimsg += strMsg;
+                outMsg += strMsg;
             }
         }
 
-        fullText = oimsg;
+        fullText = outMsg;
 
         uiTalkMsg.gameObject.SetActive(true);
     }
