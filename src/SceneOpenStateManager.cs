@@ -98,7 +98,7 @@ public class SceneOpenStateManager
 
     public void SetHaveIntoSceneState()
     {
-        string currsceneName = Main.sceneMgr.GetCurrSceneName().ToString();
+        string currsceneName = Main.sceneMgr.GetCurrSceneName();
 
         // Names must match sceneName exactly, including case.
         OneSceneState data = FindSceneData(currsceneName);
@@ -151,17 +151,4 @@ public class SceneOpenStateManager
     {
         SceneStateLst.Clear();
     }
-}
-
-/// <summary>
-/// Serializable so Unity can serialize it as data.
-/// </summary>
-[System.Serializable]
-public class OneSceneState
-{
-    public bool state;
-    public bool haveInto;
-    public string sceneName = string.Empty;
-    public string tiShi = string.Empty;
-    public string MoRenTiShi = string.Empty;
 }
