@@ -79,3 +79,12 @@ public class ShakeHeadTask : Task
 
     }
 }
+
+public class XuanZhuanNPC 
+{
+    public string nodeid;
+    public Transform npcNeck;
+    public int wantAngle;
+    public int localAngle;
+    public float vel;
+}
