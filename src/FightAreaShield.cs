@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-//打斗区域управление器
+//打斗区域管理器
 public class FightAreaShield
 {
 	/// <summary>
@@ -33,13 +33,13 @@ public class FightAreaShield
 			// Inactive shields too: a closed one waits hidden for SetObstacles.
 			Transform[] trans = gameobject.GetComponentsInChildren<Transform>(true);
 			foreach(Transform t in trans){
-				GameObject g = (GameObject)t.gameObject;
+				GameObject g = t.gameObject;
 				// GetComponentsInChildren includes the root itself, so the root is skipped by
 				// name.
 				if(g.name == "FightBlocks")
 					continue;
 		
-				FightShield fs = g.GetComponent<FightShield>() as FightShield;
+				FightShield fs = g.GetComponent<FightShield>();
 				// An empty or non-numeric ID reads as 0. Only IDs above zero are registered.
 				if(null != fs && GameData.ReadInt(fs.ID) > 0)
                 {

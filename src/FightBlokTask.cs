@@ -12,7 +12,7 @@ public class FightBlokTask : Task {
 	public override void Exec(MainTaskNode taskNode)
 	{
 		//开启禁锢区域时，true为开仗，反之禁仗
-		bool isOpen = taskNode.switchoc.ToString()=="open"?true:false;
+		bool isOpen = taskNode.switchoc.ToString()=="open";
 
 		//单个禁区
 		if(taskNode.allNodeStr != string.Empty)

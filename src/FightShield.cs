@@ -7,10 +7,10 @@ using UnityEngine;
 public class FightShield : MonoBehaviour
 {
 	
-	//запись ID
+	//记录ID
     public string ID;
 	
-	//打开载или закрыть
+	//打开或关闭
 	public bool Open;
 	
 }
