@@ -77,10 +77,10 @@ public class CheckTaskQujianId
                 // Saved task is the end task: walk from its first part to the end part.
                 List<MainTaskData> partLst = Main.taskMgr.getBigtaskObj(endTask).allParts;
                 
-                string endQj = partLst[0].id;
-                string endQj1 = GetPartId(endId);
+                string startQj = partLst[0].id;
+                string endQj = GetPartId(endId);
 
-                return CheckPartN(partLst,endQj,endQj1,Convert.ToInt32(TaskEnums.TaskBetweenResults.Same));
+                return CheckPartN(partLst,startQj,endQj,Convert.ToInt32(TaskEnums.TaskBetweenResults.Same));
             }
         }
         return false;

@@ -25,12 +25,12 @@ public class ChecktaskCondition
     /// </summary>
     public void InitCondition(List<OneTaskConditionData> data)
     {
-        foreach (OneTaskConditionData str in data)
+        foreach (OneTaskConditionData condition in data)
         {
-            conditionData.Add(str.id, str);
-            if (str.sceneName != string.Empty)
+            conditionData.Add(condition.id, condition);
+            if (condition.sceneName != string.Empty)
             {
-                sceneCondition.Add(str);
+                sceneCondition.Add(condition);
             }
         }
        
@@ -89,7 +89,7 @@ public class ChecktaskCondition
             // haoGandu is "type/min": favorability of that type must be at least min. Int32.Parse
             // throws on a non-numeric min.
             string[] shuzu = curCondition.haoGandu.Split('/');
-            if(Main.actorMgr.GetFavorability(TaskConfigure.GetFavorabilityType(shuzu[0].ToString())) < System.Int32.Parse(shuzu[1]))
+            if(Main.actorMgr.GetFavorability(TaskConfigure.GetFavorabilityType(shuzu[0])) < System.Int32.Parse(shuzu[1]))
             {
                 return false;
             }
@@ -125,12 +125,12 @@ public class ChecktaskCondition
                 {
                     continue;
                 }
-                string[] aaa = str.Split('-');
-                int itemId = GameData.ReadInt(aaa[0].ToString());
+                string[] idCount = str.Split('-');
+                int itemId = GameData.ReadInt(idCount[0]);
                 int count = 1;
-                if (aaa.Length == 2)
+                if (idCount.Length == 2)
                 {
-                    count = GameData.ReadInt(aaa[1].ToString());
+                    count = GameData.ReadInt(idCount[1]);
                 }
                 if (!Main.itemMgr.HaveItem(itemId, count))
                 {

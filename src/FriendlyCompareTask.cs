@@ -14,7 +14,6 @@ public class FriendlyCompareTask : Task {
 		foreach (FriendsValue fri in fvlist)
 		{
 			bool isCanExcTask =  true;
-			FriendsValue validFri = fri;
 			foreach (Requirement req in fri.requirement)
 			{
 				int friConditionValue = Main.actorMgr.GetFavorability(TaskConfigure.GetFavorabilityType(req.firistid));
@@ -37,7 +36,7 @@ public class FriendlyCompareTask : Task {
 			
 			if(isCanExcTask)
 			{
-				Main.taskMgr.GoNext(taskNode.id,validFri.nxtnodeid);
+				Main.taskMgr.GoNext(taskNode.id,fri.nxtnodeid);
 				return;
 			}
 		}
