@@ -115,11 +115,9 @@ public class CheatHaoGanSetManage : MonoBehaviour
     /// </summary>
     private bool isIntNum(string _string)
     {
-        char _char;
         foreach (var item in _string)
         {
-            _char = item;
-            if (!char.IsDigit(_char))
+            if (!char.IsDigit(item))
             {
                 return false;
             }

@@ -24,19 +24,19 @@ public class CheatTask : MonoBehaviour
         {
             // TaskIdCheck guarantees at least two parts, so arr[1] exists.
             string[] arr = taskInput.text.Split('-');
-            string showID = string.Empty;
+            string prompt = string.Empty;
             if (index == 1)
             {
                 Main.taskMgr.AddTestFinishTask(arr[0], arr[1]);
-                showID = "添加已完成任务成功!";
+                prompt = "添加已完成任务成功!";
             }
             else
             {
                 Main.taskMgr.AddTestTask(arr[0], arr[1]);
-                showID = "添加任务成功!";
+                prompt = "添加任务成功!";
             }
 
-            FightUIInterface.ShowPromptText(showID, 1, 2f);
+            FightUIInterface.ShowPromptText(prompt, 1, 2f);
         }
         else if (taskInput.text != string.Empty)
         {
@@ -84,11 +84,9 @@ public class CheatTask : MonoBehaviour
 
     private bool isIntNum(string _string)
     {
-        char _char;
         foreach (var item in _string)
         {
-            _char = item;
-            if (!char.IsDigit(_char))
+            if (!char.IsDigit(item))
             {
                 return false;
             }
