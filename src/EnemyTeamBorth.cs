@@ -21,18 +21,18 @@ public class EnemyTeamBorth
     public void BorthTeam(int id, Vector3 yuandian, float minRadius, float maxRadius, float majordistance, float minHavaDistance)
     {
         // An unknown team ID gives null here and throws.
-        FightTeamInfo o = Main.dataMgr.teamData.GetTeamInfo(id);
+        FightTeamInfo teamInfo = Main.dataMgr.teamData.GetTeamInfo(id);
 
-        if (o.nBossID != 0)
+        if (teamInfo.nBossID != 0)
         {
-            Main.actorMgr.CreateActor(RandomPos(yuandian, minRadius, maxRadius, majordistance, minHavaDistance), o.nBossID, 1, 0, string.Empty);
+            Main.actorMgr.CreateActor(RandomPos(yuandian, minRadius, maxRadius, majordistance, minHavaDistance), teamInfo.nBossID, 1, 0, string.Empty);
         }
 
-        foreach (TeamNPC b in o.allTeamNPCs)
+        foreach (TeamNPC teamNPC in teamInfo.allTeamNPCs)
         {
-            for (int i = 0, l = b.nCount; i < l; i++)
+            for (int i = 0, l = teamNPC.nCount; i < l; i++)
             {
-                Main.actorMgr.CreateActor(RandomPos(yuandian, minRadius, maxRadius, majordistance, minHavaDistance), b.nNPCID, 1, 0, string.Empty);
+                Main.actorMgr.CreateActor(RandomPos(yuandian, minRadius, maxRadius, majordistance, minHavaDistance), teamNPC.nNPCID, 1, 0, string.Empty);
             }
         }
 
@@ -66,9 +66,9 @@ public class EnemyTeamBorth
                 Debug.Log("ChaoGuoJiSuan 100");
                 break;
             }
-            var xiangOhuZhujiao = Vector3.Distance(pos, zhuJiao.position);
+            var majorDis = Vector3.Distance(pos, zhuJiao.position);
 
-            if (xiangOhuZhujiao < majordistance) //与主角的距离小于某个值继续寻找
+            if (majorDis < majordistance) //与主角的距离小于某个值继续寻找
             {
                 continue;
             }
@@ -84,8 +84,8 @@ public class EnemyTeamBorth
                 var getOut = false;
                 foreach (var pl in haveUsePosLst)
                 {
-                    var xiangYou = Vector3.Distance(pl, pos);
-                    if (xiangYou < minHavaDistance) //与已用位置的距离
+                    var usedDis = Vector3.Distance(pl, pos);
+                    if (usedDis < minHavaDistance) //与已用位置的距离
                     {
                         getOut = true;
                         break;

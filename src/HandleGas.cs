@@ -16,7 +16,7 @@ public class HandleGas : MonoBehaviour
 
     public AudioClip GasSound;
 
-    private float i = 1.0f;
+    private float timer = 1.0f;
     void Start()
     {
 
@@ -31,17 +31,17 @@ public class HandleGas : MonoBehaviour
     {
         // The coroutine starts only on frames where the timer is exactly 1.0, which is the initial
         // value and the reset value.
-        if (i == 1.0f)
+        if (timer == 1.0f)
         {
             StartCoroutine(OpenOrCloseGas());
         }
-        if (i < OpenTime)
+        if (timer < OpenTime)
         {
-            i = i + Time.deltaTime;
+            timer = timer + Time.deltaTime;
         }
         else
         {
-            i = 1.0f;
+            timer = 1.0f;
         }
     }
 

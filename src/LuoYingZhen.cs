@@ -422,18 +422,18 @@ public	luoYingZhen()
 	/// <param name="visible">
 	/// Visible.
 	/// </param>
-	private  void SetParticle(OneShiBanObj ShiBaiObj,int num ,bool visible)
+	private  void SetParticle(OneShiBanObj shiBanObj,int num ,bool visible)
 	{
 		switch(num)
 		{
 		case 0:
-			ShiBaiObj.guangZi.SetActive(visible);
+			shiBanObj.guangZi.SetActive(visible);
 			break;
 		case 1:
-			ShiBaiObj.chongFuGuang.SetActive(visible);
+			shiBanObj.chongFuGuang.SetActive(visible);
 			break;
 		case 2:
-			ShiBaiObj.caiBo.SetActive(visible);
+			shiBanObj.caiBo.SetActive(visible);
 			break;
 		default:
 			break;
@@ -465,24 +465,24 @@ public	luoYingZhen()
 		foreach(LuoYingZhenOneData data in dataLst)
 		{
 			string jgname = ShiBanName[data.sbXuHao];
-			OneShiBanObj ShiBaiObj = (OneShiBanObj)JiGuanObjectHs[jgname];
+			OneShiBanObj shiBanObj = (OneShiBanObj)JiGuanObjectHs[jgname];
 
 			//如果是完成状态 显示光柱
 			if(data.states == 1)
 			{
-				ShiBaiObj.guangZi.SetActive(true);
+				shiBanObj.guangZi.SetActive(true);
 				
-				ShiBaiObj.chongFuGuang.SetActive(false);
+				shiBanObj.chongFuGuang.SetActive(false);
 				
-				ShiBaiObj.caiBo.SetActive(false);
+				shiBanObj.caiBo.SetActive(false);
 			}
 			else
 			{
-				ShiBaiObj.guangZi.SetActive(false);
+				shiBanObj.guangZi.SetActive(false);
 				
-				ShiBaiObj.chongFuGuang.SetActive(true);
+				shiBanObj.chongFuGuang.SetActive(true);
 				
-				ShiBaiObj.caiBo.SetActive(false);
+				shiBanObj.caiBo.SetActive(false);
 			}
 		}
 	}
