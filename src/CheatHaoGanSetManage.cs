@@ -81,7 +81,7 @@ public class CheatHaoGanSetManage : MonoBehaviour
         // Parse throw.
         if (haoganInput.text != string.Empty && currSelectID > 0 && isIntNum(haoganInput.text))
         {
-            int haoHanInt = int.Parse(haoganInput.text);
+            int haoGanValue = int.Parse(haoganInput.text);
             if (currSelectID != -1)
             {
                 bool isHave = false;
@@ -92,14 +92,14 @@ public class CheatHaoGanSetManage : MonoBehaviour
                     if (saveHaoGan.ContainsKey(currSelectID))
                     {
                         isHave = true;
-                        saveHaoGan[currSelectID] = haoHanInt;
+                        saveHaoGan[currSelectID] = haoGanValue;
                         break;
                     }
                 }
 
                 if (!isHave)
                 {
-                    saveHaoGan.Add(currSelectID, haoHanInt);
+                    saveHaoGan.Add(currSelectID, haoGanValue);
                 }
             }
         }

@@ -512,11 +512,11 @@ public	luoYingZhen()
 				
 				string name = ShiBanName[value];
 				
-				UnityEngine.GameObject tr = ((OneShiBanObj)JiGuanObjectHs[name]).ShiBan;
+				UnityEngine.GameObject shiBan = ((OneShiBanObj)JiGuanObjectHs[name]).ShiBan;
 				//把坐标设置进去 序号是和ID一一对应的
-				tr.transform.position = ((YuanShiPos)weiZhiPosHs[i]).pos;
+				shiBan.transform.position = ((YuanShiPos)weiZhiPosHs[i]).pos;
 
-				tr.transform.eulerAngles = ((YuanShiPos)weiZhiPosHs[i]).ang;
+				shiBan.transform.eulerAngles = ((YuanShiPos)weiZhiPosHs[i]).ang;
 				
 				// Each remaining number is handed out once, so the count of slabs with states 0
 				// must equal 8 - curSBNum.
