@@ -16,7 +16,7 @@ public class CameraFr : MonoBehaviour {
 	public float xSpeed = 210.0f;
 	public float yMaxLimit = 85;
 	public float yidongZ=-1.5f;
-	private float Velocit = 0;
+	private float distanceVelocity = 0;
 	
 	public int fs=0;
 	//虚拟物体
@@ -137,7 +137,7 @@ public class CameraFr : MonoBehaviour {
 		
 		// The smoothing time is 1.3/distance: 0.26 s at distance 5 and 1.3 s at distance 1, so
 		// zoom slows when close.
-		distance = Mathf.SmoothDamp(distance ,curdistance, ref Velocit,1/distance*1.3f);
+		distance = Mathf.SmoothDamp(distance ,curdistance, ref distanceVelocity,1/distance*1.3f);
 		
 		// The position is set again with the smoothed distance, overriding the one set above with
 		// the previous distance.

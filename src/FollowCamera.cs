@@ -166,9 +166,7 @@ public class FollowCamera
 
         Debug.DrawLine(targetCenter, PrePos,Color.white);
 
-        Vector3 Pos = newPos;
-        Pos = AdjustLineOfSight(Pos);
-        cameraTransform.position = Pos;
+        cameraTransform.position = AdjustLineOfSight(newPos);
 	}
 	
 	/*视野调整成射线*/

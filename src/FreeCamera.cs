@@ -30,8 +30,8 @@ public class FreeCamera {
     public float y = 0.0f;
     public int fs = 0;
 
-    private float Velocit;
-    private LayerMask thislayer = 1 << 23;
+    private float distanceVelocity;
+    private LayerMask obstacleLayers = 1 << 23;
     public float curdistance =  10f;
     private float curheight = 5;
     public  float maxdistance = 10f;
@@ -196,12 +196,12 @@ public class FreeCamera {
         Debug.DrawRay(vecCharaPos, vecDir * 10, Color.red);
         Debug.DrawRay(vecCharaPos, vecDir * curdistance, Color.white);
 
-        if (Physics.Raycast(vecCharaPos, vecDir, out hit, curdistance +0.2f, thislayer))
+        if (Physics.Raycast(vecCharaPos, vecDir, out hit, curdistance +0.2f, obstacleLayers))
         {
             if (hit.transform.tag != "MainCamera" && hit.transform.gameObject.layer == 23)
             {
                 float tempDistance = hit.distance - 0.3f;
-                distance = Mathf.SmoothDamp(distance, tempDistance, ref Velocit, 0.15f);
+                distance = Mathf.SmoothDamp(distance, tempDistance, ref distanceVelocity, 0.15f);
                 // When an obstacle forces the camera within 2 units, the aim point is raised 0.03
                 // per frame while pitch is between -20 and 50 and the lift stays at or under 2.
                 if (distance < mindistance + 1f)
@@ -211,7 +211,7 @@ public class FreeCamera {
                         RaycastHit hit1;
                         Vector3 centerpos = new Vector3(vecCharaPos.x, vecCharaPos.y+0.03f,vecCharaPos.z);
 
-                        if (Physics.Raycast(centerpos, vecDir, out hit1, curdistance + 0.2f, thislayer))
+                        if (Physics.Raycast(centerpos, vecDir, out hit1, curdistance + 0.2f, obstacleLayers))
                         {
                             if (hit1.distance - 0.3f < mindistance + 1f)
                             {
@@ -239,7 +239,7 @@ public class FreeCamera {
             }
             // The return speed grows as distance shrinks: at 2 units the smooth time is 0.65, at
             // 10 it is 0.13.
-            distance = Mathf.SmoothDamp(distance, curdistance, ref Velocit, 1f/distance*1.3f);
+            distance = Mathf.SmoothDamp(distance, curdistance, ref distanceVelocity, 1f/distance*1.3f);
         }
         cameraTransform.position = cameraTransform.rotation * new Vector3(0f, 0f, -distance) + targetCenter;
     }
