@@ -334,8 +334,7 @@ public class InputController
         {
             // A click on empty ground makes the controlled actor swing a normal attack with no
             // target.
-            Actor actor = Main.actorMgr.GetCurControlActor();
-            actor.fighter.UseSkill(Fighter.s_nNormalAttackID1, null, false);
+            Main.actorMgr.GetCurControlActor().fighter.UseSkill(Fighter.s_nNormalAttackID1, null, false);
 
             return false;
         }

@@ -21,8 +21,8 @@ public class MouseCursors
 
 
 
-    public void ChangeMousesor(MouseType i) {
-        int index = (int)i;
+    public void ChangeMousesor(MouseType type) {
+        int index = (int)type;
 
         // Skips the call when the type is unchanged. The enum value must be a valid index into
         // MouseImgs.
@@ -30,7 +30,7 @@ public class MouseCursors
         {
             Screen.showCursor = true;
             Cursor.SetCursor(MouseImgs[index] as Texture2D, Vector2.zero, CursorMode.Auto);
-            nIndex = (int)index;
+            nIndex = index;
         }
     }
 
