@@ -171,9 +171,9 @@ public class AssetManager : MonoBehaviour {
 		// A name present in constPool but still pending maps to null, and a failed load has a null
 		// bundle: both answer null, as an asset not loaded yet.
 		if(constPool.Contains(name)) {
-			ABdata logoback = (ABdata)constPool[name];
-			if(logoback == null || logoback.bundle == null)		return null;
-			return logoback.bundle.mainAsset;
+			ABdata data = (ABdata)constPool[name];
+			if(data == null || data.bundle == null)		return null;
+			return data.bundle.mainAsset;
 		} else {
 			// Effects and sounds not found in constPool fall back to normalPool, where
 			// queryNormalAsset may already have loaded them.
@@ -338,8 +338,7 @@ public class AssetManager : MonoBehaviour {
                 // Clears the pool slot and unloads with false, so instances already created keep
                 // their assets. A later query finds no entry and loads the bundle again.
                 normalPool.Remove(rolename);
-                AssetBundle bundle = abdata.bundle;
-                bundle.Unload(false);
+                abdata.bundle.Unload(false);
             }
             }
 	    }
@@ -518,13 +517,11 @@ public class AssetManager : MonoBehaviour {
     }
 	
     private IEnumerator ieLoadTaskInfo(string url, string txtname)   {
-        string _ChineseWords = string.Empty;
         WWW www = new WWW(url);
         yield return www;
         TextAsset xmlFile = (TextAsset)www.assetBundle.mainAsset;
-        _ChineseWords = xmlFile.text;
 
-        Main.languageMgr.LoadAnTxTEx(_ChineseWords, txtname);
+        Main.languageMgr.LoadAnTxTEx(xmlFile.text, txtname);
 
         www.assetBundle.Unload(true);
     }
@@ -543,7 +540,6 @@ public class AssetManager : MonoBehaviour {
     }
 	
     private IEnumerator ieLoadUITxt(string url)  {
-        string _ChineseWords = string.Empty;
         WWW www = new WWW(url);
         yield return www;
         TextAsset xmlFile = (TextAsset)www.assetBundle.mainAsset;
