@@ -122,8 +122,7 @@ public class DataManager : MonoBehaviour {
 			Debug.LogError("Not Have "+npcName+".ABdata");
 			return null;
 		}
-		GameObject roleObj = (GameObject)nameRoleObjHs[npcName];
-		return roleObj;
+		return (GameObject)nameRoleObjHs[npcName];
 	}
 	
 	/// <summary>
@@ -194,8 +193,7 @@ public class DataManager : MonoBehaviour {
 			}
 		}
 
-		string gugeNames = jiNengdata.gugeTexiaoNames;
-		string[] gugename = gugeNames.Split(new char[1]{'-'});
+		string[] gugename = jiNengdata.gugeTexiaoNames.Split(new char[1]{'-'});
 		// trailtime becomes the longest time of the TrailRenderers switched on below, so Update
 		// waits that long after the animation ends.
 		trailtime = 0;

@@ -90,7 +90,7 @@ public class NetShopWindows : MonoBehaviour {
 
         tempDatas.Clear();
         foreach (KeyValuePair<int, Item> item in myItem) {
-            Item temp = item.Value as Item;
+            Item temp = item.Value;
             // RealItem entries are left out of the sellable bag list.
             if (temp.eType == ItemType.RealItem) {
                 continue;
