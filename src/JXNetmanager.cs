@@ -172,8 +172,7 @@ public class JXNetManager : MonoBehaviour
         {
             if (Main.stateMgr.getCurrState() != GameStateManager.GameState.Talking)
             {
-                string tempStr = Localization.Localize("GameTip-BounsItem1");
-                string showStr = tempStr + "' " + bounsSceneName + " '" + Localization.Localize("GameTip-BounsItem2");
+                string showStr = Localization.Localize("GameTip-BounsItem1") + "' " + bounsSceneName + " '" + Localization.Localize("GameTip-BounsItem2");
                 string showItemStr = Localization.Localize("GameTip-BounsItem3");
                 FightUIInterface.ShowTopTextPrompt(bounsUserName, bounsItemStr, showStr, showItemStr, 20f);
             }
@@ -289,36 +288,36 @@ public class JXNetManager : MonoBehaviour
         int head = 0;
         int pos = 8;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         Array.Copy(data, head, tempData, 0, 4);
-        serverPackage.state = (int)System.BitConverter.ToInt32(tempData, 0);
+        serverPackage.state = System.BitConverter.ToInt32(tempData, 0);
 
         pos += 4;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         Array.Copy(data, head, tempData, 0, 4);
-        serverPackage.uid = (int)System.BitConverter.ToInt32(tempData, 0);
+        serverPackage.uid = System.BitConverter.ToInt32(tempData, 0);
 
         pos += 4;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         Array.Copy(data, head, tempData, 0, 4);
-        serverPackage.itemid = (int)System.BitConverter.ToInt32(tempData, 0);
+        serverPackage.itemid = System.BitConverter.ToInt32(tempData, 0);
 
         pos += 4;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         Array.Copy(data, head, tempData, 0, 4);
-        serverPackage.itemcount = (int)System.BitConverter.ToInt32(tempData, 0);
+        serverPackage.itemcount = System.BitConverter.ToInt32(tempData, 0);
 
         pos += 4;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         Array.Copy(data, head, tempData, 0, 4);
-        int strLen = (int)System.BitConverter.ToInt32(tempData, 0);
+        int strLen = System.BitConverter.ToInt32(tempData, 0);
         pos += 4;
         Array.Copy(data, pos, tempData, 0, 4);
-        head = (int)System.BitConverter.ToInt32(tempData, 0);
+        head = System.BitConverter.ToInt32(tempData, 0);
         CheckRange(data, head, strLen);
         byte[] tempStrData = new byte[strLen];
         Array.Copy(data, head, tempStrData, 0, strLen);
@@ -553,20 +552,20 @@ public class JXNetManager : MonoBehaviour
 		int head = 0;
 		int pos = 8;
 		Array.Copy(data, pos, tempData, 0, 4);
-		head = (int)System.BitConverter.ToInt32(tempData, 0);
+		head = System.BitConverter.ToInt32(tempData, 0);
 		Array.Copy(data, head, tempData, 0, 4);
-		int state = (int)System.BitConverter.ToInt32(tempData, 0);
+		int state = System.BitConverter.ToInt32(tempData, 0);
 		
 		if(state == 1)
 		{
 			Array.Copy(data, 12, tempData, 0, 4);
-			head = (int)System.BitConverter.ToInt32(tempData, 0);
+			head = System.BitConverter.ToInt32(tempData, 0);
 			Array.Copy(data, head, tempData, 0, 4);
-			int strLen = (int)System.BitConverter.ToInt32(tempData, 0);
+			int strLen = System.BitConverter.ToInt32(tempData, 0);
 			
 			pos = 16;
 			Array.Copy(data, pos, tempData, 0, 4);
-			head = (int)System.BitConverter.ToInt32(tempData, 0);
+			head = System.BitConverter.ToInt32(tempData, 0);
 			
 			CheckRange(data, head, strLen);
 			byte[] tempStrData = new byte[strLen];
