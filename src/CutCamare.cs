@@ -20,8 +20,7 @@ public class CutCamare : MonoBehaviour {
 	void Start () 
 	{
 		// Removes this camera's listener so only one AudioListener stays active in the scene.
-		AudioListener audios = transform.GetComponent<AudioListener>();
-		DestroyImmediate(audios);
+		DestroyImmediate(transform.GetComponent<AudioListener>());
 	}
 
     /// <summary>

@@ -200,8 +200,7 @@ public class FreeCamera {
         {
             if (hit.transform.tag != "MainCamera" && hit.transform.gameObject.layer == 23)
             {
-                float tempDistance = hit.distance - 0.3f;
-                distance = Mathf.SmoothDamp(distance, tempDistance, ref distanceVelocity, 0.15f);
+                distance = Mathf.SmoothDamp(distance, hit.distance - 0.3f, ref distanceVelocity, 0.15f);
                 // When an obstacle forces the camera within 2 units, the aim point is raised 0.03
                 // per frame while pitch is between -20 and 50 and the lift stays at or under 2.
                 if (distance < mindistance + 1f)

@@ -10,8 +10,7 @@ public class SmoothFollowTarget : MonoBehaviour {
  
     // Update is called once per frame
     void Update () {
-        Vector3 pos = new Vector3(target.position.x, target.position.y + height,target.position.z);
-        transform.position =  pos;
+        transform.position = new Vector3(target.position.x, target.position.y + height,target.position.z);
 	}
  
 }
