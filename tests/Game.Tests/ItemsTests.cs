@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The item jobs (issue 4), in the first scene of a new game, through the host's windows.
+// Items, in the first scene of a new game, through the host's windows.
 public class ItemsTests : HostTest
 {
 	Actor hero;

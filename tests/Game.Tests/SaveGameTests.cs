@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Saves through the whole game (boot to the menu, then behind the licence gate), the autosave, audio and language (issue 8).
+// Saves through the whole game (boot to the menu, then behind the licence gate), the autosave, audio and language.
 public class SaveGameTests : HostTest
 {
 	Transform saveGrid;

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Settings, game state and the system menu (issue 8); saves, audio and language are in SaveGameTests.cs. Each test has its own data folder (the menu's test a copy of Assets/).
+// Settings, game state and the system menu; saves, audio and language are in SaveGameTests.cs. Each test has its own data folder (the menu's test a copy of Assets/).
 public class SaveTests : HostTest
 {
 	public SaveTests()
