@@ -61,11 +61,11 @@ public class NPCTalkShopWnd : MonoBehaviour
 	        case "Button0":
 	            Main.shopMgr.TriggerTask(mNpcID);
 	            this.gameObject.SetActive(false);
-                FightUIInterface.StaticSetGameState(3);
+                FightUIInterface.StaticSetGameState(GameState.RUNNING);
 	            FightUIInterface.SetItemLayerBoxActive(false);
 	            break;
             case "Button1":
-                FightUIInterface.StaticSetGameState(3);
+                FightUIInterface.StaticSetGameState(GameState.RUNNING);
                 // Button 1's label text decides which shop opens, so it must be localized with the
                 // same key that OpenShop or OpenNetShop set.
                 if ((nameList[1] as UILabel).text == Localization.Localize("NPCTalkShopWnd-netShop"))
@@ -81,7 +81,7 @@ public class NPCTalkShopWnd : MonoBehaviour
                 break;
             case "Button2":
                 this.gameObject.SetActive(false);
-                FightUIInterface.StaticSetGameState(3);
+                FightUIInterface.StaticSetGameState(GameState.RUNNING);
                 FightUIInterface.SetItemLayerBoxActive(false);
                 break;
 	    }

@@ -205,7 +205,7 @@ public class PickUpItemWindow : MonoBehaviour
         tempItemDatas = arr != null ? arr : new ArrayList();
         if (tempItemDatas == null || (tempItemDatas != null && tempItemDatas.Count <= 0))
         {
-            FightUIInterface.StaticSetGameState(3);
+            FightUIInterface.StaticSetGameState(GameState.RUNNING);
             return;
         }
         closeObj.SetActive(false);
@@ -373,7 +373,7 @@ public class PickUpItemWindow : MonoBehaviour
         FightUIInterface.CloseUIBGBox();
         this.gameObject.SetActive(false);
         closeObj.SetActive(true);
-        FightUIInterface.StaticSetGameState(3);
+        FightUIInterface.StaticSetGameState(GameState.RUNNING);
         FightUIInterface.SetItemLayerBoxActive(false);
     }
 
@@ -454,7 +454,7 @@ public class PickUpItemWindow : MonoBehaviour
         }
         if (tempItemDatas == null || (tempItemDatas != null && tempItemDatas.Count <= 0))
         {
-            FightUIInterface.StaticSetGameState(3);
+            FightUIInterface.StaticSetGameState(GameState.RUNNING);
             return;
         }
         Open();
