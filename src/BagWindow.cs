@@ -443,20 +443,20 @@ public class BagWindow : MonoBehaviour {
 		currRoleNameSp.spriteName = GetRoleName(curRoleStatus.szName);
 		currRoleNameSp.MakePixelPerfect();
 		
-		(attaibuteList[(int)0] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MaxHP,curRoleStatus);
-		(attaibuteList[(int)1] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.HPRecovery,curRoleStatus);
-		(attaibuteList[(int)2] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MaxMP,curRoleStatus);
-		(attaibuteList[(int)3] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MPRecovery,curRoleStatus);
-		(attaibuteList[(int)4] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.JianShang,curRoleStatus);
-		(attaibuteList[(int)5] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.QiangGong,curRoleStatus);
-		(attaibuteList[(int)6] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.WuLiGongJi,curRoleStatus);
-		(attaibuteList[(int)7] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.WuLiFangYu,curRoleStatus);
-		(attaibuteList[(int)8] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.ShanBi,curRoleStatus);
-		(attaibuteList[(int)9] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.HuiXin,curRoleStatus);
-		(attaibuteList[(int)10] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.BiSha,curRoleStatus);
-		(attaibuteList[(int)11] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.ZhiLiaoXiaoGuo,curRoleStatus);
-		(attaibuteList[(int)12] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.BaTi,curRoleStatus);
-		(attaibuteList[(int)13] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.WuLiPoFang,curRoleStatus);
+		(attaibuteList[0] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MaxHP,curRoleStatus);
+		(attaibuteList[1] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.HPRecovery,curRoleStatus);
+		(attaibuteList[2] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MaxMP,curRoleStatus);
+		(attaibuteList[3] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.MPRecovery,curRoleStatus);
+		(attaibuteList[4] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.JianShang,curRoleStatus);
+		(attaibuteList[5] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.QiangGong,curRoleStatus);
+		(attaibuteList[6] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.WuLiGongJi,curRoleStatus);
+		(attaibuteList[7] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.WuLiFangYu,curRoleStatus);
+		(attaibuteList[8] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.ShanBi,curRoleStatus);
+		(attaibuteList[9] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.HuiXin,curRoleStatus);
+		(attaibuteList[10] as UILabel).text      = AttributeWindow.CreateAttributeText(AttributeType.BiSha,curRoleStatus);
+		(attaibuteList[11] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.ZhiLiaoXiaoGuo,curRoleStatus);
+		(attaibuteList[12] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.BaTi,curRoleStatus);
+		(attaibuteList[13] as UILabel).text     = AttributeWindow.CreateAttributeText(AttributeType.WuLiPoFang,curRoleStatus);
 	}
 	
 	string GetItemTypeName(ItemType i_eItemType)
