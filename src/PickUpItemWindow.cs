@@ -11,7 +11,7 @@ public class PickUpItemWindow : MonoBehaviour
     /// <summary>
     /// 拾取窗口面板
     /// </summary>
-    private DropBag itemDatas;
+    private DropBag dropBag;
     private ArrayList tempItemDatas = new ArrayList();
     private bool isBox = false;
     /// <summary>
@@ -219,7 +219,7 @@ public class PickUpItemWindow : MonoBehaviour
         }
         // Page count = rows beyond the first screen plus one. For example, 5 entries with 3 slots
         // and lineCount 1 gives ceil(2/1)+1 = 3, and 3 or fewer entries give 1.
-        pageManage.totalPage = Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / (float)pageManage.lineCount) <= 0 ? 1 : Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / (float)pageManage.lineCount) + 1;
+        pageManage.totalPage = Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / pageManage.lineCount) <= 0 ? 1 : Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / pageManage.lineCount) + 1;
         pageManage.currentPage = 1;
         ShowCurrentPage(pageManage.currentPage);
     }
@@ -233,7 +233,7 @@ public class PickUpItemWindow : MonoBehaviour
     private void ShowCurrentPage(int page)
     {
         int tempIndex=(page - 1) * lineCount;
-        bool isscrollMouse = false;
+        bool isTipRefreshed = false;
         int i = 0;
         for (; i < itemList.Count; i++)
         {
@@ -279,7 +279,6 @@ public class PickUpItemWindow : MonoBehaviour
                 guiItemData.iconSp.spriteName = BagItemManage.CheckAtlasIcon(info.szIcon, "1150");
                 guiItemData.iconSp.enabled = true;
                 guiItemData.iconSp.MakePixelPerfect();
-                itemData.itemDrag=itemData.itemDrag;
                 guiItemData.bgType = info.eType;
                 guiItemData.mBodyPart = info.eBodyPart;
                 guiItemData.fCDTime = info.nCDTime;
@@ -294,12 +293,12 @@ public class PickUpItemWindow : MonoBehaviour
                 if (isScrollMouse && currItemDragData != null && currItemDragData == itemData.itemDrag)
                 {
                     OnHoverItem(currItemDragData.gameObject, true);
-                    isscrollMouse = true;
+                    isTipRefreshed = true;
                 }
             }
         }
         //假如未滑动
-        if (!isscrollMouse)
+        if (!isTipRefreshed)
         {
             BagItemTipManage.OnHoverItem(false, null);
             isScrollMouse = false;
@@ -403,7 +402,7 @@ public class PickUpItemWindow : MonoBehaviour
         }
         else
         {
-            Main.dropItemMgr.PickDropBag(itemDatas);
+            Main.dropItemMgr.PickDropBag(dropBag);
         }
         /*
         * 点击拾取该window UI后的点击区域是FightMainUI.OnClickToAST，该方法判断了self/attackTarget/dropTarget是否为NULL。
@@ -436,17 +435,17 @@ public class PickUpItemWindow : MonoBehaviour
     public void PickUpItem(DropBag i_DropBag)
     {
         closeObj.SetActive(true);
-        itemDatas = i_DropBag;
-        if (itemDatas.nMoney > 0)
+        dropBag = i_DropBag;
+        if (dropBag.nMoney > 0)
         {
-            ArrayList nMoney=new ArrayList();
-            nMoney.Add("-1");
-            nMoney.Add(itemDatas.nMoney.ToString());
-            tempItemDatas.Add(nMoney);
+            ArrayList moneyEntry=new ArrayList();
+            moneyEntry.Add("-1");
+            moneyEntry.Add(dropBag.nMoney.ToString());
+            tempItemDatas.Add(moneyEntry);
         }
-        for (int i = 0; i < itemDatas.arrDropItem.Count; i++)
+        for (int i = 0; i < dropBag.arrDropItem.Count; i++)
         {
-            DropItemInfo info = (DropItemInfo)itemDatas.arrDropItem[i];
+            DropItemInfo info = (DropItemInfo)dropBag.arrDropItem[i];
             ArrayList idAndNum = new ArrayList();
             idAndNum.Add(info.nItemID.ToString());
             idAndNum.Add( info.nNum.ToString());
@@ -464,7 +463,7 @@ public class PickUpItemWindow : MonoBehaviour
             pageManage.currentPage = 1;
             return;
         }
-        pageManage.totalPage = Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / (float)pageManage.lineCount)<=0 ? 1 : Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / (float)pageManage.lineCount) + 1;
+        pageManage.totalPage = Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / pageManage.lineCount)<=0 ? 1 : Mathf.CeilToInt((float)(tempItemDatas.Count - pageManage.pageTotal) / pageManage.lineCount) + 1;
         pageManage.currentPage = 1;
         ShowCurrentPage(pageManage.currentPage);
     }
