@@ -44,9 +44,9 @@ public class ReadWindows : MonoBehaviour {
         transform.localPosition = new Vector3(0f, 0f, 0f);
         mySCBar = transform.Find("CenterAnchor/MoveUI/DragBar/BagScrollBar").GetComponent<ScrollBarReceiveEvent>();
 
-        Transform titleObj = (Transform)transform.Find("PublicBG/UITitleAnchor/UITitle").GetComponent<Transform>();
-        for (int i = 0; i < titleObj.childCount; i++) {
-            Transform child = titleObj.GetChild(i);
+        Transform title = transform.Find("PublicBG/UITitleAnchor/UITitle").GetComponent<Transform>();
+        for (int i = 0; i < title.childCount; i++) {
+            Transform child = title.GetChild(i);
             // The image button key is the number after the first 5 characters of the child name.
             int key = int.Parse(child.name.Substring(5, child.name.Length - 5));
             imgBtnList.Add(key, child.Find("Image Button").GetComponent<UIImageButton>());
@@ -58,10 +58,10 @@ public class ReadWindows : MonoBehaviour {
 
         moveUI = transform.Find("CenterAnchor/MoveUI");
 
-        Transform SaveScrollBar = transform.Find("CenterAnchor/MoveUI/SaveGridUI");
+        Transform grid = transform.Find("CenterAnchor/MoveUI/SaveGridUI");
 
-        BoxCollider SaveScrollBarBox = SaveScrollBar.gameObject.AddComponent<BoxCollider>();
-        pageManage = SaveScrollBar.gameObject.AddComponent<ChangePageManage>();
+        BoxCollider gridBox = grid.gameObject.AddComponent<BoxCollider>();
+        pageManage = grid.gameObject.AddComponent<ChangePageManage>();
         pageManage.lineCount = lineCount;
         pageManage.myCustomScrollbar = mySCBar.GetComponent<CustomScrollBar>();
         pageManage.pageTotal = pageTotal;
@@ -71,11 +71,11 @@ public class ReadWindows : MonoBehaviour {
         // The very short cooldown lets wheel scrolling change page almost every frame.
         pageManage.onScrollCDTime = 0.0001f;
 
-        UIEventListener saveScrollBarListener = UIEventListener.Get(SaveScrollBarBox.gameObject);
-        saveScrollBarListener.onScroll += OnScrollGameUI;
+        UIEventListener gridListener = UIEventListener.Get(gridBox.gameObject);
+        gridListener.onScroll += OnScrollGameUI;
 
-        for (int i = 0; i < SaveScrollBar.childCount; i++) {
-            Transform mySave = SaveScrollBar.GetChild(i);
+        for (int i = 0; i < grid.childCount; i++) {
+            Transform mySave = grid.GetChild(i);
 
             OneSaveDataAndUI oneSave = new OneSaveDataAndUI();
 
