@@ -57,19 +57,17 @@ public class CheatItemAndSkillSetManage : MonoBehaviour
     /// <summary>
     /// 数字没有为0
     /// </summary>
-    private bool isIntNum(string _string)
+    private bool isIntNum(string text)
     {
-        char _char;
-        foreach (var item in _string)
+        foreach (char c in text)
         {
-            _char = item;
-            if (!char.IsDigit(_char))
+            if (!char.IsDigit(c))
             {
                 return false;
             }
         }
 
-        if (_string == string.Empty)
+        if (text == string.Empty)
         {
             return false;
         }
