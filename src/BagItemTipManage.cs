@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ItemDataBase = GameUIItemDate;
-using ItemNameByString = System.String;
 
 public class BagItemTipManage : MonoBehaviour {
 	private static BagItemTipManage thisTipObj;
@@ -71,7 +69,7 @@ public class BagItemTipManage : MonoBehaviour {
 			if (thisTipObj.gameObject.activeSelf && !isFlush) {
 				return;
 			}
-            ItemDataBase itemData = itemDrag.GetItemData();
+            GameUIItemDate itemData = itemDrag.GetItemData();
             Transform uitransForm = null;
 			if (itemData.bgType == ItemType.Equip || 
                 itemData.bgType == ItemType.Clothing) {
@@ -86,7 +84,7 @@ public class BagItemTipManage : MonoBehaviour {
 
                 if (itemDrag2 != null) {
                     // 如果有两件物品
-                    ItemDataBase itemData2 = itemDrag2.GetItemData();
+                    GameUIItemDate itemData2 = itemDrag2.GetItemData();
                     // The "bag", "shop" and "netshop" orders swap the two tip positions; any other
                     // value keeps the positions read in Awake.
                     switch (itemData2.doubleTipViewOrder)
@@ -175,7 +173,7 @@ public class BagItemTipManage : MonoBehaviour {
 	//物品信息的类型有更多的扩展可能，所以另写函数
 	private void SetOtherMsgToUI(OneItemDragEvent itemDrag) {
 		BagTipUIData tipData = tipList[2] as BagTipUIData;
-		ItemDataBase itemData = itemDrag.GetItemData();
+		GameUIItemDate itemData = itemDrag.GetItemData();
         string str = string.Empty;
 		string nameStr = string.Empty;
 		if (itemData.bgType == ItemType.SkillBook) {
@@ -227,7 +225,7 @@ public class BagItemTipManage : MonoBehaviour {
 	}
 	
 	//给物品名字添加颜色
-	private ItemNameByString GetItemName(string name) {
+	private string GetItemName(string name) {
 		if (name == string.Empty) {
 			return name;
 		}
@@ -258,7 +256,7 @@ public class BagItemTipManage : MonoBehaviour {
 		}
 		
 		tipData.tipObj.SetActive(true);
-		ItemDataBase itemData = itemDrag.GetItemData();
+		GameUIItemDate itemData = itemDrag.GetItemData();
 		tipData.itemSp.spriteName = itemData.iconSp.spriteName;
 
 		if (isShowDouble) {
