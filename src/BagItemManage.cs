@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class BagItemManage : MonoBehaviour
 {
-	private int saveI_nActorID;
+	private int actorID;
 	private Hashtable itemList = new Hashtable();
 	private int roleLevel;
 	private GameObject eventReceiver;
@@ -68,7 +68,7 @@ public class BagItemManage : MonoBehaviour
 			// Slot index comes from the child name after its first 9 characters, so every child of
 			// ItemsTable must be named with a 9-character prefix followed by a number; int.Parse
 			// throws otherwise.
-			int childName = int.Parse(child.name.Substring(9, child.name.Length - 9));
+			int slotIndex = int.Parse(child.name.Substring(9, child.name.Length - 9));
 			
 			OneItemDragEvent itemDragData = child.Find("OnlyCanBox").GetComponent<OneItemDragEvent>();
 			
@@ -114,22 +114,22 @@ public class BagItemManage : MonoBehaviour
 				
 			// oldPosList is keyed by every slot number, including spare-row ones; ShowItemInPage
 			// reads it by visible index to snap slots back to their home positions.
-			oldPosList.Add(childName, child.localPosition);
+			oldPosList.Add(slotIndex, child.localPosition);
 			
 			SetUIObjectEvent(currItemData);
 			
 			// Slots numbered pageTotal and above form the spare row used while scrolling; they are
 			// stored under index % pageTotal, so they must be numbered pageTotal to pageTotal +
 			// lineCount - 1 or Hashtable.Add throws on a duplicate key.
-			if(childName >= pageTotal)
+			if(slotIndex >= pageTotal)
 			{
-				tempUIList.Add(childName % pageTotal, itemDragData);
+				tempUIList.Add(slotIndex % pageTotal, itemDragData);
 			}
 			else
 			{
 				// itemList is keyed 0..pageTotal-1, and the loops over itemList.Count read keys
 				// 0..Count-1, so slot numbers must be contiguous from 0.
-				itemList.Add(childName, itemDragData);
+				itemList.Add(slotIndex, itemDragData);
 			}
 			
 			UIEventListener itemListener = UIEventListener.Get(itemDragData.gameObject);
@@ -492,7 +492,7 @@ public class BagItemManage : MonoBehaviour
 		ClearItemData();
 		currUIWindow = currUI;
 		SortedList<int, Item> itemAllList = Main.itemMgr.GetAllItems();
-		saveI_nActorID = roleStatus.nID;
+		actorID = roleStatus.nID;
 		roleLevel = roleStatus.nLevel;
 		ArrayList tempList = GetItemType(i_nItemType);
 		currItemTypeTotal.Clear();
@@ -569,17 +569,17 @@ public class BagItemManage : MonoBehaviour
 			}
 			else//有道具
 			{
-				Item itemDate = (Item)currItemTypeTotal[findIndex];
-				itemData.imgNumObj.SetShowNumber(itemDate.nNum);
+				Item item = (Item)currItemTypeTotal[findIndex];
+				itemData.imgNumObj.SetShowNumber(item.nNum);
 				
 				itemData.iconSp.color = Color.white;
 				
-				itemData.itemID = itemDate.nID;
-				itemData.itemNum = itemDate.nNum;
-				itemData.itemName = itemDate.strName;
-				itemData.itemIcon = itemDate.strIcon;
+				itemData.itemID = item.nID;
+				itemData.itemNum = item.nNum;
+				itemData.itemName = item.strName;
+				itemData.itemIcon = item.strIcon;
 
-				itemData.iconSp.spriteName = CheckAtlasIcon(itemDate.strIcon, "1150");
+				itemData.iconSp.spriteName = CheckAtlasIcon(item.strIcon, "1150");
 				
 				itemData.isHaveItem = true;
 				itemData.iconSp.enabled = itemData.isHaveItem;
@@ -589,24 +589,24 @@ public class BagItemManage : MonoBehaviour
 				
 				itemData.roleLevel = roleLevel;
 
-				itemData.bgType = itemDate.eType;
+				itemData.bgType = item.eType;
 				
-				if (itemDate.itemInfo != null)
+				if (item.itemInfo != null)
 				{
-					itemData.mBodyPart = itemDate.itemInfo.eBodyPart;
-					itemData.equipAttributMsg = itemDate.itemInfo.GetEquipAttributeInfo();
-					itemData.fCDTime = itemDate.itemInfo.nCDTime;
+					itemData.mBodyPart = item.itemInfo.eBodyPart;
+					itemData.equipAttributMsg = item.itemInfo.GetEquipAttributeInfo();
+					itemData.fCDTime = item.itemInfo.nCDTime;
 
-					itemData.itemType = itemDate.itemInfo.eBodyPart.ToString();
-					itemData.itemMsg = itemDate.itemInfo.szTips;
+					itemData.itemType = item.itemInfo.eBodyPart.ToString();
+					itemData.itemMsg = item.itemInfo.szTips;
 					
-					itemData.needLevel = itemDate.itemInfo.nUseLevel;
+					itemData.needLevel = item.itemInfo.nUseLevel;
 		
-					itemData.nActorID = itemDate.itemInfo.nActorID;
+					itemData.nActorID = item.itemInfo.nActorID;
 					
-					itemData.eSexType = itemDate.itemInfo.eSexType;
+					itemData.eSexType = item.itemInfo.eSexType;
 					
-					itemData.fCanUseTime = itemDate.fCanUseTime;
+					itemData.fCanUseTime = item.fCanUseTime;
 					if (itemData.fCanUseTime - Time.time >= 0)
 					{
 						StartItemCDTime(itemDrag);
@@ -627,18 +627,18 @@ public class BagItemManage : MonoBehaviour
 				// shortcut bar. Fashion parts are then allowed and skill books forbidden, and an
 				// unusable item with a body part is forbidden last.
 				itemDrag.isCanDrag = itemData.bgType == ItemType.Equip ? true : Main.itemMgr.CanMoveToShortcutItem(itemData.bgType);
-				if(itemDate.itemInfo != null)
+				if(item.itemInfo != null)
 				{
-					if(itemDate.itemInfo.eBodyPart ==  BodyPart.ShiZhuang)
+					if(item.itemInfo.eBodyPart ==  BodyPart.ShiZhuang)
 					{
 						itemDrag.isCanDrag = true;
 					}
 				}
-				if(itemDate.itemInfo != null && itemDate.itemInfo.eType ==  ItemType.SkillBook)
+				if(item.itemInfo != null && item.itemInfo.eType ==  ItemType.SkillBook)
 				{
 					itemDrag.isCanDrag = false;
 				}
-				if (!Main.actorMgr.CanUseItem(saveI_nActorID, itemData.itemID))
+				if (!Main.actorMgr.CanUseItem(actorID, itemData.itemID))
 				{
 					itemData.bCanUse = false;
 					if (itemData.mBodyPart != BodyPart.None)
@@ -759,8 +759,8 @@ public class BagItemManage : MonoBehaviour
 	{
 		// Slot index is read from the parent's name, the same 9-character prefix rule as in
 		// InitAwake.
-		string itemIndex = go.transform.parent.name;
-		int index = int.Parse(itemIndex.Substring(9, itemIndex.Length - 9));
+		string slotName = go.transform.parent.name;
+		int index = int.Parse(slotName.Substring(9, slotName.Length - 9));
 		OneItemDragEvent itemDrag = (OneItemDragEvent)(index < pageTotal ? itemList[index] : tempUIList[index % pageTotal]);
 		
 		if(!itemDrag.GetItemData().isHaveItem)
@@ -771,8 +771,8 @@ public class BagItemManage : MonoBehaviour
 	
 	private void OnPressItem(GameObject go, bool flg)
 	{
-		string itemIndex = go.transform.parent.name;
-		int index = int.Parse(itemIndex.Substring(9, itemIndex.Length - 9));
+		string slotName = go.transform.parent.name;
+		int index = int.Parse(slotName.Substring(9, slotName.Length - 9));
 		OneItemDragEvent itemDrag = (OneItemDragEvent)(index < pageTotal ? itemList[index] : tempUIList[index % pageTotal]);
 		
 		if(!itemDrag.GetItemData().isHaveItem)
