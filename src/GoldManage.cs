@@ -25,9 +25,9 @@ public class GoldManage : MonoBehaviour
         tongbiSp.gameObject.SetActive(false);
     }
 
-    public void SetCurrGlodValue(int index, bool isShopBuy = false)
+    public void SetCurrGlodValue(int value, bool isShopBuy = false)
     {
-        string valueStr = index.ToString();
+        string valueStr = value.ToString();
         if (tongbiLa == null)
         {
             Awake();
@@ -58,11 +58,11 @@ public class GoldManage : MonoBehaviour
                 };
                 // The left label is wrapped too although it is hidden here; red marks a price
                 // above current money.
-                yanbaoLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
-                tongbiLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
+                yanbaoLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
+                tongbiLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
             }
         }
-        else if (valueStr.Length > 3 && index != 1000)
+        else if (valueStr.Length > 3 && value != 1000)
         {
             yanbaoLa.transform.localPosition = new Vector3(0, 0, -10);
             // For example 12345 shows "12" on the left and 345 on the right; 12005 parses "005" to
@@ -95,11 +95,11 @@ public class GoldManage : MonoBehaviour
                     y = transform.localPosition.y,
                     z = transform.localPosition.z
                 };
-                yanbaoLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
-                tongbiLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
+                yanbaoLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
+                tongbiLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
             }
         }
-        else if (index == 1000)
+        else if (value == 1000)
         {
             yanbaoLa.text = "1";
             yanbaoLa.transform.localPosition = new Vector3(0, 0, -10);
@@ -118,8 +118,8 @@ public class GoldManage : MonoBehaviour
                     y = transform.localPosition.y,
                     z = transform.localPosition.z
                 };
-                yanbaoLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
-                tongbiLa.text = Main.itemMgr.GetMoney() < index ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
+                yanbaoLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + yanbaoLa.text + "[-]" : "[ffffff]" + yanbaoLa.text + "[-]";
+                tongbiLa.text = Main.itemMgr.GetMoney() < value ? "[ff0000]" + tongbiLa.text + "[-]" : "[ffffff]" + tongbiLa.text + "[-]";
             }
         }
     }
