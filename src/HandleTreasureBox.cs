@@ -22,13 +22,13 @@ public class HandleTreasureBox : MonoBehaviour {
     public bool isOpen;
     private bool canOpen;    
     private float distance ;
-    private Actor ob;
+    private Actor majorActor;
     private Vector3 actorPos;
     private int money;
     private ArrayList boxitems = new ArrayList();
     public void Init()
     {      
-        ob = Main.actorMgr.GetMajor();
+        majorActor = Main.actorMgr.GetMajor();
         // Task chests stay hidden until a task shows them, unless already opened.
         if (isOpen==false && isTask == true)
         {
