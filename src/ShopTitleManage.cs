@@ -3,7 +3,7 @@ using System.Collections;
 public class ShopTitleManage : MonoBehaviour
 {
     private Hashtable btnList = new Hashtable();
-    private Hashtable spNameList = new Hashtable();
+    private Hashtable spList = new Hashtable();
     private float saveOldPos;
     private int saveCount;
 
@@ -23,7 +23,7 @@ public class ShopTitleManage : MonoBehaviour
 
             UISprite tempSp = tempChild.Find("Sprite").GetComponent<UISprite>();
             tempSp.gameObject.SetActive(false);
-            spNameList.Add(id, tempSp);
+            spList.Add(id, tempSp);
         }
         // Every tab's resting Y is taken from tab 0, so all tabs must share one baseline.
         saveOldPos = (btnList[0] as UIImageButton).transform.localPosition.y;
@@ -39,7 +39,7 @@ public class ShopTitleManage : MonoBehaviour
         for (int i = 0; i < btnList.Count; i++)
         {
             UIImageButton tempBtn = (UIImageButton)btnList[i];
-            UISprite tempSp = (UISprite)spNameList[i];
+            UISprite tempSp = (UISprite)spList[i];
             if (btn == tempBtn)
             {
                 tempBtn.GetComponent<BoxCollider>().enabled = false;
