@@ -336,10 +336,10 @@ public class EquipController
                 {
                     continue;
                 }
-                ItemInfo i_equipItem = Main.dataMgr.itemData.GetItemInfo(npcInfo.arrDefaultEquipID[i]);
-                if (i_equipItem != null)
+                ItemInfo equipItem = Main.dataMgr.itemData.GetItemInfo(npcInfo.arrDefaultEquipID[i]);
+                if (equipItem != null)
                 {
-                    _LoadEquip(i_equipItem);
+                    _LoadEquip(equipItem);
                 }
             }
             // The default weapon ID is set after the loop, so _LoadDefaultWeaponModel below uses
