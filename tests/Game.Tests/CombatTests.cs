@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Combat jobs (issue 6): attacks, moves, the bar, books, realisation, inner power, teams.
+// Combat jobs: attacks, moves, the bar, books, realisation, inner power, teams.
 public class CombatTests : HostTest
 {
 	Actor hero;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs of the UI scripts that joined the build with the engine and UI toolkit stand-ins.
+// Jobs of the UI scripts.
 public class UiJobsTests : HostTest
 {
 	class Receiver : MonoBehaviour
