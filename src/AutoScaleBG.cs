@@ -47,7 +47,7 @@ public class AutoScaleBG : MonoBehaviour
                 Transform mTextTrans = text.transform;
                 Vector3 textPosition = mTextTrans.localPosition;
                 Vector3 textScale = mTextTrans.localScale;
-                mSize = (Vector3)text.relativeSize;
+                mSize = text.relativeSize;
                 mSize.x *= textScale.x;
                 mSize.y *= textScale.y;
                 // X

@@ -22,7 +22,7 @@ public class MyTweenPosition : MonoBehaviour
 	public float TweenDuration = 1.0f;
 	
 	float[] floatList = new float[10];
-	float CurrentPosIndex;
+	float currentPosY;
 	void Awake()
 	{
 		Transform[] transformChilds = this.gameObject.GetComponentsInChildren<Transform>();
@@ -35,14 +35,14 @@ public class MyTweenPosition : MonoBehaviour
 			{
 				continue;
 			}
-			float tempString = childObj.localPosition.y;
+			float posY = childObj.localPosition.y;
 			// Stores each child's y as a positive offset; the column moves to that height to show
 			// the digit.
-			floatList[i-1] = tempString<0 ? tempString*=-1 : tempString ;
+			floatList[i-1] = posY<0 ? posY*=-1 : posY ;
 		}
 		FromStart = this.gameObject.transform.localPosition ;
 		ToEnd = this.gameObject.transform.localPosition ;
-		CurrentPosIndex = floatList[0];
+		currentPosY = floatList[0];
 		
 		// The tween is added only once even if Awake runs again.
 		if(MyTween!=null)return;
@@ -71,7 +71,7 @@ public class MyTweenPosition : MonoBehaviour
 			{
 				_CurrentNumverValue = value;
 				// The value must be 0-9 or the lookup throws.
-				CurrentPosIndex = floatList[_CurrentNumverValue];
+				currentPosY = floatList[_CurrentNumverValue];
 				PlayFrame();
 			}
 		}
@@ -80,7 +80,7 @@ public class MyTweenPosition : MonoBehaviour
 	private void PlayFrame()
 	{
 		FromStart = this.gameObject.transform.localPosition ;
-		ToEnd = new Vector3(this.gameObject.transform.localPosition.x,CurrentPosIndex,this.gameObject.transform.localPosition.z);
+		ToEnd = new Vector3(this.gameObject.transform.localPosition.x,currentPosY,this.gameObject.transform.localPosition.z);
 		MyTween.method = method;
 		MyTween.style = style;
 		MyTween.from = FromStart;

@@ -9,7 +9,7 @@ public class NumberSpriteManage : MonoBehaviour
 	/// Spawns one floating number at obj's local position. Negative values keep their own minus
 	/// sign, positive ones get "+", and zero gives an empty string.
 	/// </summary>
-	public void MakeClonNum(GameObject obj , int NumStr , bool isMiss)
+	public void MakeClonNum(GameObject obj , int num , bool isMiss)
 	{
 		GameObject newGameObj = (GameObject)GameObject.Instantiate(Resources.Load("UIResource/Prefabs/FightUIPrefab/NumGridCon")) ;
 		
@@ -25,10 +25,10 @@ public class NumberSpriteManage : MonoBehaviour
 			mySprite.SetCurrentPosition(obj, this.MoveSpace ,string.Empty ,isMiss );
 		}else{
 			string str = string.Empty ;
-			if(NumStr < 0){
-				str = string.Empty + NumStr ;
-			}else if(NumStr > 0){
-				str = "+" + NumStr ;
+			if(num < 0){
+				str = string.Empty + num ;
+			}else if(num > 0){
+				str = "+" + num ;
 			}
 			mySprite.SetCurrentPosition(obj, this.MoveSpace ,str ,isMiss );
 		}

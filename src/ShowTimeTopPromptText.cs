@@ -49,11 +49,10 @@ public class ShowTimeTopPromptText : MonoBehaviour
     {
         if (mTexts!=string.Empty)
         {
-            Color openColor = myColor;
             Color outlineColor = new Color(0, 0, 0, 1.0f);
             // A 700x150 box centered horizontally, 50 pixels below the screen top.
             Rect mRect = new Rect((Screen.width / 2) - 350, 50, 700, 150);
-            MakeStroke(mRect,mTexts,openColor,outlineColor, 1);
+            MakeStroke(mRect,mTexts,myColor,outlineColor, 1);
         }
     }
 	

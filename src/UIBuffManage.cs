@@ -18,8 +18,8 @@ public class UIBuffManage : MonoBehaviour
             buff.InitAwake();
             // Child names must have a numeric suffix after the ninth character; the suffix is the
             // slot key. For example, a 9-character prefix followed by 3 gives key 3.
-            int chuanOnHp = int.Parse(buff.name.Substring(9, buff.name.Length - 9));
-            buffUIList.Add(chuanOnHp, buff);
+            int slotKey = int.Parse(buff.name.Substring(9, buff.name.Length - 9));
+            buffUIList.Add(slotKey, buff);
         }
 
         InitBuffUI(0);

@@ -11,10 +11,10 @@ public class UIMinorInfo : MonoBehaviour
 			Transform child = transform.GetChild(i);
 			// The last character of each child name is its key, so there can be at most 10 panels,
 			// keyed 0 to 9.
-			int actorId = int.Parse(child.name.Substring(child.name.Length - 1,child.name.Length - (child.name.Length - 1)));
+			int key = int.Parse(child.name.Substring(child.name.Length - 1,child.name.Length - (child.name.Length - 1)));
 			OneTeammateData oneTeammate = child.GetComponent<OneTeammateData>();
 			oneTeammate.InitAwake();
-			teammateList.Add(actorId,oneTeammate);
+			teammateList.Add(key,oneTeammate);
 		}
 		this.ClearData(0);
 	}
