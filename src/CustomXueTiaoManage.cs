@@ -135,9 +135,9 @@ public class CustomXueTiaoManage : MonoBehaviour
 		}
 	}
 	
-	void ShowLeftNumber(int index)
+	void ShowLeftNumber(int value)
 	{		
-		string num = index.ToString();
+		string num = value.ToString();
 		SetLeftNumVisible(num.Length);
 
 		
@@ -174,9 +174,9 @@ public class CustomXueTiaoManage : MonoBehaviour
 		}
 	}
 	
-	void ShowRightNumber(int index)
+	void ShowRightNumber(int value)
 	{
-		string num = index.ToString();
+		string num = value.ToString();
 		SetRightNumVisible(num.Length);
 		for (int i = 0; i < num.Length; i++)
 		{

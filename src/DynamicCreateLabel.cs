@@ -45,9 +45,9 @@ public class DynamicCreateLabel : MonoBehaviour
             itemTab.bgSp.enabled = false;
             itemTab.talkLa = mTra.Find("MyTalkLabel").GetComponent<UILabel>();
             itemTab.talkUIObj = mTra.gameObject;
-            UIEventListener slist1 = UIEventListener.Get(itemTab.bgSp.gameObject);
-            slist1.onClick += OnClickBG;
-            slist1.onHover += OnHoverBG;
+            UIEventListener listener = UIEventListener.Get(itemTab.bgSp.gameObject);
+            listener.onClick += OnClickBG;
+            listener.onHover += OnHoverBG;
 
             //教材放入对象组
             talkList.Add(mLableIndex,itemTab);

@@ -131,7 +131,7 @@ public class OneHUDClass : MonoBehaviour
 	
 	private void ShowLevelPrompt()
 	{
-		(showNumLa.transform as Transform).localPosition = new Vector3(transform.localPosition.x ,transform.localPosition.y + 60,transform.localPosition.z);
+		showNumLa.transform.localPosition = new Vector3(transform.localPosition.x ,transform.localPosition.y + 60,transform.localPosition.z);
 		Invoke("PositionTweenFinish", 4f) ;
 	}
 	

@@ -110,14 +110,14 @@ public class UIProgressNum : MonoBehaviour
 	/// Left digits are right-aligned: the last character fills the highest active slot and the rest
 	/// fill lower slots. Example: 57 puts 7 in the last slot and 5 in the one before it.
 	/// </summary>
-	private void ShowLeftNumber(int index)
+	private void ShowLeftNumber(int value)
 	{
-		string strIndex = index.ToString();
-		this.SetLeftNumVisible(strIndex.Length);
-		int k = strIndex.Length-1;
-		for(int i = 0; i < strIndex.Length; i++) {
+		string digits = value.ToString();
+		this.SetLeftNumVisible(digits.Length);
+		int k = digits.Length-1;
+		for(int i = 0; i < digits.Length; i++) {
 			UISprite s = (UISprite)leftNumList[(int)tempNumList[i]];
-			int num = int.Parse(strIndex[k].ToString());
+			int num = int.Parse(digits[k].ToString());
 			s.spriteName = numSpNames[num];
 			k--;
 		}
@@ -140,15 +140,15 @@ public class UIProgressNum : MonoBehaviour
 		}
 	}
 
-	private void ShowRightNumber(int index)
+	private void ShowRightNumber(int value)
 	{
-		string strIndex = index.ToString();
-		this.SetRightNumVisible(strIndex.Length);
+		string digits = value.ToString();
+		this.SetRightNumVisible(digits.Length);
 		// Right digits fill from slot 0 in reading order; a negative value would make int.Parse
 		// fail on the minus sign.
-		for(int i = 0; i < strIndex.Length; i++) {
+		for(int i = 0; i < digits.Length; i++) {
 			UISprite s = (UISprite)rightNumList[i];
-			int num = int.Parse(strIndex[i].ToString());
+			int num = int.Parse(digits[i].ToString());
 			s.spriteName = numSpNames[num];
 		}
 	}
