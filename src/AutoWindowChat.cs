@@ -102,9 +102,8 @@ public class AutoWindowChat : MonoBehaviour
 		}
 		
 	    //将世界坐标系转换为主视窗视口坐标
-	    Vector3 viewportPos = new Vector3();
 	    // The bubble is anchored 2 units above the target's origin.
-	    viewportPos = new Vector3(npcObj.transform.position.x,npcObj.transform.position.y + 2f,npcObj.transform.position.z);
+	    Vector3 viewportPos = new Vector3(npcObj.transform.position.x,npcObj.transform.position.y + 2f,npcObj.transform.position.z);
 	    viewportPos = worldCamera.WorldToViewportPoint(viewportPos);
 		
 		//将视口坐标反转成GUI模式视窗坐标

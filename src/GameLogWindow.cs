@@ -78,13 +78,13 @@ public class GameLogWindow : MonoBehaviour {
 	/// oneTween is shared by the text phase and the logo phase. Each phase rewrites its callbacks
 	/// and duration before playing.
 	/// </summary>
-	void Play(float startIndex,float endIndex,float delays = 0f){
+	void Play(float fromAlpha,float toAlpha,float delays = 0f){
 		oneTween.callWhenFinished = "FontEnd";
 		oneTween.enterFrameFun = "LabelEnterTween";
 		oneTween.duration = inoutTime;
 		oneTween.delay = delays;
-		oneTween.from = startIndex;
-		oneTween.to = endIndex;
+		oneTween.from = fromAlpha;
+		oneTween.to = toAlpha;
 		gameTalkLa.enabled = true;
 		oneTween.Play (true);
 		// The tween is played first and then reset, so each run starts from its 'from' value.
@@ -125,12 +125,12 @@ public class GameLogWindow : MonoBehaviour {
 		Play(1.0f,0f,0f);
 	}
 	
-	void PlayObdeLorLog(float startIndex,float endIndex){
+	void PlayObdeLorLog(float fromAlpha,float toAlpha){
 		twoTween.callWhenFinished = "ObdeLorTweenEnd";
 		twoTween.enterFrameFun = "ObdeLorAlphaChange";
 		twoTween.duration = inoutTime;
-		twoTween.from = startIndex;
-		twoTween.to = endIndex;
+		twoTween.from = fromAlpha;
+		twoTween.to = toAlpha;
 		obdelorLogSp.enabled = true;
 		twoTween.Play (true);
 		twoTween.Reset ();
@@ -158,12 +158,12 @@ public class GameLogWindow : MonoBehaviour {
 		PlayFenveMexAndPeldaTiaTween (0f, 1f);
 	}
 	
-	void PlayFenveMexAndPeldaTiaTween(float startIndex,float endIndex){
+	void PlayFenveMexAndPeldaTiaTween(float fromAlpha,float toAlpha){
 		oneTween.callWhenFinished = "FenveMexTweenEnd";
 		oneTween.enterFrameFun = "FenveMexPeldaTiaTween";
 		oneTween.duration = inoutTime;
-		oneTween.from = startIndex;
-		oneTween.to = endIndex;
+		oneTween.from = fromAlpha;
+		oneTween.to = toAlpha;
 		fenveMexLogSp.enabled = true;
 		peldaTiaLogSp.enabled = true;
 		oneTween.Play (true);

@@ -77,9 +77,9 @@ public class HeroDeadWindow : MonoBehaviour
 		}
 	}
 
-	IEnumerator DelayOpenButton(float par1) 
+	IEnumerator DelayOpenButton(float delay) 
 	{
-		yield return new WaitForSeconds(par1);
+		yield return new WaitForSeconds(delay);
 		SetButtonListActive(true);
 		StartCoroutine(InitImageButton());
 	}

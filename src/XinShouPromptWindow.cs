@@ -71,22 +71,22 @@ public class XinShouPromptWindow : MonoBehaviour
 
     public XinShouArchive GetXinShouData()
     {
-        XinShouArchive XD_Saveda = new XinShouArchive();
+        XinShouArchive archive = new XinShouArchive();
         // The live Hashtable is stored by reference rather than copied, so later changes to stages
         // also show up in this archive object.
-        XD_Saveda.saveShowStage = stages;
-        XD_Saveda.isFirstLevelUp = isFirstLevelUp;
-        XD_Saveda.isFirstLearnZhaoShi = isFirstLearnZhaoShi;
-        XD_Saveda.isFirstGetLingWuItem = isFirstGetLingWuItem;
-        XD_Saveda.isFirstGetSkillBook = isFirstGetSkillBook;
-        XD_Saveda.isFirstGetNewArm = isFirstGetNewArm;
-        XD_Saveda.isFirstLearnNeiGong = isFirstLearnNeiGong;
-        XD_Saveda.isPassGetNewArm = isPassGetNewArm;
-        XD_Saveda.isPassGetSkillBook = isPassGetSkillBook;
-        XD_Saveda.isPassGetLingWuItem = isPassGetLingWuItem;
-        XD_Saveda.isFirstNeiGongBook = isFirstNeiGongBook;
-        XD_Saveda.isPassGetNeiGongBook = isPassGetNeiGongBook;
-        return XD_Saveda;
+        archive.saveShowStage = stages;
+        archive.isFirstLevelUp = isFirstLevelUp;
+        archive.isFirstLearnZhaoShi = isFirstLearnZhaoShi;
+        archive.isFirstGetLingWuItem = isFirstGetLingWuItem;
+        archive.isFirstGetSkillBook = isFirstGetSkillBook;
+        archive.isFirstGetNewArm = isFirstGetNewArm;
+        archive.isFirstLearnNeiGong = isFirstLearnNeiGong;
+        archive.isPassGetNewArm = isPassGetNewArm;
+        archive.isPassGetSkillBook = isPassGetSkillBook;
+        archive.isPassGetLingWuItem = isPassGetLingWuItem;
+        archive.isFirstNeiGongBook = isFirstNeiGongBook;
+        archive.isPassGetNeiGongBook = isPassGetNeiGongBook;
+        return archive;
     }
 
     public void SetPassingXinShouData(XinShouArchive xinshoudata)
@@ -123,8 +123,8 @@ public class XinShouPromptWindow : MonoBehaviour
     {
         foreach (DictionaryEntry item in stages)
         {
-            string natm = (string)item.Value;
-            if (natm == wndName)
+            string shownName = (string)item.Value;
+            if (shownName == wndName)
             {
                 return true;
             }
