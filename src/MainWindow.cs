@@ -158,21 +158,21 @@ public class MainWindow : MonoBehaviour
   	{
   		uiMajorInfo.Display();
 			uiMinorInfo.Display();
-			ArrayList bossCount = Main.actorMgr.GetBossStatus();
+			ArrayList bosses = Main.actorMgr.GetBossStatus();
 
 			// With no bosses, every enemy panel is hidden.
-			if(bossCount == null || bossCount.Count <= 0) 
+			if(bosses == null || bosses.Count <= 0) 
 			{
 				SetEnemyUIVisible(0);
 				return;
 			}else
 			{
-	  			SetEnemyUIVisible(bossCount.Count);
+	  			SetEnemyUIVisible(bosses.Count);
 	  			// Each boss fills the panel with the same index. More bosses than enemy panels
 	  			// leaves a null entry, which fails at the cast or at Display.
-	  			for(int snum = 0; snum < bossCount.Count;snum ++)
+	  			for(int snum = 0; snum < bosses.Count;snum ++)
 	  			{
-	  				RoleStatus role = (RoleStatus)bossCount[snum];
+	  				RoleStatus role = (RoleStatus)bosses[snum];
 	  				UIEnemyInfo enemyInf = (UIEnemyInfo)enemyUIList[snum];
 	  				enemyInf.Display(role);
 	  			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Effects = UnityEngine.GameObject;
 
 //道具栏 一格物品的数据类
 public class OneDaoJuLanData : MonoBehaviour {
@@ -59,7 +58,7 @@ public class OneDaoJuLanData : MonoBehaviour {
 		tweenBG.SetActive(false);
 	}
 	private void MakeEffect() {
-		effectObj = Instantiate(Resources.Load("UIResource/Prefabs/Prefabss/UIxunhuanguang_E", typeof(Effects))) as Effects;
+		effectObj = Instantiate(Resources.Load("UIResource/Prefabs/Prefabss/UIxunhuanguang_E", typeof(GameObject))) as GameObject;
 		effectObj.transform.parent = transform.Find("ItemSprite");
 		effectObj.layer = gameObject.layer;
 		effectObj.transform.localScale = Vector3.one;
