@@ -54,7 +54,7 @@ public class CustomTweenManage : MonoBehaviour
 	public void SetCurrentNumber(int num)
 	{
 		// The displayed digits come from the decimal string, e.g. 4071 lights obj0..obj3.
-		string string1 = num + string.Empty; // 数值
+		string digits = num + string.Empty; // 数值
 
 		if(RandomSpObj!=null)
 		{
@@ -62,7 +62,7 @@ public class CustomTweenManage : MonoBehaviour
 			RandomSpObj.SetRandomNumber = num;
 		}
 		
-		HideNumObject(string1.Length); // 数值不用隐藏。
+		HideNumObject(digits.Length); // 数值不用隐藏。
 		for(int i = 0 ; i < DicObj.Count ; i ++)
 		{
 			GameObject go = DicObj["obj"+i];
@@ -71,7 +71,7 @@ public class CustomTweenManage : MonoBehaviour
 				MyTweenPosition myTweenPos = go.GetComponent<MyTweenPosition>();
 				myTweenPos.TweenDuration = EffectDrution;
 				// Each column scrolls to the digit at the same position, leftmost first.
-				myTweenPos.CurrentNumverValue = GameData.ReadInt(string1[i]+string.Empty);
+				myTweenPos.CurrentNumverValue = GameData.ReadInt(digits[i]+string.Empty);
 			}
 		}
 	}

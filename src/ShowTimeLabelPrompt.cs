@@ -85,12 +85,11 @@ public class ShowTimeLabelPrompt : MonoBehaviour
     {
         if (mTexts != string.Empty)
         {
-            Color openColor = myColor;
             Color outlineColor = new Color(0, 0, 0, 1.0f);
             // A 700x150 box centered horizontally, with its top 115 pixels above the screen
             // bottom.
             Rect mRect = new Rect((Screen.width / 2) - 350, (Screen.height - 75) - 40, 700, 150);
-            MakeStroke(mRect, mTexts, openColor, outlineColor, 1);
+            MakeStroke(mRect, mTexts, myColor, outlineColor, 1);
         }
     }
 	
