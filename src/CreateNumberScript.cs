@@ -16,7 +16,7 @@ public class CreateNumberScript : MonoBehaviour
 	Camera worldCamera;
 	Camera guiCamera;
 	int ShowCurrentNum;
-	GameObject myGame;
+	GameObject anchorObj;
 	bool isShowMiss;
 	
 	Dictionary<string,UISprite> DicSp = new Dictionary<string, UISprite>();
@@ -101,29 +101,29 @@ public class CreateNumberScript : MonoBehaviour
 		worldCamera = GameObject.Find("NearCamera").camera;
 
 		// The anchor is parented to the target so it follows the unit while the number plays.
-		myGame = (GameObject)GameObject.Instantiate(Resources.Load("UIResource/Prefabs/FightUIPrefab/NumSphere"));
-		myGame.transform.parent = gameObj.transform;
-		myGame.layer = gameObj.layer;
-		myGame.transform.position = gameObj.transform.position+new Vector3(0,2,0);
+		anchorObj = (GameObject)GameObject.Instantiate(Resources.Load("UIResource/Prefabs/FightUIPrefab/NumSphere"));
+		anchorObj.transform.parent = gameObj.transform;
+		anchorObj.layer = gameObj.layer;
+		anchorObj.transform.position = gameObj.transform.position+new Vector3(0,2,0);
 		
 		
-		Vector3 directionA = worldCamera.transform.position - myGame.transform.position;
+		Vector3 directionA = worldCamera.transform.position - anchorObj.transform.position;
 		// Zeroing y keeps the anchor upright, turning only around the vertical axis toward the
 		// camera.
 		directionA.y = 0;
 		Quaternion myRotation = Quaternion.LookRotation(directionA);
-		myGame.transform.rotation = myRotation;
+		anchorObj.transform.rotation = myRotation;
 		
 		if(!miss)
 		{
 			// Numbers are shifted 0.4 units sideways in the anchor's facing frame; a miss stays
 			// centered.
-			myGame.transform.position -= myGame.transform.rotation*new Vector3(-0.4f,0,0);
+			anchorObj.transform.position -= anchorObj.transform.rotation*new Vector3(-0.4f,0,0);
 		}
 		
 		guiCamera = worldCamera;
 				
-		Vector3 uiCameraVector3 =  worldCamera.WorldToViewportPoint ( myGame.transform.position);
+		Vector3 uiCameraVector3 =  worldCamera.WorldToViewportPoint ( anchorObj.transform.position);
 		uiCameraVector3 = guiCamera.ViewportToWorldPoint(uiCameraVector3);
 		this.gameObject.transform.position = uiCameraVector3;
 		
@@ -160,18 +160,17 @@ public class CreateNumberScript : MonoBehaviour
 			}
 			for (int i = 0 ; i < ShowNum.Length-1; i ++)
 			{
-				string string1 = ShowNum[i+1].ToString();
 				// Every character after the sign must be a digit 0-9, or int.Parse throws or the
 				// list index overflows.
-				int num1 = int.Parse(string1);
+				int digit = int.Parse(ShowNum[i+1].ToString());
 				
 				if(ShowNum[0].ToString()=="-")
 				{
-					DicSp["sp"+(i+1)].spriteName = SpCutImgList[num1];
+					DicSp["sp"+(i+1)].spriteName = SpCutImgList[digit];
 				}
 				else if(ShowNum[0].ToString()=="+")
 				{
-					DicSp["sp"+(i+1)].spriteName = SpAddImgList[num1];
+					DicSp["sp"+(i+1)].spriteName = SpAddImgList[digit];
 				}
 			}
 			
@@ -240,7 +239,7 @@ public class CreateNumberScript : MonoBehaviour
 		if(!isEffectEnd)return;
 		
 		// The anchor is destroyed too, since it was created per number and is not reused.
-		GameObject.Destroy(myGame);
+		GameObject.Destroy(anchorObj);
 		GameObject.Destroy(this.gameObject);		
 	}
 }
