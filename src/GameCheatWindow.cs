@@ -124,13 +124,13 @@ public class GameCheatWindow : MonoBehaviour {
 				return;
 			}
 			
-			char _editString;
+			char typedChar;
 			string inputString = Input.inputString;
 			for (int i = 0; i < inputString.Length; i++) {
-				_editString = inputString [i];
+				typedChar = inputString [i];
 				// Each non-digit in this frame's input removes one trailing character from the
 				// field, which is taken to be the just-typed one.
-				if (!char.IsNumber (_editString)) {
+				if (!char.IsNumber (typedChar)) {
 					string mEditString = goldInputObj.text;
 					if (mEditString.Length > 0) {
 						goldInputObj.text = mEditString.Substring (0, mEditString.Length - 1);
@@ -189,7 +189,7 @@ public class GameCheatWindow : MonoBehaviour {
                 System.Array valueName = System.Enum.GetValues(typeof(FavorabilityType));
                 // The key is an index into FavorabilityType's declared values, not the enum value
                 // itself.
-                Main.actorMgr.Test_SetFavorability((FavorabilityType)  (int) (valueName.GetValue(id)),value);
+                Main.actorMgr.Test_SetFavorability((FavorabilityType)valueName.GetValue(id),value);
             }
         } 
 		//无敌状态
@@ -282,10 +282,9 @@ public class GameCheatWindow : MonoBehaviour {
     bool isIntNum(string _string)
     {
         char _getChar;
-        string _getString = _string;
-        for (int i = 0; i < _getString.Length; i++)
+        for (int i = 0; i < _string.Length; i++)
         {
-            _getChar = _getString[i];
+            _getChar = _string[i];
             if (!char.IsDigit(_getChar))
             {
                 return false;
