@@ -50,13 +50,13 @@ public class NGUIModelInfo : MonoBehaviour
 
         // The floor ring is moved under a new holder that carries the fixed tilt, so the ring's
         // own rotation can be reset to zero.
-        GameObject _prefab = new GameObject();
-        _prefab.transform.parent = this.transform;
-        _prefab.name = "FloorModel";
-        _prefab.transform.localPosition = new Vector3(0f, 99.49f, 0f);
-        _prefab.transform.localEulerAngles = new Vector3(354, 0f, 359.60f);
-        _prefab.transform.localScale = Vector3.one;
-        floorObj.transform.parent = _prefab.transform;
+        GameObject floorHolder = new GameObject();
+        floorHolder.transform.parent = this.transform;
+        floorHolder.name = "FloorModel";
+        floorHolder.transform.localPosition = new Vector3(0f, 99.49f, 0f);
+        floorHolder.transform.localEulerAngles = new Vector3(354, 0f, 359.60f);
+        floorHolder.transform.localScale = Vector3.one;
+        floorObj.transform.parent = floorHolder.transform;
         floorObj.transform.localEulerAngles = Vector3.zero;
     }
 
@@ -86,26 +86,26 @@ public class NGUIModelInfo : MonoBehaviour
         ClearModel();
         FightUIInterface.modelCamera.enabled = true;
     	GameObject mPrefab = null;
-    	int mInt = 0;
+    	int modelIndex = 0;
     	foreach(int i in modelIDs){
     		if(i == id){
                 // With RunEnv set to "Asset" the prefab comes from the asset manager, otherwise
                 // from Resources. Either way it must hold a child with the same name.
                 if (PlayerPrefs.GetString("RunEnv") == "Asset")
                 {
-                    Object assetT = Main.assetMgr.queryNormalAsset(modelNames[mInt], ABdataType.Character);
+                    Object assetT = Main.assetMgr.queryNormalAsset(modelNames[modelIndex], ABdataType.Character);
                     if (assetT != null)
                     {
-                        mPrefab = (assetT as GameObject).transform.Find(modelNames[mInt]).gameObject;
+                        mPrefab = (assetT as GameObject).transform.Find(modelNames[modelIndex]).gameObject;
                     }
                 }
                 else { 
-                    mPrefab = (GameObject)Resources.Load("Prefabs/Role/"+ modelNames[mInt],typeof(GameObject));
-				    mPrefab = mPrefab.transform.Find(modelNames[mInt]).gameObject;
+                    mPrefab = (GameObject)Resources.Load("Prefabs/Role/"+ modelNames[modelIndex],typeof(GameObject));
+				    mPrefab = mPrefab.transform.Find(modelNames[modelIndex]).gameObject;
                 }
 				break;
 			}
-			mInt ++;
+			modelIndex ++;
     	}
         if (mPrefab == null) {
             return;
@@ -113,7 +113,7 @@ public class NGUIModelInfo : MonoBehaviour
     	
     	// The parent scale sets the on-screen size, e.g. 193 for the second role and 198 for the
     	// others.
-    	modeParentObj.transform.localScale = new Vector3(roleScaleList[mInt],roleScaleList[mInt],roleScaleList[mInt]);
+    	modeParentObj.transform.localScale = new Vector3(roleScaleList[modelIndex],roleScaleList[modelIndex],roleScaleList[modelIndex]);
 
         currModel = (GameObject)Object.Instantiate(mPrefab);
         currModel.transform.parent = modeParentObj.transform;
@@ -205,9 +205,9 @@ public class NGUIModelInfo : MonoBehaviour
                 MouseDragModelRotation tempRotation = child.gameObject.AddComponent<MouseDragModelRotation>();
                 tempRotation.target = child.parent;
                 tempRotation.target2 = floorObj.transform;
-                UIEventListener slist1 = UIEventListener.Get(tempRotation.gameObject);
-                slist1.onHover += OnHoverModel;
-                slist1.onPress += OnPressModel;
+                UIEventListener listener = UIEventListener.Get(tempRotation.gameObject);
+                listener.onHover += OnHoverModel;
+                listener.onPress += OnPressModel;
                 GameUISoundManage soundMgr = mSkin.gameObject.AddComponent<GameUISoundManage>();
                 soundMgr.trigger = GameUISoundManage.Trigger.OnMouseOver;
                 soundMgr.volume = Main.audioMgr.getEffectVolume();
@@ -218,12 +218,12 @@ public class NGUIModelInfo : MonoBehaviour
         // The floor turns the model only if the floor's own target is set; with no target, OnDrag
         // ignores target2.
         floorObj.target2 = currModel.transform;
-        UIEventListener slist2 = UIEventListener.Get(floorObj.gameObject);
+        UIEventListener floorListener = UIEventListener.Get(floorObj.gameObject);
         // The floor stays across models, so its handlers are added once.
-        slist2.onHover -= OnHoverModel;
-        slist2.onHover += OnHoverModel;
-        slist2.onPress -= OnPressModel;
-        slist2.onPress += OnPressModel;
+        floorListener.onHover -= OnHoverModel;
+        floorListener.onHover += OnHoverModel;
+        floorListener.onPress -= OnPressModel;
+        floorListener.onPress += OnPressModel;
 	}
 
     /// <summary>
@@ -270,11 +270,9 @@ public class NGUIModelInfo : MonoBehaviour
     /// </summary>
     public static void DeleteCurrModelArm()
     {
-        DictionaryEntry iter;
         foreach (System.Collections.DictionaryEntry de in armObjs)
         {
-            iter = de;
-            Transform mTra = (Transform)iter.Value;
+            Transform mTra = (Transform)de.Value;
             if (mTra.name == "weaponPoint_R")
             {
                 for (int i = 0; i < mTra.childCount; i++)
@@ -328,12 +326,9 @@ public class NGUIModelInfo : MonoBehaviour
         {
             //---------------------------
             //方案1:AB包 + 插入指定挂点
-            DictionaryEntry iter;
             foreach (System.Collections.DictionaryEntry de in armObjs)
             {
-                iter = de;
-
-                Transform mTra = (Transform)iter.Value;
+                Transform mTra = (Transform)de.Value;
                 if (mTra.name == "weaponPoint_R")
                 {
                     for (int i = 0; i < mTra.childCount; i++)
@@ -358,14 +353,14 @@ public class NGUIModelInfo : MonoBehaviour
 
     private static void AddArmToUI(GameObject cloneObj, Transform mTrans)
     {
-        GameObject _prefab = (GameObject)Object.Instantiate(cloneObj);
-        _prefab.transform.parent = mTrans;
-        _prefab.layer = mTrans.gameObject.layer;
-        _prefab.transform.localScale = Vector3.one;
-        _prefab.transform.localPosition = Vector3.zero;
-        _prefab.transform.localRotation = Quaternion.identity;
+        GameObject armClone = (GameObject)Object.Instantiate(cloneObj);
+        armClone.transform.parent = mTrans;
+        armClone.layer = mTrans.gameObject.layer;
+        armClone.transform.localScale = Vector3.one;
+        armClone.transform.localPosition = Vector3.zero;
+        armClone.transform.localRotation = Quaternion.identity;
         //赋值Layer
-        Transform[] allObj = _prefab.transform.GetComponentsInChildren<Transform>();
+        Transform[] allObj = armClone.transform.GetComponentsInChildren<Transform>();
 
         foreach (Transform child in allObj)
         {

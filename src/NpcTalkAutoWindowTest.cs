@@ -136,13 +136,13 @@ public class NpcTalkAutoWindowTest : MonoBehaviour
             }
         }
     }
-    private void SetContinerAlpha(float mIndex)
+    private void SetContinerAlpha(float alpha)
     {
         for (int i = 0, imax = mWidgets.Length; i < imax; ++i)
         {
             UIWidget w = mWidgets[i];
             Color c = w.color;
-            c.a = mIndex;
+            c.a = alpha;
             w.color = c;
         }
     }
@@ -204,9 +204,8 @@ public class NpcTalkAutoWindowTest : MonoBehaviour
 		}
 		
 	    //将世界坐标系转换为主视窗视口坐标
-	    Vector3 viewportPos = new Vector3();
 	    // Sits 2.5 units above the NPC, higher than AutoWindowChat.
-	    viewportPos = new Vector3(npcObj.transform.position.x,npcObj.transform.position.y + 2.5f,npcObj.transform.position.z);
+	    Vector3 viewportPos = new Vector3(npcObj.transform.position.x,npcObj.transform.position.y + 2.5f,npcObj.transform.position.z);
 	    viewportPos = worldCamera.WorldToViewportPoint(viewportPos);
 		
 		//将视口坐标反转成GUI模式视窗坐标
@@ -218,11 +217,11 @@ public class NpcTalkAutoWindowTest : MonoBehaviour
 	//-----------
 	public void StartChat(int id,int npcid,int dialogueid,string ani,string changedir)
 	{
-        OneDialogueInfo tog = ChatDataManager.GetDialogue(dialogueid);
-        yuyinIdLst = tog.voicelst;
+        OneDialogueInfo dialogue = ChatDataManager.GetDialogue(dialogueid);
+        yuyinIdLst = dialogue.voicelst;
 		chatid = id;
         AniName = ani;
-        speakLst = tog.contentlst;
+        speakLst = dialogue.contentlst;
 
         changeDir = changedir;
 	}
