@@ -15,7 +15,7 @@ public class SystemSetWindow : MonoBehaviour
     private SliderReceiveEvent sliderEventObj;
     private GameObject titleObj;
     private InputSetGameWindow setGameWndObj;
-    private bool isOpen;
+    private bool ignoreNextChange;
     private Hashtable huazhiBtnList = new Hashtable();
     private Hashtable imgBtnList = new Hashtable();
     private Vector2 PCFenBianLv = Vector2.zero;
@@ -222,16 +222,16 @@ public class SystemSetWindow : MonoBehaviour
 
         // Makes the next OnChangeFenBianLv call return without doing anything, because setting the
         // selection may still raise a notification.
-        isOpen = true;
+        ignoreNextChange = true;
     }
 
     private void OnChangeFenBianLv()
     {
         // Ignores the first notification after the resolution is applied and clears the flag, so
         // only later picks by the player take effect.
-        if (isOpen)
+        if (ignoreNextChange)
         {
-            isOpen = false;
+            ignoreNextChange = false;
             return;
         }
 
