@@ -5,7 +5,7 @@ public class UIMajorInfo : MonoBehaviour
 {
 	private UILabel PlayName;				//角色名称
 	private UISprite PlayHead;			//角色头像	
-	private ArrayList dicItem = new ArrayList();						//角色技能列表
+	private ArrayList itemDataList = new ArrayList();						//角色技能列表
 	private ArrayList effectMoveList = new ArrayList();
 	private Hashtable imgNumUIList = new Hashtable();
 	private Hashtable itemConList = new Hashtable();
@@ -42,8 +42,7 @@ public class UIMajorInfo : MonoBehaviour
 					// Slot children are named with a 15-character prefix followed by the slot
 					// number, so the digits after index 15 become the key for all three tables; a
 					// shorter name throws here.
-					string strID = child.name.Substring(15,child.name.Length-15);
-					int id = int.Parse(strID);
+					int id = int.Parse(child.name.Substring(15,child.name.Length-15));
 					ImageNumberSet imgNum = child.Find("ItemNumberGrid").GetComponent<ImageNumberSet>();	
 					imgNum.InitAwake(false);
 					// The same id keys imgNumUIList, itemConList and itemDragList, and
@@ -57,9 +56,9 @@ public class UIMajorInfo : MonoBehaviour
 					GameUIItemDate ui = oneItemDrag.GetItemData();
 					this.SetUIObjectEvent(ui);
 					ui.kjlPos = id;
-					OneDaoJuLanData s = child.GetComponent<OneDaoJuLanData>();
-					s.InitAwake();
-					s.InitItemData();
+					OneDaoJuLanData slot = child.GetComponent<OneDaoJuLanData>();
+					slot.InitAwake();
+					slot.InitItemData();
 					UIButtonTween but = child.GetComponent<UIButtonTween>();
 					but.enabled = false;
 				}
@@ -183,8 +182,7 @@ public class UIMajorInfo : MonoBehaviour
 	public void OnAcceptUpItem(OneItemDragEvent dragObj)
 	{
 		GameUIItemDate ItemDate = dragObj.GetItemData().oldItemDragObj.GetItemData();
-		string itemname = dragObj.name.Substring(15,dragObj.name.Length - 15);
-		int index = int.Parse(itemname);
+		int index = int.Parse(dragObj.name.Substring(15,dragObj.name.Length - 15));
 		// Only a move from one bar slot to another carries over the cooldown tween and the
 		// right-click binding, and removes the shortcut from the source slot; a drop from outside
 		// the bar only adds a new shortcut.
@@ -229,12 +227,12 @@ public class UIMajorInfo : MonoBehaviour
 	public void OnDiscardItem(OneItemDragEvent dragObj)
 	{
 		if(dragObj.isKJL) {
-			GameUIItemDate df = dragObj.GetItemData();
-			if(df.isLockSkill) {
-				Main.actorMgr.SetRightButtonShortcut(df.kjlPos,false);
+			GameUIItemDate itemData = dragObj.GetItemData();
+			if(itemData.isLockSkill) {
+				Main.actorMgr.SetRightButtonShortcut(itemData.kjlPos,false);
 				lockSkillObj = null;
 			}
-			Main.actorMgr.RemoveShortcut(Main.actorMgr.GetCurControlActor().GetID(),df.kjlPos);
+			Main.actorMgr.RemoveShortcut(Main.actorMgr.GetCurControlActor().GetID(),itemData.kjlPos);
 			this.AddSkillItem();
 		}
 
@@ -249,16 +247,15 @@ public class UIMajorInfo : MonoBehaviour
 			isUpHome = false;
 			return;
 		}
-		string itemname = dragObj.name.Substring(15,dragObj.name.Length - 15);
-		int index = int.Parse(itemname);
-		GameUIItemDate dd = dragObj.GetItemData();
+		int index = int.Parse(dragObj.name.Substring(15,dragObj.name.Length - 15));
+		GameUIItemDate itemData = dragObj.GetItemData();
 		// buttonIndex -3 ignores the click. -2 is the right-click mode: it toggles the slot as the
 		// single right-click skill, and any previously bound slot is unbound first.
-		if(dd.buttonIndex == -3) {
+		if(itemData.buttonIndex == -3) {
 			return;
 		}
-		else if(dd.buttonIndex == -2) {
-			if(!dd.isLockSkill) {
+		else if(itemData.buttonIndex == -2) {
+			if(!itemData.isLockSkill) {
 				if(lockSkillObj != null) {
 					Main.actorMgr.SetRightButtonShortcut(lockSkillObj.currPos,false);
 				}
@@ -268,7 +265,7 @@ public class UIMajorInfo : MonoBehaviour
 			}
 			else {
 				Main.actorMgr.SetRightButtonShortcut(index,false);
-				dd.isLockSkill = false;
+				itemData.isLockSkill = false;
 			}
 
             this.AddSkillItem();
@@ -281,20 +278,20 @@ public class UIMajorInfo : MonoBehaviour
 			if(script.GetEffectObjActive) {
 				script.SetEffectActive(false);
 			}
-			script.OnClickItem(dd.fCanUseTime);
+			script.OnClickItem(itemData.fCanUseTime);
 		}
 		else {
-			script.MoveToZero(dd.fCanUseTime);
+			script.MoveToZero(itemData.fCanUseTime);
 		}
 
 		// Using the shortcut changes bag counts or skill state, so the matching window is
 		// refreshed afterwards.
 		Main.actorMgr.UseShortcutItem(index);
-		if(dd.isItem) {
+		if(itemData.isItem) {
 			FightUIInterface.FlushBagItemData();
 		}
 		else {
-			SkillManage.FlushSkillMian(dd.itemID);
+			SkillManage.FlushSkillMian(itemData.itemID);
 		}
 	}
 	
@@ -386,11 +383,11 @@ public class UIMajorInfo : MonoBehaviour
 	public void CheckItemEffect(int id)
 	{
 		for(int i = 0; i < effectMoveList.Count; i++) {
-			Transform d = (Transform)effectMoveList[i];
-			OneDaoJuLanData o = d.GetComponent<OneDaoJuLanData>();
-			OneItemDragEvent ss = d.GetComponent<OneItemDragEvent>();
-			if(ss.GetItemData().itemID == id) {
-				o.SetEffectActive(false);
+			Transform slot = (Transform)effectMoveList[i];
+			OneDaoJuLanData slotData = slot.GetComponent<OneDaoJuLanData>();
+			OneItemDragEvent drag = slot.GetComponent<OneItemDragEvent>();
+			if(drag.GetItemData().itemID == id) {
+				slotData.SetEffectActive(false);
 			}
 		}
 	}
@@ -406,7 +403,7 @@ public class UIMajorInfo : MonoBehaviour
 		if (list != null && list.Length > 0)
 		{
 			ClearItemCon();
-			dicItem.Clear();
+			itemDataList.Clear();
 			effectMoveList.Clear();
 			for (int i = 0; i < list.Length; i++) {
 				Transform conTrans = (Transform)itemConList[i];
@@ -478,10 +475,10 @@ public class UIMajorInfo : MonoBehaviour
 						    script.currTweenValue = 1;
 						script.MoveToZero(itemDate.fCanUseTime);
 
-						Actor the = Main.actorMgr.GetCurControlActor();
+						Actor actor = Main.actorMgr.GetCurControlActor();
 						// A passive skill that cannot be used is masked and loses its active flag;
 						// a usable one shows its effect only while bActive is set.
-						if(the.shortcutCtrl.CanUseShortcutItem(i)) {
+						if(actor.shortcutCtrl.CanUseShortcutItem(i)) {
 							if(shortItem.skillStatus.bActive)
 							{
 								script.SetActionPlay(true);
@@ -562,7 +559,7 @@ public class UIMajorInfo : MonoBehaviour
 				}
 				itemDate.isLockSkill = shortItem.bSetRightClick;
 				script.SetSkillLockState(shortItem.bSetRightClick);              
-                dicItem.Add(itemDate);
+                itemDataList.Add(itemDate);
 			}
 			this.SetDaoJuLanVisible(false);
 		}
@@ -578,19 +575,19 @@ public class UIMajorInfo : MonoBehaviour
 	/// </summary>
 	public void SetCurrentSkillMask(int itemID)
 	{
-		if(dicItem.Count <= 0) {
+		if(itemDataList.Count <= 0) {
 			return;
 		}
 		GameUIItemDate grid = null;
-		for(int i = 0; i < dicItem.Count; i++) {
-			GameUIItemDate date = (GameUIItemDate)dicItem[i];
+		for(int i = 0; i < itemDataList.Count; i++) {
+			GameUIItemDate date = (GameUIItemDate)itemDataList[i];
 			if(date.itemID == itemID) {
 				grid = date;
 			}
 		}
 		ShortcutItem[] list = Main.actorMgr.GetSkillList(0);
 		foreach(ShortcutItem si in list) {
-			// An id in the shortcut list but not yet in dicItem has no grid to set.
+			// An id in the shortcut list but not yet in itemDataList has no grid to set.
 			if(!si.bUsed || grid == null)
 				continue;
 			if(si.eType == ShortcutType.Skill) {
