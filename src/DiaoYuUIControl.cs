@@ -56,7 +56,7 @@ public class DiaoYuUIControl : MonoBehaviour
 			ResetFish();
 			if (itemId == 0)
 			{
-				FightUIInterface.ShowPromptText(Localization.Localize("DiaoYuUIControl-Escape"), 2);
+				FightUIInterface.ShowPromptText(Localization.Localize("DiaoYuUIControl-Escape"), (int)ColorStyle.Red);
 				return;
 			}
 			ItemInfo info = Main.dataMgr.itemData.GetItemInfo(itemId);
@@ -67,7 +67,7 @@ public class DiaoYuUIControl : MonoBehaviour
 	void Escape()
 	{
 		ResetFish();
-		FightUIInterface.ShowPromptText(Localization.Localize("DiaoYuUIControl-Escape"), 2);
+		FightUIInterface.ShowPromptText(Localization.Localize("DiaoYuUIControl-Escape"), (int)ColorStyle.Red);
 	}
 
 	void Update()

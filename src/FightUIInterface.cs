@@ -390,7 +390,7 @@ public class FightUIInterface : MonoBehaviour {
                 // Scenes without a valid map show a prompt instead of the map.
                 if (!Main.itemMgr.SceneMapIsValid(Application.loadedLevelName))
                 {
-                    ShowPromptText(Localization.Localize("MapManage-openAreaMap"), 2);
+                    ShowPromptText(Localization.Localize("MapManage-openAreaMap"), (int)ColorStyle.Red);
                     return;
                 }
                 SetGameState(0);
@@ -403,7 +403,7 @@ public class FightUIInterface : MonoBehaviour {
             {
                 if (bgWindow.gameObject.activeSelf && mimiMap.IsFullMiniMap())
                 {                    
-                    SetGameState(3);
+                    SetGameState(GameState.RUNNING);
                     CloseWorldMap();
                     mimiMap.CloseFullMap(false);
                     // Restore the mini map to the state it had before it was expanded.
@@ -607,8 +607,6 @@ public class FightUIInterface : MonoBehaviour {
         // at most one instance is made.
         for (int i = 0; i < uiInterface.neigongIDs.Length; i++)
         {
-            int id = uiInterface.neigongIDs[i];
-            int na = ngData.neiGongInfo.nID;
             if (ngData.neiGongInfo.nID == uiInterface.neigongIDs[i])
             {
                 GameObject go = (GameObject)Object.Instantiate(GetCheckNeiGongPrefab(ngData.neiGongInfo.nID));
@@ -988,7 +986,7 @@ public class FightUIInterface : MonoBehaviour {
     public void CloseSystemTitleWnd()
     {
         systemTitleWnd.Close();
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
         mainWindow.Open();
         MiniMapManage.SetMimiMapVisible(false);
 
@@ -1180,7 +1178,7 @@ public class FightUIInterface : MonoBehaviour {
         }
         else
         {
-            uiInterface.SetGameState(3);
+            uiInterface.SetGameState(GameState.RUNNING);
         }
     }
 	//打开主线剧情跳过
@@ -1189,7 +1187,7 @@ public class FightUIInterface : MonoBehaviour {
         PopUpWindowManage.popObj.OpenStoryPrompt(msg);
     }
 	//打开tween字体效果
-    public static void ShowPromptText(string str, int color = 1, float time = 3f)
+    public static void ShowPromptText(string str, int color = (int)ColorStyle.White, float time = 3f)
     {
         uiInterface.timeText.ShowText(str, time, color);
     }
@@ -1397,7 +1395,7 @@ public class FightUIInterface : MonoBehaviour {
 	}
 	public void CloseSystemWindow()
 	{
-		SetGameState(3);
+		SetGameState(GameState.RUNNING);
 		MiniMapManage.SetMimiMapVisible(false);
 		mainWindow.Open();		
 	}
@@ -1445,7 +1443,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseNeiGongWindow()
     {
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
         MiniMapManage.SetMimiMapVisible(false);
         mainWindow.Open();
     }
@@ -1485,7 +1483,7 @@ public class FightUIInterface : MonoBehaviour {
     /// </summary>
     public void CloseBagWindow(GameObject go = null)
     {		        
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;
@@ -1510,7 +1508,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseTaskWindow(GameObject go = null)
     {
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;
@@ -1556,7 +1554,7 @@ public class FightUIInterface : MonoBehaviour {
             HeroDeadOpenWindow(true);
             return;
         }
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;
@@ -1580,12 +1578,12 @@ public class FightUIInterface : MonoBehaviour {
         if (Application.loadedLevelName == "TianRenJiaoDiGong" || Application.loadedLevelName == "TianRenJiaoZongTan_FB" || Application.loadedLevelName == "TianRenJiaoHouYuan_FB"
             || Application.loadedLevelName == "WuXianChi")
         {
-            ShowPromptText(Localization.Localize("SystemButtonStateSet-ScreenNotSaveGame"), 2);
+            ShowPromptText(Localization.Localize("SystemButtonStateSet-ScreenNotSaveGame"), (int)ColorStyle.Red);
             return;
         }
         if (!Main.archiveMgr.saveAllowed())
         {
-            ShowPromptText(Localization.Localize("SystemButtonStateSet-prompt"), 2);
+            ShowPromptText(Localization.Localize("SystemButtonStateSet-prompt"), (int)ColorStyle.Red);
             return;
         }    
         if (!GetGameState(0) || saveWindow.gameObject.activeSelf)
@@ -1601,7 +1599,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseSaveWindow(GameObject go = null)
     {
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;
@@ -1678,7 +1676,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseReadWindow()
     {
-        SetGameState(3);        
+        SetGameState(GameState.RUNNING);        
         CloseWindows();
         // Also returns to the menu, or to the death window when the main hero is dead.
         if (isOneUI)
@@ -1728,7 +1726,7 @@ public class FightUIInterface : MonoBehaviour {
 		{
 			UIBGWindow.isNotCloseBG = false;
 		}
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
         worldMap.ExitMap();        
         MiniMapManage.SetMimiMapVisible(false);
         mainWindow.Open();
@@ -1752,7 +1750,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseWuGongWindow(GameObject go = null)
     {
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;
@@ -1859,7 +1857,7 @@ public class FightUIInterface : MonoBehaviour {
         }        
         else
         {
-            uiInterface.SetGameState(3);
+            uiInterface.SetGameState(GameState.RUNNING);
         }
     }
 	/// <summary>
@@ -1977,7 +1975,7 @@ public class FightUIInterface : MonoBehaviour {
     public void CloseSaveGameWnd()
     {
         CloseWindows();
-        uiInterface.SetGameState(3);
+        uiInterface.SetGameState(GameState.RUNNING);
     }
 	#endregion
 	#region 飘字特效
@@ -2028,7 +2026,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseShopWindow()
     {		
-		SetGameState(3);
+		SetGameState(GameState.RUNNING);
         shopUI.Close();
 		MiniMapManage.SetMimiMapVisible(false);
         mainWindow.Open();
@@ -2061,7 +2059,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public void CloseAttributeWindow(GameObject go = null)
     {
-        SetGameState(3);
+        SetGameState(GameState.RUNNING);
 		if(go!=null)
 		{
 			UIBGWindow.isNotCloseBG = false;

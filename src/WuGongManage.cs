@@ -181,7 +181,7 @@ public class WuGongManage : MonoBehaviour
 		}
 		if (lingWu == null)
 		{
-			FightUIInterface.ShowPromptText(Localization.Localize("WuGongWindow-NoLingWuItem"), 2);
+			FightUIInterface.ShowPromptText(Localization.Localize("WuGongWindow-NoLingWuItem"), (int)ColorStyle.Red);
 			return false;
 		}
 		realizeSkillID = i_nSkillID;
@@ -201,7 +201,7 @@ public class WuGongManage : MonoBehaviour
 		}
 		if (!hero.skillCtrl.RealizeSkill(realizeSkillID, LingWuSureWindow.itemID))
 		{
-			FightUIInterface.ShowPromptText(Localization.Localize("WuGongWindow-LingWuFail"), 2);
+			FightUIInterface.ShowPromptText(Localization.Localize("WuGongWindow-LingWuFail"), (int)ColorStyle.Red);
 		}
 		realizeSkillID = 0;
 		Display(true);
