@@ -1335,8 +1335,7 @@ public class FightUIInterface : MonoBehaviour {
         if (Main.stateMgr.getCurrState() == GameStateManager.GameState.Talking)
         {
             // An open talk window is kept when the windows are closed.
-            bool isTask = talkWindow.gameObject.activeSelf;
-            uiInterface.CloseWindows(isTask);
+            uiInterface.CloseWindows(talkWindow.gameObject.activeSelf);
             uiInterface.mimiMap.CloseFullMap(false);
             mainWindow.gameObject.SetActive(false);
             uiInterface.mimiMap.SetMiniMapStates(false);            
@@ -1931,8 +1930,7 @@ public class FightUIInterface : MonoBehaviour {
     }
     public static void FlushMiniMapPersonState()
     {
-        ArrayList list1 = Main.actorMgr.GetAllActorStatus();
-        uiInterface.mimiMap.AddSceneAllPerson(list1);
+        uiInterface.mimiMap.AddSceneAllPerson(Main.actorMgr.GetAllActorStatus());
         uiInterface.xuetiaoManage.SetRoleXueTiaoStatus();
     }
     public static void DeleteMiniMapOnePrompt(GameObject obj)
