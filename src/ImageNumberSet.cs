@@ -26,14 +26,14 @@ public class ImageNumberSet : MonoBehaviour {
         InitNumUI(0);
     }
     // 1及以下不显示 2以上显示
-    public void SetShowNumber(int index)
+    public void SetShowNumber(int value)
     {
-        if(index <= 1)//0和1不显示
+        if(value <= 1)//0和1不显示
         {
             InitNumUI(0);
             return;
         }
-        string text = index + "";
+        string text = value + "";
         
         InitNumUI(text.Length);
         

@@ -13,7 +13,7 @@ public class SceneFightNumManage : MonoBehaviour
 	/// </summary>
 	private ArrayList arr = new ArrayList() ;
 	
-	public void MakeClonNum(GameObject obj,SceneEffectType effectType ,int index , bool NPC)
+	public void MakeClonNum(GameObject obj,SceneEffectType effectType ,int num , bool NPC)
 	{
 		// No floating text is spawned while in a UI or talking state.
 		if(Main.stateMgr.getCurrState() == GameStateManager.GameState.UI || Main.stateMgr.getCurrState() == GameStateManager.GameState.Talking){//UI状态不出飘浮数字
@@ -30,7 +30,7 @@ public class SceneFightNumManage : MonoBehaviour
 		
 		newGameObj.transform.eulerAngles = Vector3.zero;
 		OneHUDClass mySprite = newGameObj.GetComponent<OneHUDClass>() ;
-		mySprite.PlayTween(this ,obj , effectType ,index ,NPC) ;
+		mySprite.PlayTween(this ,obj , effectType ,num ,NPC) ;
 		arr.Add(mySprite) ;
 	}
 	
