@@ -76,7 +76,7 @@ public class BagItemTipManage : MonoBehaviour {
                 (thisTipObj.tipList[2] as BagTipUIData).tipObj.SetActive(false);
 				// Slot 0 shows the hovered item, marked as the equipped one when a comparison item
 				// is given; slot 1 gets itemDrag2 and is hidden when it is null.
-				thisTipObj.SetMsgToUI(itemDrag,0,itemDrag2 == null ? false : true);
+				thisTipObj.SetMsgToUI(itemDrag,0,itemDrag2 != null);
 				thisTipObj.SetMsgToUI(itemDrag2,1);
 
                 uitransForm = thisTipObj.transform.Find("OneTip0/BGSprite");

@@ -693,7 +693,7 @@ public class FightUIInterface : MonoBehaviour {
 	{
 		// The panel runs in game-over mode only when it is opened by this object itself. When
 		// opened from the menu button it is a plain credits view.
-		isGameOver = go.name == this.gameObject.name?true:false;
+		isGameOver = go.name == this.gameObject.name;
 		//ui enter game 界面的
 		enterGameUI.Close();
 		if (isGameOver)
@@ -1457,7 +1457,7 @@ public class FightUIInterface : MonoBehaviour {
     {
         // The "OpenCurrMap" button closes only the full view. Any other sender closes the map
         // completely.
-        bool isCloseAll = go.name == "OpenCurrMap" ? false : true;
+        bool isCloseAll = go.name != "OpenCurrMap";
         mimiMap.CloseFullMap(isCloseAll);
     }
     public void OpenBagWindow()
