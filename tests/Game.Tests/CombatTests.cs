@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-// Combat jobs: attacks, moves, the bar, books, realisation, inner power, teams.
+// Combat: attacks, moves, the bar, books, realisation, inner power, teams.
 public class CombatTests : HostTest
 {
 	Actor hero;

@@ -19,7 +19,7 @@ public class NetServerFixture : IDisposable
 	public void Dispose() { server.Stop(); }
 }
 
-// The network jobs: the game booted while the server stand-in runs, through JXNetManager's own code.
+// The network: the game booted while the server stand-in runs, through JXNetManager's own code.
 public class NetServerTests : HostTest, IClassFixture<NetServerFixture>
 {
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

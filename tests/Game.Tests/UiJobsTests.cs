@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs of the UI scripts.
+// The UI scripts: bars, prompts, fades, digits, tabs, traps, model drag, backdrop.
 public class UiJobsTests : HostTest
 {
 	class Receiver : MonoBehaviour
