@@ -36,11 +36,11 @@ public class CheatTask : MonoBehaviour
                 prompt = "添加任务成功!";
             }
 
-            FightUIInterface.ShowPromptText(prompt, 1, 2f);
+            FightUIInterface.ShowPromptText(prompt, (int)ColorStyle.White, 2f);
         }
         else if (taskInput.text != string.Empty)
         {
-            FightUIInterface.ShowPromptText("编辑任务ID错误", 1, 2f);
+            FightUIInterface.ShowPromptText("编辑任务ID错误", (int)ColorStyle.White, 2f);
         }
     }
 

@@ -835,13 +835,13 @@ public class ItemManager
         switch (i_eType)
         {
             case ItemType.Equip:
-                FightUIInterface.ShowPromptText(Localization.Localize("GameTip-wowufashiyong"), 2, 3.0f);
+                FightUIInterface.ShowPromptText(Localization.Localize("GameTip-wowufashiyong"), (int)ColorStyle.Red, 3.0f);
                 break;
             case ItemType.Medicine:
             case ItemType.Attribute:
             case ItemType.AttackItem:
             case ItemType.SkillBook:
-                FightUIInterface.ShowPromptText(Localization.Localize("GameTip-bunengshiyongItem"), 2, 3.0f);
+                FightUIInterface.ShowPromptText(Localization.Localize("GameTip-bunengshiyongItem"), (int)ColorStyle.Red, 3.0f);
                 break;
         }
     }
