@@ -113,17 +113,17 @@ public class CheatHaoGanSetManage : MonoBehaviour
     /// <summary>
     /// 是否整数
     /// </summary>
-    private bool isIntNum(string _string)
+    private bool isIntNum(string text)
     {
-        foreach (var item in _string)
+        foreach (char c in text)
         {
-            if (!char.IsDigit(item))
+            if (!char.IsDigit(c))
             {
                 return false;
             }
         }
 
-        if (_string == string.Empty)
+        if (text == string.Empty)
         {
             return false;
         }

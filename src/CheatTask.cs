@@ -82,17 +82,17 @@ public class CheatTask : MonoBehaviour
         return true;
     }
 
-    private bool isIntNum(string _string)
+    private bool isIntNum(string text)
     {
-        foreach (var item in _string)
+        foreach (char c in text)
         {
-            if (!char.IsDigit(item))
+            if (!char.IsDigit(c))
             {
                 return false;
             }
         }
 
-        if (_string == string.Empty)
+        if (text == string.Empty)
         {
             return false;
         }

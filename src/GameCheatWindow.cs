@@ -279,24 +279,22 @@ public class GameCheatWindow : MonoBehaviour {
     /// <summary>
     /// True only for a non-empty string of digits. A sign or whitespace fails.
     /// </summary>
-    bool isIntNum(string _string)
+    bool isIntNum(string text)
     {
-        char _getChar;
-        for (int i = 0; i < _string.Length; i++)
+        for (int i = 0; i < text.Length; i++)
         {
-            _getChar = _string[i];
-            if (!char.IsDigit(_getChar))
+            if (!char.IsDigit(text[i]))
             {
                 return false;
             }
         }
-        if (_string == string.Empty)
+        if (text == string.Empty)
         {
             return false;
         }
         // Digits beyond the int range are no int.
         int nValue;
-        return int.TryParse(_string, out nValue);
+        return int.TryParse(text, out nValue);
     }
     public void InitData()
     {

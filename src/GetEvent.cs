@@ -157,9 +157,9 @@ public class GetEvent : MonoBehaviour
 
     }
 
-    private bool isIntNum(string _string)
+    private bool isIntNum(string text)
     {
-        foreach (char c in _string)
+        foreach (char c in text)
         {
             if (!char.IsDigit(c))
                 return false;
