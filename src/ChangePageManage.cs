@@ -147,20 +147,20 @@ public class ChangePageManage : MonoBehaviour
         float scv = sb.scrollValue;
         for (int i = 0; i < totalStepPoints; i++)
         {
-            float temp1 = (float)i / totalStepPoints;
+            float stepPos = (float)i / totalStepPoints;
             int j = i + 1 > totalStepPoints ? i : i + 1;
-            float temp2 = (float)j / totalStepPoints;
-            if (scv <= temp2 && scv >= temp1)
+            float nextStepPos = (float)j / totalStepPoints;
+            if (scv <= nextStepPos && scv >= stepPos)
             {
-                if (Mathf.Abs(scv - temp2) > Mathf.Abs(scv - temp1))
+                if (Mathf.Abs(scv - nextStepPos) > Mathf.Abs(scv - stepPos))
                 {
-                    pos = temp1;
+                    pos = stepPos;
                     currPositions = i;
                 }
                 else
                 {
                     currPositions = i + 1;
-                    pos = temp2;
+                    pos = nextStepPos;
                 }
                 break;
             }
@@ -190,20 +190,20 @@ public class ChangePageManage : MonoBehaviour
         float scv = sb.scrollValue;
         for (int i = 0; i < totalStepPoints; i++)
         {
-            float temp1 = (float)i / totalStepPoints;
+            float stepPos = (float)i / totalStepPoints;
             int j = i + 1 > totalStepPoints ? i : i + 1;
-            float temp2 = (float)j / totalStepPoints;
-            if (scv <= temp2 && scv >= temp1)
+            float nextStepPos = (float)j / totalStepPoints;
+            if (scv <= nextStepPos && scv >= stepPos)
             {
-                if (Mathf.Abs(scv - temp2) > Mathf.Abs(scv - temp1))
+                if (Mathf.Abs(scv - nextStepPos) > Mathf.Abs(scv - stepPos))
                 {
-                    pos = temp1;
+                    pos = stepPos;
                     currPositions = i;
                 }
                 else
                 {
                     currPositions = i + 1;
-                    pos = temp2;
+                    pos = nextStepPos;
                 }
                 break;
             }

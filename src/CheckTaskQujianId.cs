@@ -258,15 +258,15 @@ public class CheckTaskQujianId
             {
                 break;
             }
-            string []  sss = tempId.Split('-');
-            int count = sss.Length;
+            string []  partIds = tempId.Split('-');
+            int count = partIds.Length;
             if (count > 1)
             {
                 for (int ij = 1;ij < count;ij++)
                 {
-                    branchIdLst.Add(sss[ij]);
+                    branchIdLst.Add(partIds[ij]);
                 }
-                tempId = sss[0];
+                tempId = partIds[0];
             }
         }
 
